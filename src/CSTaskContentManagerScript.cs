@@ -1,0 +1,169 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Builds the mission list as child rows in this order: the tutorial mission, then valid daily
+/// missions, then valid challenge missions.
+/// </summary>
+public class CSTaskContentManagerScript : MonoBehaviour 
+{
+    public static CSTaskContentManagerScript m_Instance;
+
+    public GameObject m_TaskContent;
+    public Vector3 m_Offset;
+
+    public string m_DialyMissionName;
+    public string m_ChallengeMissionName;
+    public string m_TutorialMissionName;
+
+    Vector3 m_firstpos;
+
+    void Awake()
+    {
+        // Other scripts reach the list through this static field. The last instance to wake
+        // overwrites it.
+        m_Instance = this;
+    }
+
+	void Start () 
+    {
+        // The first child is only a layout template. Its position becomes row 0 and it is then
+        // removed, so at least one child must exist.
+        Transform tmpChild = transform.GetChild(0);
+        m_firstpos = tmpChild.localPosition;
+        Destroy(tmpChild.gameObject);
+        Refresh();
+	}
+
+    /// <summary>
+    /// Coroutine form of Refresh that waits a frame after each daily and challenge index. It does
+    /// not remove existing rows.
+    /// </summary>
+    IEnumerator DoRefresh()
+    {
+        CSMissionInfo tmpInfo = null;
+        CSTaskContentScript tmpScript = null;
+        int byteCount = 0;
+
+        if (CSMissionScript.Instance.HasTutorialMission())
+        {
+            tmpInfo = CSMissionScript.Instance.GetTutorialMissionInfo();
+            GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
+            tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+            taskButton.transform.parent = transform;
+            // Row n sits at m_firstpos + n * m_Offset, e.g. row 2 is two offsets from the first
+            // row.
+            taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+            taskButton.transform.localScale = Vector3.one;
+            tmpScript.InitialMission(tmpInfo, m_TutorialMissionName);
+            byteCount++;
+        }
+
+        // Invalid missions are skipped without leaving a gap, because byteCount only advances for
+        // rows that are shown.
+        for (int i = 0; i < CSMissionScript.Instance.GetDailyMissionCount(); i++)
+        {
+            if (CSMissionScript.Instance.IsDailyMissionValid(i))
+            {
+                tmpInfo = CSMissionScript.Instance.GetDailyMissionInfo(i);
+                GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
+                tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+                taskButton.transform.parent = transform;
+                taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+                taskButton.transform.localScale = Vector3.one;
+                tmpScript.InitialMission(tmpInfo, m_DialyMissionName);
+                byteCount++;
+            }
+            yield return null;
+        }
+        for (int i = 0; i < CSMissionScript.Instance.GetChallengeMissionCount(); i++)
+        {
+            if (CSMissionScript.Instance.IsChallengeMissionValid(i))
+            {
+                GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
+                tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+
+                tmpInfo = CSMissionScript.Instance.GetChallengeMissionInfo(i);
+                tmpScript.InitialMission(tmpInfo, m_ChallengeMissionName);
+
+                taskButton.transform.parent = transform;
+                taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+                taskButton.transform.localScale = Vector3.one;
+                byteCount++;
+            }
+            yield return null;
+        }
+        // Collider grows with the row count, e.g. offset (0,-120) and 5 rows give 700 by 1800.
+        BoxCollider _temp = GetComponent<BoxCollider>();
+        if (_temp)
+            _temp.size = new Vector3(Mathf.Abs(m_Offset.x) * byteCount * 2 + 700, Mathf.Abs(m_Offset.y) * byteCount * 2 + 600, 0.0f);
+        yield return null;
+    }
+
+	public void Refresh()
+	{
+        // The fields hold string table keys only until the first call. After that they hold the
+        // looked-up text, which later calls pass to GetString again.
+        m_DialyMissionName = CSStringTableManagerScript.GetString(m_DialyMissionName);
+        m_ChallengeMissionName = CSStringTableManagerScript.GetString(m_ChallengeMissionName);
+        m_TutorialMissionName = CSStringTableManagerScript.GetString(m_TutorialMissionName);
+
+        // Destroy takes effect at the end of the frame. Row positions come from byteCount, not
+        // child count, so the old rows do not shift the new ones.
+        foreach (Transform child in this.transform)
+		{
+            Destroy(child.gameObject);
+		}
+
+        CSMissionInfo tmpInfo = null;
+        CSTaskContentScript tmpScript = null;
+        int byteCount = 0;
+
+        if (CSMissionScript.Instance.HasTutorialMission())
+        {
+            tmpInfo = CSMissionScript.Instance.GetTutorialMissionInfo();
+            GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
+            tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+            taskButton.transform.parent = transform;
+            taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+            taskButton.transform.localScale = Vector3.one;
+            tmpScript.InitialMission(tmpInfo, m_TutorialMissionName);
+            byteCount++;
+        }
+
+        for (int i = 0; i < CSMissionScript.Instance.GetDailyMissionCount(); i++)
+        {
+            if (CSMissionScript.Instance.IsDailyMissionValid(i))
+            {
+                tmpInfo = CSMissionScript.Instance.GetDailyMissionInfo(i);
+                GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
+                tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+                taskButton.transform.parent = transform;
+                taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+                taskButton.transform.localScale = Vector3.one;
+                tmpScript.InitialMission(tmpInfo, m_DialyMissionName);
+                byteCount++;
+            }
+        }
+        for (int i = 0; i < CSMissionScript.Instance.GetChallengeMissionCount(); i++)
+        {
+            if (CSMissionScript.Instance.IsChallengeMissionValid(i))
+            {
+                GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
+                tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+
+                tmpInfo = CSMissionScript.Instance.GetChallengeMissionInfo(i);
+                tmpScript.InitialMission(tmpInfo, m_ChallengeMissionName);
+
+                taskButton.transform.parent = transform;
+                taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+                taskButton.transform.localScale = Vector3.one;
+                byteCount++;
+            }
+        }
+        // Same sizing as DoRefresh: twice the offset per row, plus 700 by 600.
+        BoxCollider _temp = GetComponent<BoxCollider>();
+        if (_temp)
+            _temp.size = new Vector3(Mathf.Abs(m_Offset.x) * byteCount * 2 + 700, Mathf.Abs(m_Offset.y) * byteCount * 2 + 600, 0.0f);
+	}
+}
