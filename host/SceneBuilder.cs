@@ -34,5 +34,12 @@ public static class SceneBuilder
 		model.AddComponent<BoxCollider>();
 		model.AddComponent<AutoRotateObject>();
 
+		Panels.Make(anchor.transform);
+		Data.Make();
+		Startup.Make();
+		Menus.Make();
+		MainMenu.Make();
+		GamePlay.Make();
+		Store.Make();
 	}
 }

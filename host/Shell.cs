@@ -50,7 +50,7 @@ public static class Shell
 		case "gui":
 			GUILayout.Press(arg);
 			Player.Step();
-			return "";
+			return "buttons: " + string.Join(" | ", GUILayout.Buttons) + "\n";
 		case "key":
 			Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 			Player.Step();
@@ -63,7 +63,7 @@ public static class Shell
 		}
 	}
 
-	/// <summary>The live object at a path of names joined by '/', or null.</summary>
+	/// <summary>The live object at a path of names joined by '/' (a name may end in [N]), or null.</summary>
 	public static GameObject Find(string path)
 	{
 		string[] names = path.Split('/');
@@ -74,10 +74,16 @@ public static class Shell
 			Transform t = root.transform;
 			for (int i = 1; i < names.Length && t != null; i++)
 			{
+				// "Name[N]" picks the Nth (from 0) child of that name, for copies that share one.
+				string name = names[i];
+				int nth = 0;
+				int open = name.LastIndexOf('[');
+				if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out nth))
+					name = name.Substring(0, open);
 				Transform next = null;
 				foreach (Transform child in t)
 				{
-					if (child.name == names[i]) { next = child; break; }
+					if (child.name == name && nth-- == 0) { next = child; break; }
 				}
 				t = next;
 			}

@@ -76,8 +76,8 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 		if (m_IsFade == true)
 			return;
 		
-		// Clicks are ignored unless FadeType is FADE_MAX.
-		if (CSFadeUIScript.FadeType != CSGlobalDefineScript.FADE_TYPE.FADE_MAX)
+		// Clicks are ignored while a fade is running.
+		if (CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE)
 			return;
 		
 		// Clicking the tab already shown does nothing.
@@ -202,7 +202,7 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 		GameObject root = GameObject.FindGameObjectWithTag("CharacterSelectMenu");
 		Destroy(root);
 		
-		root = GameObject.FindGameObjectWithTag("StageMenu");
+		root = GameObject.FindGameObjectWithTag("LevelMenu");
 		Destroy(root);
 
 		CSFadeMaskButtonScript.Enable(false);

@@ -111,6 +111,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour {
         m_SwimringPanel.alpha	= 0.0f;
         m_ItemCountPanel.alpha	= 0.0f;
         m_Current				= m_AngelPanel;
+        m_CurrentButtonType		= CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.ANGEL;
     }
 
     void FadeIn()

@@ -44,7 +44,7 @@ public class CSInitialModuleScript :  CSModuleBaseScript {
 	
 	void FadeInFinish(){
 		CSConnectServerControlScript.ModuleType = CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE;
-		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.CONNECTSERVER_MODULE);
 		// The module changes while the screen is covered. Unregistering stops later fade-ins from
 		// repeating it.
 		CSFadeUIScript.DestoryFadeInAction(FadeInFinish);

@@ -41,7 +41,7 @@ public class CSLevelButtonScript : MonoBehaviour
 		CSSelectScript.SelectReferee = sceneData.m_LevelDataArray[m_Level - 1].m_RefereeType;	
 
 		GameObject menuObj = GameObject.Instantiate(m_CharacterSelectMenu, Vector3.zero, Quaternion.identity) as GameObject;				
-		GameObject stageMenu = GameObject.FindGameObjectWithTag("StageMenu");
+		GameObject stageMenu = GameObject.FindGameObjectWithTag("LevelMenu");
 		menuObj.transform.parent = stageMenu.transform.parent;
 		// The menu is parented and placed high above (y 1500) before FadeIn is sent.
 		menuObj.transform.localPosition = new Vector3(0f, 1500f, 30f);
@@ -84,9 +84,9 @@ public class CSLevelButtonScript : MonoBehaviour
 		}	
 		else
 		{
-			// A click is refused with sound 4 when there is no prefab, the fade is not in, a menu
+			// A click is refused with sound 4 when there is no prefab, a fade is running, a menu
 			// is fading, the theme is not bought, or the level is locked.
-			if(m_CharacterSelectMenu == null || CSFadeUIScript.FadeType != CSGlobalDefineScript.FADEANIMATION_TYPE.FADE_IN || CSPanelControllerScript.IsMenuFading
+			if(m_CharacterSelectMenu == null || CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE || CSPanelControllerScript.IsMenuFading
 				|| !CSSaveDataScript.m_ThemeSceneSaveData[(int)m_SceneType].m_IsBuy || !CSSaveDataScript.m_ThemeSceneSaveData[(int)m_SceneType].m_LevelUnLock[m_Level - 1])
 			{
 				CSAudioManager.PlaySound(4);				
@@ -102,7 +102,7 @@ public class CSLevelButtonScript : MonoBehaviour
 			
 
 			GameObject menuObj = GameObject.Instantiate(m_CharacterSelectMenu, Vector3.zero, Quaternion.identity) as GameObject;				
-			GameObject stageMenu = GameObject.FindGameObjectWithTag("StageMenu");
+			GameObject stageMenu = GameObject.FindGameObjectWithTag("LevelMenu");
 			menuObj.transform.parent = stageMenu.transform.parent;
 			menuObj.transform.localPosition = new Vector3(0f, 1500f, 30f);
 			menuObj.transform.localScale = Vector3.one;

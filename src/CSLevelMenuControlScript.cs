@@ -133,6 +133,7 @@ public class CSLevelMenuControlScript : MonoBehaviour {
 		// Skipped by the early returns above, so the table highlight then stays on the old level.
 		m_LevelTableGroup.ChangeLevelTable(level);
 	}
+	public void ChangeLevel(CSGlobalDefineScript.SCENE_TYPE scenetype) { ChangeLevel(scenetype, m_CurrentLevel); }
 	
 	/// <summary>
 	/// Coin-priced levels are charged only when the player can afford them. Other buy types unlock

@@ -28,9 +28,9 @@ public class CSLevelTableScript : MonoBehaviour {
 	public void Initial (CSGlobalDefineScript.SCENE_TYPE type, int level) {
 		if (type == CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL) {
 			// Depends on the order of the tutorial step enum. Level 0 appears from
-			// SELECT_TUTORIALSCENE on and level 1 from SELECT_TUTORIALSCENELV2; any other button
+			// SELECT_TUTORIAL_SCENELV1 on and level 1 from SELECT_TUTORIALSCENELV2; any other button
 			// is hidden.
-			if (level == 0 && CSSaveDataScript.m_TutorialStep >= CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIALSCENE) {
+			if (level == 0 && CSSaveDataScript.m_TutorialStep >= CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIAL_SCENELV1) {
 				m_MyButton.isEnabled = true;
 				m_Lock.SetActiveRecursively(false);
 				m_New.SetActiveRecursively(false);

@@ -707,8 +707,27 @@ public class CSSaveDataScript : MonoBehaviour {
 
 	}
 
+	/// <summary>
+	/// Records the last run (the m_Gameplay values) for a level (1-based, as m_SceneLevel) by the
+	/// rules of the login merge above, then saves the scenes. unlock: the run reached the finish, so
+	/// the level counts as finished (m_IsFinishFirst), which opens the levels that wait on it.
+	/// </summary>
 	public static void SceneSave(CSGlobalDefineScript.SCENE_TYPE type, bool unlock, int level) {
-
+		CSSaveDataScript.CSThemeSceneSaveData themeData = m_ThemeSceneSaveData[(int)type];
+		int levelIndex = level - 1;
+		if (unlock) {
+			themeData.m_IsFinishFirst[levelIndex] = true;
+		}
+		if (themeData.m_BestTime[levelIndex] <= 0.0f || themeData.m_BestTime[levelIndex] > m_GameplayTime) {
+			themeData.m_BestTime[levelIndex] = m_GameplayTime;
+		}
+		themeData.m_BestCombo[levelIndex] = Math.Max(themeData.m_BestCombo[levelIndex], m_GameplayMaxCombo);
+		themeData.m_BestScore[levelIndex] = Math.Max(themeData.m_BestScore[levelIndex], m_GameplayScore);
+		themeData.m_BestCoin[levelIndex] = Math.Max(themeData.m_BestCoin[levelIndex], m_GameplayReward);
+		if (themeData.m_BestRank[levelIndex] > m_GameplayRank) {
+			themeData.m_BestRank[levelIndex] = m_GameplayRank;
+		}
+		SaveScene();
 	}
 
 	public static bool IsSceneUnlock(CSGlobalDefineScript.SCENE_TYPE type) {

@@ -66,7 +66,7 @@ public class CSTutorialStepScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// With dochage false this only hides everything. Several steps share one panel, e.g. BEGIN and
+	/// With dochage false this only hides everything. Several steps share one panel, e.g. PRESS_PLAY_FIRST and
 	/// PRESS_PLAY_SECOND both show m_PlayGamePanel. A step with no branch below leaves all panels
 	/// hidden.
 	/// </summary>
@@ -75,7 +75,7 @@ public class CSTutorialStepScript : MonoBehaviour {
 		if(!dochage) return;
 		
 		UIPanel _panel = null;
-		if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.BEGIN || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND){			_panel = m_PlayGamePanel;}
+		if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND){			_panel = m_PlayGamePanel;}
 		else if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIAL_THEME
 			   || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIAL_THEME2){			_panel = m_SelectTutorialThemePanel;}
 		else if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.VIEW_REFEREE){			_panel = m_ViewRefereePanel;}

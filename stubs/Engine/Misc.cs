@@ -42,7 +42,9 @@ namespace UnityEngine
 		/// <summary>Set by Quit().</summary>
 		public static bool HasQuit { get; internal set; }
 		/// <summary>English unless a test or the host sets it.</summary>
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		/// <summary>The device's language: the user's culture (LANG), English where it has no member here.</summary>
+		public static SystemLanguage systemLanguage { get; set; } = Enum.TryParse(
+			System.Globalization.CultureInfo.CurrentUICulture.Parent.EnglishName.Split(' ')[0], out SystemLanguage l) ? l : SystemLanguage.English;
 		public static bool isEditor { get { return false; } }
 
 		public static void Quit() { HasQuit = true; }

@@ -19,12 +19,14 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
 		static string s_Folder;
 
-		/// <summary>The folder of data files (src/Resources). The host sets it; by default it is found by walking up
-		/// from the program's folder and from the current folder.</summary>
+		/// <summary>The folder of data files (src/Resources). The host sets it; by default it is the program's
+		/// Resources folder (copied beside it by the build), else found by walking up from there and the current folder.</summary>
 		public static string Folder
 		{
 			get
 			{
+				if (s_Folder == null && Directory.Exists(Path.Combine(AppContext.BaseDirectory, "Resources")))
+					s_Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 				if (s_Folder == null)
 					foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
 						for (DirectoryInfo d = new DirectoryInfo(start); d != null && s_Folder == null; d = d.Parent)

@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StoreIAPTests
+{
+	const string Coin1 = "com.childhood.slidingangel.coin_1";
+	const string GameCoin5 = "com.childhood.slidingangel.gcoin_5";
+
+	/// <summary>Runs the action with standard output captured, and returns what it printed.</summary>
+	static string Printed(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter captured = new StringWriter();
+		Console.SetOut(captured);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return captured.ToString();
+	}
+
+	[Fact]
+	public void CoinPackPriceComesFromTheStoreAndAPaidPackGrantsSavesAndLogsItsCoins()
+	{
+		GoogleIAB.SetPrice(Coin1, "US$0.99");
+		try
+		{
+			Shell.Boot("--prefs", Path.GetTempFileName());
+			Shell.Run("wait 0.1");
+		}
+		finally { GoogleIAB.SetPrice(Coin1, null); }
+		Assert.Equal("US$0.99", CSIAP.GetProductPrice(IAP_PRODUCT.CHILDHOOD_COIN_1));
+		Assert.Equal("NT$150", CSIAP.GetProductPrice(IAP_PRODUCT.GAME_COIN_5));
+
+		int coins = CSSaveDataScript.m_TotalCoins;
+		GoogleIAB.LetNextPurchaseSucceed();
+		CSIAP.PurchaseProduct(IAP_PRODUCT.GAME_COIN_5);
+		Assert.Equal(coins + 27500, CSSaveDataScript.m_TotalCoins);
+		Assert.Contains("Game Coin\tint\t" + (coins + 27500), Shell.Run("prefs"));
+		Assert.EndsWith(" Coins=" + (coins + 27500) + " Product=" + GameCoin5, Analytics.Logged[Analytics.Logged.Count - 1]);
+	}
+
+	[Fact]
+	public void APurchaseThroughTheStoreEndsUnpaidAndGrantsNothing()
+	{
+		Shell.Boot("--prefs", Path.GetTempFileName());
+		Shell.Run("wait 0.1");
+		int coins = CSSaveDataScript.m_TotalCoins, childhoodCoins = CSSaveDataScript.m_TotalChildhoodCoins;
+		int logged = Analytics.Logged.Count;
+		string prefs = Shell.Run("prefs");
+		string printed = Printed(() => CSIAP.PurchaseProduct(IAP_PRODUCT.GAME_COIN_50));
+		Assert.Contains("billing: purchase com.childhood.slidingangel.gcoin_50 cancelled", printed);
+		Assert.Equal(coins, CSSaveDataScript.m_TotalCoins);
+		Assert.Equal(childhoodCoins, CSSaveDataScript.m_TotalChildhoodCoins);
+		Assert.Equal(prefs, Shell.Run("prefs"));
+		Assert.Equal(logged, Analytics.Logged.Count);
+	}
+
+	[Fact]
+	public void StoreTestScreenListsProductsCancelsPurchasesRestoresNothingAndQuitsOnEscape()
+	{
+		Shell.Boot("--scene", "hami", "--prefs", Path.GetTempFileName());
+		Shell.Run("wait 0.1");
+		string buttons = Shell.Run("gui Query Inventory");
+		Assert.Equal("buttons: Query Inventory | coin_1    (" + Coin1 + ") | coin_5    (com.childhood.slidingangel.coin_5) | "
+			+ "coin_10    (com.childhood.slidingangel.coin_10) | coin_25    (com.childhood.slidingangel.coin_25) | "
+			+ "coin_50    (com.childhood.slidingangel.coin_50) | Resotre Products\n", buttons);
+
+		string bought = Printed(() => Shell.Run("gui coin_1    (" + Coin1 + ")"));
+		Assert.Equal("message box: Purchase Canceled\n  [Okay]\n", bought);
+		string restored = Printed(() => Shell.Run("gui Resotre Products"));
+		Assert.Equal("message box: Restore Finished\n  [Okay]\n", restored);
+
+		Shell.Run("key Escape");
+		Assert.True(Application.HasQuit);
+	}
+
+	[Fact]
+	public void TheEventsTheMenusLogReachTheAnalyticsWithTheirValues()
+	{
+		int from = Analytics.Logged.Count;
+		CSFlurryEventHandler.Instance.Chara_Buy(2);
+		CSFlurryEventHandler.Instance.SwimSuit_Rent(1);
+		CSFlurryEventHandler.Instance.SwimSuit_Buy(3);
+		CSFlurryEventHandler.Instance.SwimSuit_Used(3, true);
+		CSFlurryEventHandler.Instance.SwimRing_Rent(0);
+		CSFlurryEventHandler.Instance.SwimRing_Buy(4);
+		CSFlurryEventHandler.Instance.SwimRing_Used(4);
+		CSFlurryEventHandler.Instance.Tutorial01_Start();
+		CSFlurryEventHandler.Instance.Tutorial02_Start();
+		CSFlurryEventHandler.Instance.Tutorial02_End();
+		CSFlurryEventHandler.Instance.Castle_Buy(5, 1000, Coin1);
+		Assert.Equal(new[] {
+			"Chara_Buy Angel=2", "SwimSuit_Rent SwimSuit=1", "SwimSuit_Buy SwimSuit=3", "SwimSuit_Used SwimSuit=3 Preferred=True",
+			"SwimRing_Rent SwimRing=0", "SwimRing_Buy SwimRing=4", "SwimRing_Used SwimRing=4",
+			"Tutorial01_Start", "Tutorial02_Start", "Tutorial02_End", "Castle_Buy Level=5 Coins=1000 Product=" + Coin1 },
+			Analytics.Logged.GetRange(from, Analytics.Logged.Count - from));
+	}
+}
