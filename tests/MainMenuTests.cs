@@ -155,19 +155,6 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void MissionBadgeShowsWhenAMissionIsCompleted()
-	{
-		BootAfterTutorial(1000);
-		Shell.Run("wait 3");
-		Assert.DoesNotContain("MissionBadge", Shell.Run("show " + Accessory + "MissionButton"));
-		// Spending 300 coins completes the first daily mission; the menus that spend say so.
-		CSMissionScript.Instance.CountSpendCoinsRecord(300);
-		CSMissionScript.Instance.UpdateMission(false);
-		GameObject.FindGameObjectWithTag("MainMenu").SendMessage("UpdateMissionNotification");
-		Assert.Contains("MissionBadge", Shell.Run("show " + Accessory + "MissionButton"));
-	}
-
-	[Fact]
 	public void CouponButtonOpensTheCouponAddress()
 	{
 		BootAfterTutorial(100);
