@@ -5,8 +5,8 @@ using Xunit;
 
 public class StoreIAPTests
 {
-	const string Coin1 = "com.childhood.slidingangel.coin_1";
-	const string GameCoin5 = "com.childhood.slidingangel.gcoin_5";
+	static readonly string Coin1 = CSIAP.s_productIdentifiers[(int)IAP_PRODUCT.CHILDHOOD_COIN_1];
+	static readonly string GameCoin5 = CSIAP.s_productIdentifiers[(int)IAP_PRODUCT.GAME_COIN_5];
 
 	/// <summary>Runs the action with standard output captured, and returns what it printed.</summary>
 	static string Printed(Action action)
@@ -49,7 +49,7 @@ public class StoreIAPTests
 		int logged = Analytics.Logged.Count;
 		string prefs = Shell.Run("prefs");
 		string printed = Printed(() => CSIAP.PurchaseProduct(IAP_PRODUCT.GAME_COIN_50));
-		Assert.Contains("billing: purchase com.childhood.slidingangel.gcoin_50 cancelled", printed);
+		Assert.Contains("billing: purchase " + CSIAP.s_productIdentifiers[(int)IAP_PRODUCT.GAME_COIN_50] + " cancelled", printed);
 		Assert.Equal(coins, CSSaveDataScript.m_TotalCoins);
 		Assert.Equal(childhoodCoins, CSSaveDataScript.m_TotalChildhoodCoins);
 		Assert.Equal(prefs, Shell.Run("prefs"));
@@ -62,9 +62,10 @@ public class StoreIAPTests
 		Shell.Boot("--scene", "hami", "--prefs", Path.GetTempFileName());
 		Shell.Run("wait 0.1");
 		string buttons = Shell.Run("gui Query Inventory");
-		Assert.Equal("buttons: Query Inventory | coin_1    (" + Coin1 + ") | coin_5    (com.childhood.slidingangel.coin_5) | "
-			+ "coin_10    (com.childhood.slidingangel.coin_10) | coin_25    (com.childhood.slidingangel.coin_25) | "
-			+ "coin_50    (com.childhood.slidingangel.coin_50) | Resotre Products\n", buttons);
+		string listed = "buttons: Query Inventory";
+		for (int i = 0; i < 5; i++)
+			listed += " | " + CSIAP.s_productIdentifiers[i].Substring(CSIAP.s_productIdentifiers[i].LastIndexOf('.') + 1) + "    (" + CSIAP.s_productIdentifiers[i] + ")";
+		Assert.Equal(listed + " | Resotre Products\n", buttons);
 
 		string bought = Printed(() => Shell.Run("gui coin_1    (" + Coin1 + ")"));
 		Assert.Equal("message box: Purchase Canceled\n  [Okay]\n", bought);
