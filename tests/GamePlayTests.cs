@@ -60,22 +60,12 @@ public class GamePlayTests : System.IDisposable
 	/// </summary>
 	static void PlayFromTheMenus()
 	{
-		string prefs = Path.GetTempFileName();
-		PlayerPrefs.FilePath = prefs;
-		PlayerPrefs.SetInt("Tutorial", 1);
-		PlayerPrefs.SetString("LoginRewardDate", System.DateTime.Now.Ticks.ToString());
-		Shell.Boot("--prefs", prefs);
-		Shell.Run("wait 1");
-		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
-		Shell.Run("wait 3");
-		Shell.Run("click " + Anchor + "MainMenu(Clone)/Menu/PlayButton");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Anchor + "ThemeList(Clone)/Theme");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Anchor + "LevelMenu(Clone)/LevelTable/Level1");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Anchor + "LevelMenu(Clone)/GoButton");
-		Shell.Run("wait 1");
+		TestGame.BootToMainMenu(() =>
+		{
+			TestGame.RewardTaken();
+			PlayerPrefs.SetInt("Tutorial", 1);
+		});
+		TestGame.ToCharacterSelect();
 		Shell.Run("click " + Anchor + "CharacterSelectMenu(Clone)/PlayButton");
 	}
 

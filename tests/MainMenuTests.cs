@@ -23,19 +23,16 @@ public class MainMenuTests
 	/// </summary>
 	static string Boot(params (string key, object value)[] saved)
 	{
-		string prefs = Path.GetTempFileName();
-		PlayerPrefs.FilePath = prefs;
-		foreach ((string key, object value) in saved)
+		return TestGame.BootToMainMenu(() =>
 		{
-			if (value is string)
-				PlayerPrefs.SetString(key, (string)value);
-			else
-				PlayerPrefs.SetInt(key, (int)value);
-		}
-		Shell.Boot("--prefs", prefs);
-		Shell.Run("wait 1");
-		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
-		return prefs;
+			foreach ((string key, object value) in saved)
+			{
+				if (value is string)
+					PlayerPrefs.SetString(key, (string)value);
+				else
+					PlayerPrefs.SetInt(key, (int)value);
+			}
+		});
 	}
 
 	/// <summary>A saved game past the tutorial, with these coins; the login reward taken today unless given.</summary>
@@ -57,16 +54,6 @@ public class MainMenuTests
 	static Vector3 Position(string path)
 	{
 		return Shell.Find(path).transform.localPosition;
-	}
-
-	static string Captured(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
 	}
 
 	[Fact]
@@ -96,10 +83,10 @@ public class MainMenuTests
 			Shell.Run("wait 0.9");
 			Assert.True(Shell.Find(Menu + "Angel3").GetComponent<UISprite>().color.a > 0.5f);
 			Assert.True(Shell.Find(Menu + "Angel1").GetComponent<UISprite>().color.a < 0.1f);
-			string web = Captured(() => Shell.Run("wait 0.6"));
+			string web = TestGame.Printed(() => Shell.Run("wait 0.6"));
 			Assert.Equal(Color.white, Shell.Find(Menu + "Angel1").GetComponent<UISprite>().color);
 			Assert.True(Position(Menu + "PlayButton").x > 700f);
-			web += Captured(() => Shell.Run("wait 1.5"));
+			web += TestGame.Printed(() => Shell.Run("wait 1.5"));
 			Assert.Equal(new Vector3(250f, 150f, 0f), Position(Menu + "PlayButton"));
 			Assert.Equal(new Vector3(250f, -50f, 0f), Position(Menu + "CollectButton"));
 			Assert.Equal(new Vector3(-420f, 270f, 0f), Position(Accessory + "BackButton"));
@@ -135,10 +122,10 @@ public class MainMenuTests
 		typeof(CSMainMenuControlScript).GetField("m_didShowBullentin", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		BootAfterTutorial(100);
 		CSSaveDataScript.m_AnnounceUrl = "http://news.example/1";
-		Assert.Contains("web view: http://news.example/1", Captured(() => Shell.Run("wait 3")));
+		Assert.Contains("web view: http://news.example/1", TestGame.Printed(() => Shell.Run("wait 3")));
 		// A new main menu in the same run does not show it again.
 		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
-		Assert.DoesNotContain("web view", Captured(() => Shell.Run("wait 3")));
+		Assert.DoesNotContain("web view", TestGame.Printed(() => Shell.Run("wait 3")));
 	}
 
 	[Fact]
@@ -161,7 +148,7 @@ public class MainMenuTests
 		Shell.Run("wait 3");
 		Assert.Contains("CouponButton sprite=CouponButton button=on", Shell.Run("show " + Menu + "CouponButton"));
 		CSSaveDataScript.m_CouponUrl = "http://coupon.example/?id=dev";
-		Assert.Contains("web view: http://coupon.example/?id=dev", Captured(() => Shell.Run("click " + Menu + "CouponButton")));
+		Assert.Contains("web view: http://coupon.example/?id=dev", TestGame.Printed(() => Shell.Run("click " + Menu + "CouponButton")));
 	}
 
 	[Fact]
@@ -191,15 +178,7 @@ public class MainMenuTests
 	public void LeavingForGamePlayKeepsTheMenuAwayUntilItIsShownAgain()
 	{
 		BootAfterTutorial(100);
-		Shell.Run("wait 3");
-		Shell.Run("click " + Menu + "PlayButton");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Anchor + "ThemeList(Clone)/Theme");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Anchor + "LevelMenu(Clone)/LevelTable/Level1");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Anchor + "LevelMenu(Clone)/GoButton");
-		Shell.Run("wait 1");
+		TestGame.ToCharacterSelect();
 		Shell.Run("click " + Anchor + "CharacterSelectMenu(Clone)/PlayButton");
 		Shell.Run("wait 3");
 		Assert.True(CSCallSubPanelScript.m_IsGoToGamePlay);

@@ -45,17 +45,15 @@ public class MenuTests : IDisposable
 	static string Boot(int coins, bool tutorialOver, params (string key, int value)[] saved)
 	{
 		ResetStatics();
-		string prefs = Path.GetTempFileName();
-		PlayerPrefs.FilePath = prefs;
-		PlayerPrefs.SetInt("Tutorial", tutorialOver ? 1 : 0);
-		PlayerPrefs.SetInt("Game Coin", coins);
-		PlayerPrefs.SetInt("Childhood Coin", 10);
-		PlayerPrefs.SetString("LoginRewardDate", DateTime.Now.Ticks.ToString());
-		foreach ((string key, int value) in saved)
-			PlayerPrefs.SetInt(key, value);
-		Shell.Boot("--prefs", prefs);
-		Shell.Run("wait 1");
-		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
+		string prefs = TestGame.BootToMainMenu(() =>
+		{
+			TestGame.RewardTaken();
+			PlayerPrefs.SetInt("Tutorial", tutorialOver ? 1 : 0);
+			PlayerPrefs.SetInt("Game Coin", coins);
+			PlayerPrefs.SetInt("Childhood Coin", 10);
+			foreach ((string key, int value) in saved)
+				PlayerPrefs.SetInt(key, value);
+		});
 		Shell.Run("wait 3");
 		return prefs;
 	}

@@ -23,15 +23,13 @@ public class MissionTests
 	/// </summary>
 	static string Boot(int coins, params (string key, int value)[] saved)
 	{
-		string prefs = Path.GetTempFileName();
-		PlayerPrefs.FilePath = prefs;
-		PlayerPrefs.SetInt("Game Coin", coins);
-		PlayerPrefs.SetString("LoginRewardDate", DateTime.Now.Ticks.ToString());
-		foreach ((string key, int value) in saved)
-			PlayerPrefs.SetInt(key, value);
-		Shell.Boot("--prefs", prefs);
-		Shell.Run("wait 1");
-		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
+		string prefs = TestGame.BootToMainMenu(() =>
+		{
+			TestGame.RewardTaken();
+			PlayerPrefs.SetInt("Game Coin", coins);
+			foreach ((string key, int value) in saved)
+				PlayerPrefs.SetInt(key, value);
+		});
 		Shell.Run("wait 3");
 		return prefs;
 	}

@@ -8,17 +8,6 @@ public class StoreIAPTests
 	static readonly string Coin1 = CSIAP.s_productIdentifiers[(int)IAP_PRODUCT.CHILDHOOD_COIN_1];
 	static readonly string GameCoin5 = CSIAP.s_productIdentifiers[(int)IAP_PRODUCT.GAME_COIN_5];
 
-	/// <summary>Runs the action with standard output captured, and returns what it printed.</summary>
-	static string Printed(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter captured = new StringWriter();
-		Console.SetOut(captured);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return captured.ToString();
-	}
-
 	[Fact]
 	public void CoinPackPriceComesFromTheStoreAndAPaidPackGrantsSavesAndLogsItsCoins()
 	{
@@ -48,7 +37,7 @@ public class StoreIAPTests
 		int coins = CSSaveDataScript.m_TotalCoins, childhoodCoins = CSSaveDataScript.m_TotalChildhoodCoins;
 		int logged = Analytics.Logged.Count;
 		string prefs = Shell.Run("prefs");
-		string printed = Printed(() => CSIAP.PurchaseProduct(IAP_PRODUCT.GAME_COIN_50));
+		string printed = TestGame.Printed(() => CSIAP.PurchaseProduct(IAP_PRODUCT.GAME_COIN_50));
 		Assert.Contains("billing: purchase " + CSIAP.s_productIdentifiers[(int)IAP_PRODUCT.GAME_COIN_50] + " cancelled", printed);
 		Assert.Equal(coins, CSSaveDataScript.m_TotalCoins);
 		Assert.Equal(childhoodCoins, CSSaveDataScript.m_TotalChildhoodCoins);
@@ -67,9 +56,9 @@ public class StoreIAPTests
 			listed += " | " + CSIAP.s_productIdentifiers[i].Substring(CSIAP.s_productIdentifiers[i].LastIndexOf('.') + 1) + "    (" + CSIAP.s_productIdentifiers[i] + ")";
 		Assert.Equal(listed + " | Resotre Products\n", buttons);
 
-		string bought = Printed(() => Shell.Run("gui coin_1    (" + Coin1 + ")"));
+		string bought = TestGame.Printed(() => Shell.Run("gui coin_1    (" + Coin1 + ")"));
 		Assert.Equal("message box: Purchase Canceled\n  [Okay]\n", bought);
-		string restored = Printed(() => Shell.Run("gui Resotre Products"));
+		string restored = TestGame.Printed(() => Shell.Run("gui Resotre Products"));
 		Assert.Equal("message box: Restore Finished\n  [Okay]\n", restored);
 
 		Shell.Run("key Escape");

@@ -27,24 +27,14 @@ public class StoreTests
 		CSSelectScript.m_SelectSwimring.m_SwimringType = CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_01;
 		CSCharacterSelectMenuControlScript.m_CurrentButtonType = CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.ANGEL;
 
-		string prefs = Path.GetTempFileName();
-		PlayerPrefs.FilePath = prefs;
-		PlayerPrefs.SetInt("Tutorial", Array.Exists(saved, s => s.key == "TutorialStep") ? 0 : 1);
-		PlayerPrefs.SetString("LoginRewardDate", DateTime.Now.Ticks.ToString());
-		foreach ((string key, int value) in saved)
-			PlayerPrefs.SetInt(key, value);
-		Shell.Boot("--prefs", prefs);
-		Shell.Run("wait 1");
-		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
-		Shell.Run("wait 3");
-		Shell.Run("click " + Anchor + "MainMenu(Clone)/Menu/PlayButton");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Anchor + "ThemeList(Clone)/Theme");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Anchor + "LevelMenu(Clone)/LevelTable/Level1");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Anchor + "LevelMenu(Clone)/GoButton");
-		Shell.Run("wait 1");
+		string prefs = TestGame.BootToMainMenu(() =>
+		{
+			TestGame.RewardTaken();
+			PlayerPrefs.SetInt("Tutorial", Array.Exists(saved, s => s.key == "TutorialStep") ? 0 : 1);
+			foreach ((string key, int value) in saved)
+				PlayerPrefs.SetInt(key, value);
+		});
+		TestGame.ToCharacterSelect();
 		Assert.Equal("", Shell.Run("click " + Select + tab));
 		Shell.Run("wait 1.2");
 		return prefs;

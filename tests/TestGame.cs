@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Test helpers: a saved game booted to the main menu, and the way from there to the character select.
+/// </summary>
+public static class TestGame
+{
+	public const string Anchor = "UI Root/Anchor/";
+
+	/// <summary>
+	/// Boots on a new preferences file that save has written, then enters
+	/// the main menu module as the connect step does once the server answers: the tests run no server.
+	/// </summary>
+	public static string BootToMainMenu(Action save)
+	{
+		string prefs = Path.GetTempFileName();
+		PlayerPrefs.FilePath = prefs;
+		save();
+		Shell.Boot("--prefs", prefs);
+		Shell.Run("wait 1");
+		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
+		return prefs;
+	}
+
+	/// <summary>Main menu Play, the first theme, its level 1, then Go: the character select opens.</summary>
+	public static void ToCharacterSelect()
+	{
+		Shell.Run("wait 3");
+		Shell.Run("click " + Anchor + "MainMenu(Clone)/Menu/PlayButton");
+		Shell.Run("wait 1");
+		Shell.Run("click " + Anchor + "ThemeList(Clone)/Theme");
+		Shell.Run("wait 1");
+		Shell.Run("click " + Anchor + "LevelMenu(Clone)/LevelTable/Level1");
+		Shell.Run("wait 1");
+		Shell.Run("click " + Anchor + "LevelMenu(Clone)/GoButton");
+		Shell.Run("wait 1");
+	}
+
+	/// <summary>Saved today: the day's login reward is taken.</summary>
+	public static void RewardTaken()
+	{
+		PlayerPrefs.SetString("LoginRewardDate", DateTime.Now.Ticks.ToString());
+	}
+
+	/// <summary>Runs the action with standard output captured, and returns what it printed.</summary>
+	public static string Printed(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+}
