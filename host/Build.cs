@@ -44,6 +44,31 @@ public static class Build
 		return go;
 	}
 
+	/// <summary>A button placed at position under parent.</summary>
+	public static GameObject Button(string name, Transform parent, Vector3 position)
+	{
+		GameObject button = Button(name, parent);
+		button.transform.localPosition = position;
+		return button;
+	}
+
+	/// <summary>A sprite showing the sprite of its own name, placed at position under parent.</summary>
+	public static UISprite Sprite(string name, Transform parent, Vector3 position)
+	{
+		UISprite sprite = Go<UISprite>(name, parent);
+		sprite.spriteName = name;
+		sprite.transform.localPosition = position;
+		return sprite;
+	}
+
+	/// <summary>A label placed at position under parent.</summary>
+	public static UILabel Label(string name, Transform parent, Vector3 position)
+	{
+		UILabel label = Go<UILabel>(name, parent);
+		label.transform.localPosition = position;
+		return label;
+	}
+
 	/// <summary>
 	/// Gives each unset public widget, component, Transform or GameObject field of the script its own child
 	/// object named after the field, for widgets the script only needs to exist.

@@ -167,12 +167,7 @@ public class CSDataBaseScript : MonoBehaviour
 
 	public CSSceneData GetSceneData(CSGlobalDefineScript.SCENE_TYPE type)
 	{
-		foreach (CSSceneData data in m_SceneDataArray)
-		{
-			if (data.m_SceneType == type)
-				return data;
-		}
-		return null;
+		return Array.Find(m_SceneDataArray, data => data.m_SceneType == type);
 	}
 
 	public CSRefereeData GetRefereeData(CSGlobalDefineScript.REFEREE_TYPE type)
@@ -191,31 +186,16 @@ public class CSDataBaseScript : MonoBehaviour
 
 	public CSBikiniData GetBikiniData(CSGlobalDefineScript.BIKINI_TYPE type)
 	{
-		foreach (CSBikiniData data in m_BikiniDataArray)
-		{
-			if (data.m_BikiniType == type)
-				return data;
-		}
-		return null;
+		return Array.Find(m_BikiniDataArray, data => data.m_BikiniType == type);
 	}
 
 	public CSSwimringData GetSwimringData(CSGlobalDefineScript.SWIMRING_TYPE type)
 	{
-		foreach (CSSwimringData data in m_SwimringDataArray)
-		{
-			if (data.m_SwimringType == type)
-				return data;
-		}
-		return null;
+		return Array.Find(m_SwimringDataArray, data => data.m_SwimringType == type);
 	}
 
 	public CSItemStoreData GetItemStoreData(CSGlobalDefineScript.ITEMSTORE_TYPE type)
 	{
-		foreach (CSItemStoreData data in m_ItemStoreDataArray)
-		{
-			if (data.m_ItemType == type)
-				return data;
-		}
-		return null;
+		return Array.Find(m_ItemStoreDataArray, data => data.m_ItemType == type);
 	}
 }

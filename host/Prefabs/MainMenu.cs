@@ -1,5 +1,6 @@
 using System.Reflection;
 using UnityEngine;
+using static Build;
 
 /// <summary>
 /// The main menu and what it opens. The main menu prefab (Resources "UI/MainMenu", shown by the main
@@ -68,14 +69,6 @@ public static class MainMenu
 		label.transform.localPosition = position;
 		label.gameObject.AddComponent<CSGoldInfoScript>().m_CoinType = type;
 		return label.gameObject;
-	}
-
-	static UISprite Sprite(string name, Transform parent, Vector3 position)
-	{
-		UISprite sprite = global::Build.Go<UISprite>(name, parent);
-		sprite.spriteName = name;
-		sprite.transform.localPosition = position;
-		return sprite;
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Build;
 
 /// <summary>
 /// The theme list, the level menu and the character select menu, and the scene objects the
@@ -240,27 +241,5 @@ public static class Menus
 		CSCharacterBuyScript buy = script.m_BuyButton.AddComponent<CSCharacterBuyScript>();
 		buy.m_AngelType = type;
 		buy.m_BuyPrice = Label("Price", script.m_BuyButton.transform, Vector3.zero);
-	}
-
-	static GameObject Button(string name, Transform parent, Vector3 position)
-	{
-		GameObject button = global::Build.Button(name, parent);
-		button.transform.localPosition = position;
-		return button;
-	}
-
-	static UISprite Sprite(string name, Transform parent, Vector3 position)
-	{
-		UISprite sprite = global::Build.Go<UISprite>(name, parent);
-		sprite.spriteName = name;
-		sprite.transform.localPosition = position;
-		return sprite;
-	}
-
-	static UILabel Label(string name, Transform parent, Vector3 position)
-	{
-		UILabel label = global::Build.Go<UILabel>(name, parent);
-		label.transform.localPosition = position;
-		return label;
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Build;
 
 /// <summary>
 /// The swimsuit, swimring and item stores, built into the character select menu's panels
@@ -165,27 +166,5 @@ public static class Stores
 		UISprite coin = Sprite(name, button, new Vector3(-40f, 0f, 0f));
 		coin.spriteName = sprite;
 		return coin;
-	}
-
-	static GameObject Button(string name, Transform parent, Vector3 position)
-	{
-		GameObject button = global::Build.Button(name, parent);
-		button.transform.localPosition = position;
-		return button;
-	}
-
-	static UISprite Sprite(string name, Transform parent, Vector3 position)
-	{
-		UISprite sprite = global::Build.Go<UISprite>(name, parent);
-		sprite.spriteName = name;
-		sprite.transform.localPosition = position;
-		return sprite;
-	}
-
-	static UILabel Label(string name, Transform parent, Vector3 position)
-	{
-		UILabel label = global::Build.Go<UILabel>(name, parent);
-		label.transform.localPosition = position;
-		return label;
 	}
 }
