@@ -65,6 +65,7 @@ public class GamePlayTests : System.IDisposable
 			TestGame.RewardTaken();
 			PlayerPrefs.SetInt("Tutorial", 1);
 		});
+		Shell.Run("wait 3");
 		TestGame.ToCharacterSelect();
 		Shell.Run("click " + Anchor + "CharacterSelectMenu(Clone)/PlayButton");
 	}

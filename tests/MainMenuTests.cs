@@ -178,6 +178,7 @@ public class MainMenuTests
 	public void LeavingForGamePlayKeepsTheMenuAwayUntilItIsShownAgain()
 	{
 		BootAfterTutorial(100);
+		Shell.Run("wait 3");
 		TestGame.ToCharacterSelect();
 		Shell.Run("click " + Anchor + "CharacterSelectMenu(Clone)/PlayButton");
 		Shell.Run("wait 3");

@@ -284,11 +284,7 @@ public class MenuTests : IDisposable
 	public void AngelBoughtWithChildhoodCoinsIsRefusedWithoutEnough()
 	{
 		Boot(5000, true);
-		OpenLevelMenu("Theme");
-		Shell.Run("click " + Levels + "LevelTable/Level1");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Levels + "GoButton");
-		Shell.Run("wait 1");
+		TestGame.ToCharacterSelect();
 		Shell.Run("click " + Select + "AngelPanel/Angel3");
 		Shell.Run("wait 0.1");
 		Assert.Contains("Price label=\"30\"", Shell.Run("show " + Select + "AngelPanel/Angel3/BuyButton"));
@@ -302,11 +298,7 @@ public class MenuTests : IDisposable
 	public void PlayLeavesTheMenusForGamePlay()
 	{
 		Boot(5000, true);
-		OpenLevelMenu("Theme");
-		Shell.Run("click " + Levels + "LevelTable/Level1");
-		Shell.Run("wait 1");
-		Shell.Run("click " + Levels + "GoButton");
-		Shell.Run("wait 1");
+		TestGame.ToCharacterSelect();
 		Shell.Run("click " + Select + "PlayButton");
 		Shell.Run("wait 3");
 		Assert.Equal("GAMEPLAY_MODULE", CSModuleSystemInterface.Instance.CurrentModule().name);

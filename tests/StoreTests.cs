@@ -34,6 +34,7 @@ public class StoreTests
 			foreach ((string key, int value) in saved)
 				PlayerPrefs.SetInt(key, value);
 		});
+		Shell.Run("wait 3");
 		TestGame.ToCharacterSelect();
 		Assert.Equal("", Shell.Run("click " + Select + tab));
 		Shell.Run("wait 1.2");

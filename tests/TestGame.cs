@@ -24,10 +24,9 @@ public static class TestGame
 		return prefs;
 	}
 
-	/// <summary>Main menu Play, the first theme, its level 1, then Go: the character select opens.</summary>
+	/// <summary>From the main menu once its intro is over: Play, the first theme, its level 1, then Go.</summary>
 	public static void ToCharacterSelect()
 	{
-		Shell.Run("wait 3");
 		Shell.Run("click " + Anchor + "MainMenu(Clone)/Menu/PlayButton");
 		Shell.Run("wait 1");
 		Shell.Run("click " + Anchor + "ThemeList(Clone)/Theme");
