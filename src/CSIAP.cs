@@ -65,7 +65,7 @@ public class CSIAP : MonoBehaviour
     {
         for (int i = 0; i < 10; ++i)
         {
-            s_identifierToType[s_productIdentifiers[i]] = (IAP_PRODUCT)(i);
+            s_identifierToType.Add(s_productIdentifiers[i], (IAP_PRODUCT)(i));
         }
 
         gameObject.AddComponent<CSIAP_GoogleIAB>();

@@ -13,11 +13,6 @@ public class CSSceneManagerScript : MonoBehaviour
 
 	protected GameObject m_Scene;
 
-	public GameObject Scene
-	{
-		get { return m_Scene; }
-	}
-
 	/// <summary>
 	/// Replaces the stage in the scene, if any, with this one.
 	/// </summary>

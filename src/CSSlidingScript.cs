@@ -26,11 +26,6 @@ public class CSSlidingScript : MonoBehaviour
 	protected int m_Lane = 0;
 	protected float m_Distance = 0.0f;
 
-	public bool IsSliding
-	{
-		get { return m_IsSliding; }
-	}
-
 	public bool IsFailed
 	{
 		get { return m_IsFailed; }

@@ -6,19 +6,7 @@ public class FoundationTests
 {
 	static void Boot()
 	{
-		Shell.Boot("--prefs", Path.GetTempFileName());
-	}
-
-	[Fact]
-	public void StartBuildsSceneAndShowsIt()
-	{
-		Boot();
-		Shell.Run("wait 0.1");
-		string shown = Shell.Run("show");
-		Assert.Contains("UI Root", shown);
-		Assert.Contains("  Anchor", shown);
-		Assert.Contains("Mask sprite=Mask button=on", shown);
-		Assert.StartsWith("unknown command", Shell.Run("jump"));
+		TestGame.Boot("--prefs", Path.GetTempFileName());
 	}
 
 	[Fact]

@@ -22,7 +22,7 @@ public class GamePlayTests : System.IDisposable
 	/// <summary>A fresh scene on the tutorial level 1 with the first angel, its swimsuit and ring, and the first referee.</summary>
 	static void Boot(CSSaveDataScript.TUTORIALSTEP_TYPE step)
 	{
-		Shell.Boot("--prefs", Path.GetTempFileName());
+		TestGame.Boot("--prefs", Path.GetTempFileName());
 		Shell.Run("wait 0.5");
 		CSSaveDataScript.m_TutorialStep = step;
 		CSSelectScript.m_SelectScene.m_SceneType = CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL;
@@ -134,12 +134,21 @@ public class GamePlayTests : System.IDisposable
 		GameObject jellyfish = Shell.Find("Stage(Clone)/JELLYFISH");
 		Shell.Run("wait 0.7");
 		Assert.True(buff.IsBuffExist(CSBuffScript.BUFF_TYPE.BUBBLE));
+		Assert.True(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.ICE));
+		Assert.False(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.GOLD));
 		Assert.False(buff.IsBuffExist(CSBuffScript.BUFF_TYPE.JELLYFISH));
 		Assert.Equal(hits, CSMissionScript.Instance.m_hitObstacleCount);
 		Assert.Equal(5, CSSaveDataScript.m_GameplayCombo);
 		Assert.NotNull(jellyfish.GetComponent<Rigidbody>());
 		Shell.Run("wait 0.6");
 		Assert.True(jellyfish == null);
+		Shell.Run("wait 4");
+		Assert.False(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.OCTOPUS));
+
+		// The rocket makes them harmless too, and doubles the speed.
+		buff.AddBuff(CSBuffScript.BUFF_TYPE.ROCKET, false);
+		Assert.True(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.TORTOISE));
+		Assert.Equal(2f, buff.GetSpeedScale());
 	}
 
 	[Fact]
@@ -321,24 +330,5 @@ public class GamePlayTests : System.IDisposable
 		CSSaveDataScript.m_GameplayScore = score;
 		CSSaveDataScript.m_GameplayReward = reward;
 		CSSaveDataScript.m_GameplayRank = rank;
-	}
-
-	[Fact]
-	public void TheBubbleAndTheRocketMakeBadItemsHarmlessWhileTheyRun()
-	{
-		Boot(CSSaveDataScript.TUTORIALSTEP_TYPE.END);
-		CSBuffScript buff = Player().GetComponent<CSBuffScript>();
-		Assert.False(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.OCTOPUS));
-
-		buff.AddBuff(CSBuffScript.BUFF_TYPE.BUBBLE, false);
-		Assert.True(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.OCTOPUS));
-		Assert.True(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.ICE));
-		Assert.False(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.GOLD));
-		Shell.Run("wait 5.1");
-		Assert.False(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.OCTOPUS));
-
-		buff.AddBuff(CSBuffScript.BUFF_TYPE.ROCKET, false);
-		Assert.True(buff.CheckObstacleInvalid(CSObstacleScript.OBSTACLE_TYPE.TORTOISE));
-		Assert.Equal(2f, buff.GetSpeedScale());
 	}
 }

@@ -66,7 +66,7 @@ public class MainMenuTests
 			// The announcement is shown once per run: forget an earlier test's showing.
 			typeof(CSMainMenuControlScript).GetField("m_didShowBullentin", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 			CSSaveDataScript.m_AnnounceUrl = string.Empty;
-			Shell.Boot("--prefs", Path.GetTempFileName());
+			TestGame.Boot("--prefs", Path.GetTempFileName());
 			// Logo, fade, the connect panel, then the main menu with the server's announcement.
 			for (DateTime end = DateTime.Now.AddSeconds(10); Shell.Find(Menu + "Angel1") == null; Thread.Sleep(5))
 			{
@@ -186,6 +186,8 @@ public class MainMenuTests
 		Assert.Equal("GAMEPLAY_MODULE", CSModuleSystemInterface.Instance.CurrentModule().name);
 		Assert.Null(Shell.Find(Anchor + "MainMenu(Clone)"));
 		Assert.Null(Shell.Find(Anchor + "ThemeList(Clone)"));
+		Assert.Null(Shell.Find(Anchor + "LevelMenu(Clone)"));
+		Assert.Null(Shell.Find(Anchor + "CharacterSelectMenu(Clone)"));
 
 		// Back in the main menu, the game is in the menus again.
 		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
@@ -223,7 +225,7 @@ public class MainMenuTests
 		Assert.Null(Shell.Find(Anchor + "LoginRewardPanel(Clone)"));
 
 		// Taken today: the next start offers nothing.
-		Shell.Boot("--prefs", prefs);
+		TestGame.Boot("--prefs", prefs);
 		Shell.Run("wait 1");
 		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
 		Shell.Run("wait 4");
@@ -328,6 +330,10 @@ public class MainMenuTests
 		Click(Anchor + "TaskPanel(Clone)/List/Row(Clone)/RewardButton");
 		AssertHint("MissionClosePanel");
 		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.TASK_COLSE, CSSaveDataScript.m_TutorialStep);
+		// The claim gives the tutorial mission's swimsuit, and the mission is gone.
+		Assert.Equal(-1, CSSaveDataScript.m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_04].m_Count);
+		Assert.False(CSMissionScript.Instance.HasTutorialMission());
+		Assert.Contains("Icon sprite=UIBikini_04", Shell.Run("show " + Anchor + "Notification(Clone)"));
 	}
 
 	[Fact]

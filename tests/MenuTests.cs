@@ -123,8 +123,13 @@ public class MenuTests : IDisposable
 		Assert.Contains("BuyButton", Shell.Run("show " + Themes + "Theme(Clone)"));
 		Assert.Equal(1999, CSSaveDataScript.m_TotalCoins);
 		Assert.False(CSSaveDataScript.m_ThemeSceneSaveData[(int)TITANIC].m_IsBuy);
-		Assert.NotNull(Shell.Find(Anchor + "Notification(Clone)"));
 		Assert.DoesNotContain(Saved(TITANIC.ToString(), 1), File.ReadAllText(file));
+		// The player is told, and OK closes the notice.
+		Shell.Run("wait 1");
+		Assert.Contains("label=\"Not enough coins\"", Shell.Run("show " + Anchor + "Notification(Clone)"));
+		Shell.Run("click " + Anchor + "Notification(Clone)/Root/OKButton");
+		Shell.Run("wait 1");
+		Assert.Null(Shell.Find(Anchor + "Notification(Clone)"));
 	}
 
 	[Fact]
@@ -272,6 +277,7 @@ public class MenuTests : IDisposable
 		Assert.Contains(Saved("ANGEL_02", -1), prefs);
 		Assert.Contains(Saved("BIKINI_02", -1), prefs);
 		Assert.Equal(CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02, CSSelectScript.m_SelectAngel.m_AngelType);
+		Assert.Equal("Chara_Buy Angel=1", Analytics.Logged[Analytics.Logged.Count - 1]);
 
 		// The back button closes it, and the level menu comes back.
 		Shell.Run("click " + Back);
@@ -292,18 +298,5 @@ public class MenuTests : IDisposable
 		Assert.Equal(10, CSSaveDataScript.m_TotalChildhoodCoins);
 		Assert.Equal(5000, CSSaveDataScript.m_TotalCoins);
 		Assert.Equal(0, CSSaveDataScript.m_AngelSaveArray[2].m_Count);
-	}
-
-	[Fact]
-	public void PlayLeavesTheMenusForGamePlay()
-	{
-		Boot(5000, true);
-		TestGame.ToCharacterSelect();
-		Shell.Run("click " + Select + "PlayButton");
-		Shell.Run("wait 3");
-		Assert.Equal("GAMEPLAY_MODULE", CSModuleSystemInterface.Instance.CurrentModule().name);
-		Assert.Null(Shell.Find(Anchor + "CharacterSelectMenu(Clone)"));
-		Assert.Null(Shell.Find(Anchor + "LevelMenu(Clone)"));
-		Assert.Null(Shell.Find(Anchor + "ThemeList(Clone)"));
 	}
 }

@@ -91,7 +91,7 @@ public class MissionTests
 		CSMissionScript.Instance.UpdateMission(false);
 		Assert.True(CSMissionScript.Instance.GetDailyMissionInfo(1).m_completed);
 		Assert.False(CSMissionScript.Instance.GetDailyMissionInfo(2).m_completed);
-		Shell.Boot("--prefs", prefs);
+		TestGame.Boot("--prefs", prefs);
 		Assert.True(CSMissionScript.Instance.GetDailyMissionInfo(0).m_completed);
 		Assert.True(CSMissionScript.Instance.GetDailyMissionInfo(1).m_completed);
 	}
@@ -126,25 +126,6 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void ClaimAtTheTutorialStepGivesTheSwimsuitAndMovesTheTutorialOn()
-	{
-		Boot(300, ("TutorialStep", (int)CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_MISSION_BUTTON));
-		CSMissionScript.Instance.CountSpendCoinsRecord(200);
-		CSMissionScript.Instance.UpdateMission(false);
-		Shell.Run("click " + MissionButton);
-		Shell.Run("wait 1.5");
-		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.GET_MISSIONREWARD, CSSaveDataScript.m_TutorialStep);
-
-		Shell.Run("click " + FirstRow + "/RewardButton");
-		Assert.Equal(-1, CSSaveDataScript.m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_04].m_Count);
-		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.TASK_COLSE, CSSaveDataScript.m_TutorialStep);
-		Assert.False(CSMissionScript.Instance.HasTutorialMission());
-		Shell.Run("wait 1.5");
-		Assert.Contains("MissionClosePanel alpha=1.00", Shell.Run("show " + Anchor + "TutorialHints(Clone)"));
-		Assert.Contains("Icon sprite=UIBikini_04", Shell.Run("show " + Popup));
-	}
-
-	[Fact]
 	public void ClaimedMissionsAreNoLongerOfferedUntilTheirTimeComesAgain()
 	{
 		string prefs = Boot(1000, TutorialOver);
@@ -164,7 +145,7 @@ public class MissionTests
 		Assert.True(missions.IsChallengeMissionValid(0));
 
 		// Claims hold over a restart; daily ones only for their day.
-		Shell.Boot("--prefs", prefs);
+		TestGame.Boot("--prefs", prefs);
 		missions = CSMissionScript.Instance;
 		Assert.False(missions.IsChallengeMissionValid(3));
 		Assert.False(missions.IsDailyMissionValid(2));

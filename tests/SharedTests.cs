@@ -7,7 +7,7 @@ public class SharedTests
 	static void Boot(SystemLanguage language)
 	{
 		Application.systemLanguage = language;
-		Shell.Boot("--prefs", Path.GetTempFileName());
+		TestGame.Boot("--prefs", Path.GetTempFileName());
 	}
 
 	[Fact]
@@ -44,22 +44,26 @@ public class SharedTests
 	}
 
 	[Fact]
-	public void TooFewCoinsSpendNothingAndTellThePlayer()
+	public void DialogShowsItsTextAndPlacesOrHidesTheButtons()
 	{
-		Boot(SystemLanguage.English);
-		Shell.Run("wait 0.1");
-		CSSaveDataScript.m_TotalCoins = 30;
-		Assert.True(CSPanelControllerScript.CheckCoinEnoughToBuySomething(30));
-		Assert.Null(Shell.Find("UI Root/Anchor/Notification(Clone)"));
+		CSDialogSystemScript dialog = null;
+		Player.Load(() => Build.Fill(dialog = Build.Go<CSDialogSystemScript>("Dialog")));
+		dialog.ShowDialog("Title", "Text", CSDialogSystemScript.YESNOBUTTON.YES_BUTTON);
+		Assert.Equal("Title", dialog.m_DialogTitle.text);
+		Assert.Equal("Text", dialog.m_DialogInfo.text);
+		Assert.Equal(new Vector3(0f, -165f, 0f), dialog.m_YesButton.transform.localPosition);
+		Assert.False(dialog.m_NoButton.activeSelf);
 
-		Assert.False(CSPanelControllerScript.CheckCoinEnoughToBuySomething(31));
-		Assert.Equal(30, CSSaveDataScript.m_TotalCoins);
-		Shell.Run("wait 1");
-		Assert.Contains("label=\"Not enough coins\"", Shell.Run("show UI Root/Anchor/Notification(Clone)"));
-		Shell.Run("click UI Root/Anchor/Notification(Clone)/Root/OKButton");
-		Assert.Contains("played: BUTTON", Shell.Run("show"));
-		Shell.Run("wait 1");
-		Assert.Null(Shell.Find("UI Root/Anchor/Notification(Clone)"));
+		// The hidden button comes back for the next dialog.
+		dialog.ShowDialog("Title", "Text", CSDialogSystemScript.YESNOBUTTON.NO_BUTTON);
+		Assert.True(dialog.m_NoButton.activeSelf);
+		Assert.Equal(new Vector3(0f, -165f, 0f), dialog.m_NoButton.transform.localPosition);
+		Assert.False(dialog.m_YesButton.activeSelf);
+
+		dialog.ShowDialog("Title", "Text", CSDialogSystemScript.YESNOBUTTON.YESNO_BUTTON);
+		Assert.True(dialog.m_YesButton.activeSelf && dialog.m_NoButton.activeSelf);
+		Assert.Equal(new Vector3(-60f, -165f, 0f), dialog.m_YesButton.transform.localPosition);
+		Assert.Equal(new Vector3(60f, -165f, 0f), dialog.m_NoButton.transform.localPosition);
 	}
 
 	[Fact]

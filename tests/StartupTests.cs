@@ -16,7 +16,7 @@ public class StartupTests
 		prefs = prefs ?? Path.GetTempFileName();
 		CSSocketClient.s_Port = port;
 		SystemInfo.deviceUniqueIdentifier = device;
-		Shell.Boot("--prefs", prefs);
+		TestGame.Boot("--prefs", prefs);
 		return prefs;
 	}
 

@@ -14,7 +14,7 @@ public class StoreIAPTests
 		GoogleIAB.SetPrice(Coin1, "US$0.99");
 		try
 		{
-			Shell.Boot("--prefs", Path.GetTempFileName());
+			TestGame.Boot("--prefs", Path.GetTempFileName());
 			Shell.Run("wait 0.1");
 		}
 		finally { GoogleIAB.SetPrice(Coin1, null); }
@@ -32,7 +32,7 @@ public class StoreIAPTests
 	[Fact]
 	public void APurchaseThroughTheStoreEndsUnpaidAndGrantsNothing()
 	{
-		Shell.Boot("--prefs", Path.GetTempFileName());
+		TestGame.Boot("--prefs", Path.GetTempFileName());
 		Shell.Run("wait 0.1");
 		int coins = CSSaveDataScript.m_TotalCoins, childhoodCoins = CSSaveDataScript.m_TotalChildhoodCoins;
 		int logged = Analytics.Logged.Count;
@@ -48,7 +48,7 @@ public class StoreIAPTests
 	[Fact]
 	public void StoreTestScreenListsProductsCancelsPurchasesRestoresNothingAndQuitsOnEscape()
 	{
-		Shell.Boot("--scene", "hami", "--prefs", Path.GetTempFileName());
+		TestGame.Boot("--scene", "hami", "--prefs", Path.GetTempFileName());
 		Shell.Run("wait 0.1");
 		string buttons = Shell.Run("gui Query Inventory");
 		string listed = "buttons: Query Inventory";
@@ -63,27 +63,5 @@ public class StoreIAPTests
 
 		Shell.Run("key Escape");
 		Assert.True(Application.HasQuit);
-	}
-
-	[Fact]
-	public void TheEventsTheMenusLogReachTheAnalyticsWithTheirValues()
-	{
-		int from = Analytics.Logged.Count;
-		CSFlurryEventHandler.Instance.Chara_Buy(2);
-		CSFlurryEventHandler.Instance.SwimSuit_Rent(1);
-		CSFlurryEventHandler.Instance.SwimSuit_Buy(3);
-		CSFlurryEventHandler.Instance.SwimSuit_Used(3, true);
-		CSFlurryEventHandler.Instance.SwimRing_Rent(0);
-		CSFlurryEventHandler.Instance.SwimRing_Buy(4);
-		CSFlurryEventHandler.Instance.SwimRing_Used(4);
-		CSFlurryEventHandler.Instance.Tutorial01_Start();
-		CSFlurryEventHandler.Instance.Tutorial02_Start();
-		CSFlurryEventHandler.Instance.Tutorial02_End();
-		CSFlurryEventHandler.Instance.Castle_Buy(5, 1000, Coin1);
-		Assert.Equal(new[] {
-			"Chara_Buy Angel=2", "SwimSuit_Rent SwimSuit=1", "SwimSuit_Buy SwimSuit=3", "SwimSuit_Used SwimSuit=3 Preferred=True",
-			"SwimRing_Rent SwimRing=0", "SwimRing_Buy SwimRing=4", "SwimRing_Used SwimRing=4",
-			"Tutorial01_Start", "Tutorial02_Start", "Tutorial02_End", "Castle_Buy Level=5 Coins=1000 Product=" + Coin1 },
-			Analytics.Logged.GetRange(from, Analytics.Logged.Count - from));
 	}
 }

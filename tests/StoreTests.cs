@@ -208,7 +208,8 @@ public class StoreTests
 		Assert.Equal(5, CSSaveDataScript.m_TotalChildhoodCoins);
 		Assert.Equal(0, CSSaveDataScript.m_BikiniSaveArray[4].m_Count);
 		Assert.Contains("RentCount label=\"0\"", Shell.Run("show " + row));
-		Assert.NotNull(Shell.Find(Anchor + "Notification(Clone)"));
+		Shell.Run("wait 1");
+		Assert.Contains("label=\"Not enough childhood coins\"", Shell.Run("show"));
 		Assert.DoesNotContain("BIKINI_05", File.ReadAllText(file));
 
 		// A ring is bought with coins by its buy type; rented always with coins.
@@ -230,7 +231,7 @@ public class StoreTests
 		Shell.Run("click " + Row(Bikinis, 2) + "/BuyButton");
 		Assert.Equal(0, CSSaveDataScript.m_TotalCoins);
 
-		Shell.Boot("--prefs", prefs);
+		TestGame.Boot("--prefs", prefs);
 		Shell.Run("wait 1");
 		Assert.Equal(-1, CSSaveDataScript.m_BikiniSaveArray[5].m_Count);
 		Assert.Equal(0, CSSaveDataScript.m_TotalCoins);

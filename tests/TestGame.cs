@@ -9,6 +9,13 @@ public static class TestGame
 {
 	public const string Anchor = "UI Root/Anchor/";
 
+	/// <summary>Boots the host as its start does; the game's CSIAP registers its products once a process, so they are cleared first.</summary>
+	public static void Boot(params string[] args)
+	{
+		CSIAP.s_identifierToType.Clear();
+		Shell.Boot(args);
+	}
+
 	/// <summary>
 	/// Boots on a new preferences file that save has written, then enters
 	/// the main menu module as the connect step does once the server answers: the tests run no server.
@@ -18,7 +25,7 @@ public static class TestGame
 		string prefs = Path.GetTempFileName();
 		PlayerPrefs.FilePath = prefs;
 		save();
-		Shell.Boot("--prefs", prefs);
+		Boot("--prefs", prefs);
 		Shell.Run("wait 1");
 		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE);
 		return prefs;

@@ -153,8 +153,6 @@ namespace UnityEngine
 
 		public AudioClip clip;
 		public bool loop;
-		public bool mute;
-		public float volume = 1f;
 		[NonSerialized] bool m_Playing;
 		[NonSerialized] float m_PlayStart;
 

@@ -25,7 +25,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 	}
 
@@ -41,7 +40,6 @@ namespace UnityEngine
 	{
 		/// <summary>Set by Quit().</summary>
 		public static bool HasQuit { get; internal set; }
-		/// <summary>English unless a test or the host sets it.</summary>
 		/// <summary>The device's language: the user's culture (LANG), English where it has no member here.</summary>
 		public static SystemLanguage systemLanguage { get; set; } = Enum.TryParse(
 			System.Globalization.CultureInfo.CurrentUICulture.Parent.EnglishName.Split(' ')[0], out SystemLanguage l) ? l : SystemLanguage.English;

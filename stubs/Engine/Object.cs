@@ -20,8 +20,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value; }
 
-		public int GetInstanceID() { return m_InstanceID; }
-
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
 		public static bool operator ==(Object a, Object b) { return ReferenceEquals(a, b) || (IsNull(a) && IsNull(b)); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }

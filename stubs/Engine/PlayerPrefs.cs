@@ -37,22 +37,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
-		public static bool HasKey(string key) { return Get(key) != null; }
-
-		public static void DeleteKey(string key)
-		{
-			Load();
-			s_Values.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Load();
-			s_Values.Clear();
-			Save();
-		}
-
 		public static void Save()
 		{
 			Load();

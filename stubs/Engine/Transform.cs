@@ -98,7 +98,6 @@ namespace UnityEngine
 			m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis);
 		}
 
-		public int childCount { get { return m_Children.Count; } }
 		public int GetChildCount() { return m_Children.Count; }
 		public Transform GetChild(int index) { return m_Children[index]; }
 

@@ -3,22 +3,12 @@ namespace Holoville.HOTween
 {
 	public enum EaseType
 	{
-		Linear,
-		EaseInSine, EaseOutSine, EaseInOutSine,
-		EaseInQuad, EaseOutQuad, EaseInOutQuad,
-		EaseInCubic, EaseOutCubic, EaseInOutCubic,
-		EaseInQuart, EaseOutQuart, EaseInOutQuart,
-		EaseInQuint, EaseOutQuint, EaseInOutQuint,
-		EaseInExpo, EaseOutExpo, EaseInOutExpo,
-		EaseInCirc, EaseOutCirc, EaseInOutCirc,
-		EaseInElastic, EaseOutElastic, EaseInOutElastic,
-		EaseInBack, EaseOutBack, EaseInOutBack,
-		EaseInBounce, EaseOutBounce, EaseInOutBounce,
+		Linear, EaseOutSine, EaseInQuad, EaseOutQuad, EaseInOutQuad, EaseOutQuart, EaseInOutQuart,
+		EaseInOutCirc, EaseInBack, EaseOutBounce,
 	}
 
-	/// <summary>Restart: each loop starts over; Yoyo: every other loop plays backwards; Incremental: each loop
-	/// goes on from where the last one ended.</summary>
-	public enum LoopType { Restart, Yoyo, Incremental }
+	/// <summary>Restart: each loop starts over; Yoyo: every other loop plays backwards.</summary>
+	public enum LoopType { Restart, Yoyo }
 
 	/// <summary>All run once a frame; TimeScaleIndependentUpdate ignores Time.timeScale.</summary>
 	public enum UpdateType { Update, LateUpdate, FixedUpdate, TimeScaleIndependentUpdate }

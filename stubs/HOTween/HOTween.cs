@@ -33,15 +33,6 @@ namespace Holoville.HOTween
 			return n;
 		}
 
-		/// <summary>Stops every tween; returns how many.</summary>
-		public static int Kill()
-		{
-			int n = s_Tweens.Count;
-			foreach (Tweener t in s_Tweens) t.destroyed = true;
-			s_Tweens.Clear();
-			return n;
-		}
-
 		static void Update()
 		{
 			foreach (Tweener t in s_Tweens.ToArray())

@@ -27,7 +27,6 @@ namespace Holoville.HOTween
 
 		public object target { get { return mTarget; } }
 		public float duration { get { return mDuration; } }
-		public bool isComplete { get; private set; }
 		public bool destroyed { get; internal set; }
 
 		internal Tweener(object target, float duration, TweenParms p)
@@ -57,14 +56,12 @@ namespace Holoville.HOTween
 			{
 				mElapsed -= mDuration;
 				mLoopsDone++;
-				if (mParms.loopType == LoopType.Incremental) foreach (PropTween pt in mProps) Increment(pt);
 			}
 			bool done = loops > 0 && mLoopsDone >= loops - 1 && mElapsed >= mDuration;
 			float t = done || mDuration <= 0f ? 1f : mElapsed / mDuration;
 			if (mParms.loopType == LoopType.Yoyo && mLoopsDone % 2 == 1) t = 1f - t;
 			float e = done ? t : Ease.Apply(mParms.easeType, t);
 			foreach (PropTween pt in mProps) pt.set(Lerp(pt, e));
-			if (done) isComplete = true;
 			return done;
 		}
 
@@ -121,18 +118,6 @@ namespace Holoville.HOTween
 		{
 			if (like is float) return System.Convert.ToSingle(v);
 			return v;
-		}
-
-		void Increment(PropTween pt)
-		{
-			if (pt.start is Quaternion)
-			{
-				pt.start = pt.end;
-				pt.end = pt.eulerChange ? (Quaternion)pt.start * Quaternion.Euler((Vector3)pt.change) : pt.end;
-				return;
-			}
-			pt.start = pt.end;
-			pt.end = Combine(pt.end, pt.change, 1f);
 		}
 
 		static object Lerp(PropTween pt, float e)
