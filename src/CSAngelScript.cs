@@ -94,8 +94,12 @@ public class CSAngelScript : MonoBehaviour
 		PlayPose(SELECT_POSE, immediately);
 	}
 
+	/// <summary>
+	/// Dressed as selected, sliding.
+	/// </summary>
 	public void StartSliding(bool immediately)
 	{
+		CheckWearOnSelect();
 		PlayPose(SLIDE_POSE, immediately);
 	}
 

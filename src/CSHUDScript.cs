@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// The game-play HUD: the run's coins, score and combo, the fail sign and the tutorial hints. The
-/// game-play module shows it for a run; the statics act on the HUD on show, if any.
+/// The game-play HUD: the run's coins, score and combo, the player's items, the fail sign and the
+/// tutorial hints. The game-play module shows it for a run; the statics act on the HUD on show, if any.
 /// </summary>
 public class CSHUDScript : MonoBehaviour
 {
@@ -21,6 +21,15 @@ public class CSHUDScript : MonoBehaviour
 	/// A coin's score; every 10 coins in a row add one more coin's worth, and DOUBLE_SCORE doubles it.
 	/// </summary>
 	public int m_CoinScore = 10;
+	/// <summary>
+	/// One button per item, in CSGlobalDefineScript.ITEM_TYPE order, shown while the player holds any.
+	/// </summary>
+	public CSHUDItemButtonScript[] m_ItemButtons;
+
+	/// <summary>
+	/// The buff each item starts, in CSGlobalDefineScript.ITEM_TYPE order.
+	/// </summary>
+	protected static readonly CSBuffScript.BUFF_TYPE[] m_ItemBuffs = { CSBuffScript.BUFF_TYPE.WING, CSBuffScript.BUFF_TYPE.BUBBLE, CSBuffScript.BUFF_TYPE.MAGNET };
 
 	protected static CSHUDScript m_This;
 
@@ -105,6 +114,17 @@ public class CSHUDScript : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Uses one of the player's items: its count goes down and is saved, and its buff starts.
+	/// </summary>
+	public void UseItem(CSGlobalDefineScript.ITEM_TYPE type)
+	{
+		CSSaveDataScript.m_ItemSaveArray[(int)type].m_Count--;
+		CSSaveDataScript.SaveItem();
+		m_Buff.AddBuff(m_ItemBuffs[(int)type], true);
+		Refresh();
+	}
+
+	/// <summary>
 	/// Shows the hint for time seconds. Only UI_POINTER.MAX (no pointer) exists.
 	/// </summary>
 	public static void TutorialHint(float time, string hint, CSTutorialHintScript.UI_POINTER pointer)
@@ -132,5 +152,11 @@ public class CSHUDScript : MonoBehaviour
 		m_ScoreLabel.GetComponent<CSHUDScoreScript>().SetScore(CSSaveDataScript.m_GameplayScore);
 		m_ComboLabel.text = "x" + CSSaveDataScript.m_GameplayCombo.ToString();
 		m_ComboLabel.gameObject.SetActiveRecursively(CSSaveDataScript.m_GameplayCombo >= 2);
+		for (int i = 0; i < m_ItemButtons.Length; i++)
+		{
+			int count = CSSaveDataScript.m_ItemSaveArray[i].m_Count;
+			m_ItemButtons[i].m_Count.text = count.ToString();
+			m_ItemButtons[i].gameObject.SetActiveRecursively(count > 0);
+		}
 	}
 }

@@ -64,4 +64,25 @@ public class CSItemStoreItemScript : MonoBehaviour {
 			Destroy(_myPanel);
 		}
 	}
+	
+	/// <summary>
+	/// Buys the row's pack for its price in childhood coins: its count goes to the item it holds
+	/// (entry = item * 3 + pack). At BUY_SPEEDWING the tutorial moves on to PLAY_LV2.
+	/// </summary>
+	void OnClick() {
+		CSDataBaseScript.CSItemStoreData _itemstoreData = CSDataBaseScript.GetInstance().m_ItemStoreDataArray[m_DataIndex];
+		if (!CSPanelControllerScript.CheckCoinEnoughToBuySomething(_itemstoreData.m_CHCoinCount, true)) {
+			return;
+		}
+		CSSaveDataScript.m_TotalChildhoodCoins -= _itemstoreData.m_CHCoinCount;
+		CSSaveDataScript.m_ItemSaveArray[(int)m_ItemType / 3].m_Count += _itemstoreData.m_ItemCount;
+		CSSaveDataScript.SaveCoins();
+		CSSaveDataScript.SaveItem();
+		
+		if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.BUY_SPEEDWING) {
+			CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.PLAY_LV2;
+			CSSaveDataScript.SaveStepTutorial();
+			CSTutorialStepScript.ChangeStep(true);
+		}
+	}
 }

@@ -159,7 +159,7 @@ public static class GamePlay
 		return widget;
 	}
 
-	/// <summary>Coins, score and combo at the top, the fail sign, the hint, the free camera switch and the coin sparks.</summary>
+	/// <summary>Coins, score and combo at the top, the fail sign, the hint, the item buttons, the free camera switch and the coin sparks.</summary>
 	static GameObject HUD()
 	{
 		CSHUDScript hud = global::Build.Go<CSHUDScript>("HUD");
@@ -170,6 +170,18 @@ public static class GamePlay
 		hud.m_ComboLabel = Label("Combo", hud.transform, "", new Vector3(0f, 200f, 0f));
 		hud.m_Fail = Sprite("Fail", hud.transform, "FAIL", Vector3.zero).gameObject;
 		hud.m_Hint = Label("Hint", hud.transform, "", new Vector3(0f, -200f, 0f));
+
+		// The item buttons, in ITEM_TYPE order, each showing its icon and the count held.
+		string[] icons = { "UIItemWing", "UIItemBubble", "UIItemMegnete" };
+		hud.m_ItemButtons = new CSHUDItemButtonScript[icons.Length];
+		for (int i = 0; i < icons.Length; i++)
+		{
+			CSHUDItemButtonScript item = global::Build.Button(icons[i], hud.transform, new Vector3(-400f, -100f - 80f * i, 0f)).AddComponent<CSHUDItemButtonScript>();
+			item.m_ItemType = (CSGlobalDefineScript.ITEM_TYPE)i;
+			item.m_Count = Label("Count", item.transform, "", new Vector3(40f, -30f, 0f));
+			item.m_HUD = hud;
+			hud.m_ItemButtons[i] = item;
+		}
 
 		GameObject free = global::Build.Button("FreeCameraSwitch", hud.transform);
 		free.transform.localPosition = new Vector3(-400f, 270f, 0f);

@@ -12,7 +12,8 @@ using static Build;
 ///   (CSBikiniStoreItemGetScript, turns). The three buttons carry CSBikiniStoreSelectScript.
 /// - Swimring row (CSSwimringStoreItemScript): the same with a text in place of the attributes;
 ///   the rent button sits mirrored below the buy button.
-/// - Item row (CSItemStoreItemScript): icon, count, name, text and the childhood coin price.
+/// - Item row (CSItemStoreItemScript): icon, count, name, text and the childhood coin price; the row
+///   is its buy button.
 /// The swimsuit and swimring stores are also the sub-panels BIKINISTORE_PANEL and
 /// SWIMRINGSTORE_PANEL of the panel controller: a panel with CSBikiniStoreControlScript /
 /// CSSwimringStoreControlScript (slides in from the left on FadeIn, out and gone on FadeOut) over a
@@ -148,6 +149,8 @@ public static class Stores
 	static GameObject ItemRow(string name, Transform parent)
 	{
 		CSItemStoreItemScript row = global::Build.Go<CSItemStoreItemScript>(name, parent);
+		row.gameObject.AddComponent<BoxCollider>();
+		row.gameObject.AddComponent<UIButton>();
 		Sprite("UIFRAME", row.transform, Vector3.zero);
 		row.m_ItemIcon = Sprite("Icon", row.transform, new Vector3(-300f, 0f, 0f));
 		row.m_ItemCount = Label("Count", row.transform, new Vector3(-250f, -30f, 0f));
