@@ -4,7 +4,9 @@ using UnityEngine;
 /// The script of a menu button that opens its sub-panel or menu through CSPanelControllerScript.
 /// With m_StageMenu set, a click puts a copy of that menu under the object tagged UIAnchor, fades
 /// m_MenuRoot out and makes it the current menu; once the copy is gone again m_MenuRoot fades back
-/// in. Without it, a click shows the sub-panel m_PanelType. Clicks while a menu moves are dropped.
+/// in. Without it, a click shows the sub-panel m_PanelType; with m_MenuRoot also set (the stores),
+/// m_MenuRoot slides away (FadeOutForStore) and comes back once the panel is gone. Clicks while a
+/// menu moves are dropped.
 /// </summary>
 public class CSCallSubPanelScript : MonoBehaviour {
 	public CSGlobalDefineScript.PANEL_TYPE m_PanelType;
@@ -61,6 +63,11 @@ public class CSCallSubPanelScript : MonoBehaviour {
 			CSPanelControllerScript.MenuType = CSPanelControllerScript.MENU_TYPE.THEME_MENU;
 		} else {
 			CSPanelControllerScript.ShowSubPanel(m_PanelType);
+			if (m_MenuRoot != null) {
+				m_StageMenuInstance = CSPanelControllerScript.CurrentPanel;
+				m_IsOpen = true;
+				m_MenuRoot.SendMessage("FadeOutForStore");
+			}
 		}
 		
 		MoveTutorialOn();

@@ -29,6 +29,8 @@ public class CSFailModuleScript : CSModuleBaseScript {
 	}
 	override public void DoLastRun(){
 		CSPanelControllerScript.HideFail();
+		// Falling off stopped time (CSCheckOutOfBoundsScript.WaitFail); it runs again on leaving.
+		Time.timeScale = 1.0f;
 	}
 	override public void DoRun(){
 	}

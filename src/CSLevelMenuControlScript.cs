@@ -59,6 +59,10 @@ public class CSLevelMenuControlScript : MonoBehaviour {
 	void FadeInFinish() {
 		// The level table is filled only after the fade has completed.
 		m_LevelTableGroup.Initial(m_CurrentSceneType);
+		// The tutorial's referee hint shows level 1's referee.
+		if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.VIEW_REFEREE) {
+			ChangeLevel(m_CurrentSceneType, 0);
+		}
 		CSPanelControllerScript.IsMenuFading = false;
 		CSPanelControllerScript.MenuType = CSPanelControllerScript.MENU_TYPE.LEVEL_MENU;
 		CSFadeMaskButtonScript.Enable(false);

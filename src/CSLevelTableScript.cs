@@ -28,13 +28,14 @@ public class CSLevelTableScript : MonoBehaviour {
 	public void Initial (CSGlobalDefineScript.SCENE_TYPE type, int level) {
 		if (type == CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL) {
 			// Depends on the order of the tutorial step enum. Level 0 appears from
-			// SELECT_TUTORIAL_SCENELV1 on and level 1 from SELECT_TUTORIALSCENELV2; any other button
-			// is hidden.
+			// SELECT_TUTORIAL_SCENELV1 on (shown again when set up anew after the referee hint) and
+			// level 1 from TUTORIAL_LV2, where it is clicked to be bought; any other button is hidden.
 			if (level == 0 && CSSaveDataScript.m_TutorialStep >= CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIAL_SCENELV1) {
+				gameObject.SetActiveRecursively(true);
 				m_MyButton.isEnabled = true;
 				m_Lock.SetActiveRecursively(false);
 				m_New.SetActiveRecursively(false);
-			} else if (level == 1 && CSSaveDataScript.m_TutorialStep >= CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIALSCENELV2) {
+			} else if (level == 1 && CSSaveDataScript.m_TutorialStep >= CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_LV2) {
 				m_MyButton.isEnabled = true;
 				m_Lock.SetActiveRecursively(false);
 				m_New.SetActiveRecursively(false);

@@ -16,8 +16,18 @@ public class CSRefereeButtonScript : MonoBehaviour
 	public UILabel m_RefereeDesc;
 	public UISprite m_DialogFrame;
 	
+	/// <summary>
+	/// At the tutorial's referee hint, the referee seen moves the tutorial on and the level table is
+	/// set up again, now with level 1.
+	/// </summary>
 	void OnClick()
 	{
+		if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.VIEW_REFEREE)
+		{
+			CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIAL_SCENELV1;
+			CSTutorialStepScript.ChangeStep(true);
+			GameObject.FindGameObjectWithTag("LevelMenu").GetComponent<CSLevelMenuControlScript>().m_LevelTableGroup.Initial(CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL);
+		}
 	}
 	
 	void Initial(CSGlobalDefineScript.REFEREE_TYPE type)

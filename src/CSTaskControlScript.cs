@@ -19,8 +19,17 @@ public class CSTaskControlScript : MonoBehaviour
         transform.localPosition = new Vector3(-1500.0f, 0.0f, 0.0f);
         CSCommonFunctionScript.LocalMoveTo(transform, Vector3.zero, 0.75f, EaseType.EaseInOutQuad, null, 0.0f);
     }
+    /// <summary>
+    /// Closed by the back button (CSPanelControllerScript.HideSubPanel); at TASK_COLSE the tutorial
+    /// moves on to the tutorial theme.
+    /// </summary>
     void FadeOut()
     {
+        if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.TASK_COLSE)
+        {
+            CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIAL_THEME2;
+            CSTutorialStepScript.ChangeStep(true);
+        }
         CSCommonFunctionScript.LocalMoveTo(
               transform
             , new Vector3(-1500.0f, 0.0f, 0.0f)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Holoville.HOTween;
 
 public class CSThemeListScript : MonoBehaviour {
 	
@@ -58,4 +59,21 @@ public class CSThemeListScript : MonoBehaviour {
 
 
 	}	
+	
+	/// <summary>
+	/// Sent by the back button at THEME_MENU: the list fades out, then is gone, and the main menu
+	/// fades back in (CSCallSubPanelScript).
+	/// </summary>
+	void FadeOut() {
+		CSCommonFunctionScript.BlendingToZero(GetComponent<UIPanel>(), "alpha", 0.50f, EaseType.EaseOutQuad, FadeOutFinish);
+		CSPanelControllerScript.IsMenuFading = true;
+		CSFadeMaskButtonScript.Enable(true);
+	}
+	
+	void FadeOutFinish() {
+		// Destroy takes effect at the end of the frame, so the lines below still run.
+		Destroy(gameObject);
+		CSPanelControllerScript.IsMenuFading = false;
+		CSFadeMaskButtonScript.Enable(false);
+	}
 }

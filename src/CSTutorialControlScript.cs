@@ -123,6 +123,9 @@ public class CSTutorialControlScript : MonoBehaviour
         Destroy(this.gameObject);
         Time.timeScale = 1.0f;
         CSSaveDataScript.SaveTutorial();
+        CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.END;
+        CSSaveDataScript.SaveStepTutorial();
+        CSPanelControllerScript.DestroyTutorialPanel();
     }
 
 }

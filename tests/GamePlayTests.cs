@@ -58,7 +58,7 @@ public class GamePlayTests : System.IDisposable
 	/// Through the menus as a player goes: main menu Play, the first theme, its level 1, Go, then the
 	/// character select's Play. The connect step needs the server, so the main menu is entered directly.
 	/// </summary>
-	static void PlayFromTheMenus()
+	internal static void PlayFromTheMenus()
 	{
 		TestGame.BootToMainMenu(() =>
 		{

@@ -211,7 +211,7 @@ public static class GamePlay
 		return control.gameObject;
 	}
 
-	/// <summary>Five friend rows and the player's row waiting off screen on the right, and the appreciation text.</summary>
+	/// <summary>Five friend rows and the player's row waiting off screen on the right, the appreciation text and the Home button.</summary>
 	static GameObject Result()
 	{
 		GameObject result = global::Build.Go("Result");
@@ -238,6 +238,7 @@ public static class GamePlay
 
 		CSCaptrueAppreciatScript appreciat = global::Build.Go<CSCaptrueAppreciatScript>("Appreciat", result.transform);
 		appreciat.m_Appreciat = Label("Text", appreciat.transform, "The referee loves this photo!", new Vector3(0f, 250f, 0f));
+		global::Build.Button("HomeButton", result.transform, new Vector3(380f, -240f, 0f)).AddComponent<CSHomeButtonScript>();
 
 		return result;
 	}

@@ -5,7 +5,7 @@ using static Build;
 /// <summary>
 /// The main menu and what it opens. The main menu prefab (Resources "UI/MainMenu", shown by the main
 /// menu module) holds the menu itself ("Menu", tagged MainMenu: CSMainMenuControlScript with the
-/// angels, Play, coupon and collect buttons) and, beside it, the accessory buttons that stay while
+/// angels, Play, coupon, collect and the two store buttons) and, beside it, the accessory buttons that stay while
 /// other menus open ("AccessoryButton", tagged AccessoryButton: back, missions, coin labels). Also
 /// the controller's login reward panel and tutorial pages (sub-panels LOGINREWARD_PANEL and
 /// TUTORIAL_PANEL) and its tutorial hint panels (m_TutorialPanel). Make after Panels and Menus.
@@ -39,6 +39,8 @@ public static class MainMenu
 		play.m_StageMenu = Menus.ThemeList;
 		play.m_MenuRoot = menu.gameObject;
 		menu.m_CouponButton.AddComponent<CSCouponButton>().m_MenuRoot = menu.gameObject;
+		StoreButton("BikiniStoreButton", menu, CSGlobalDefineScript.PANEL_TYPE.BIKINISTORE_PANEL, -100f);
+		StoreButton("SwimringStoreButton", menu, CSGlobalDefineScript.PANEL_TYPE.SWIMRINGSTORE_PANEL, 100f);
 
 		CSAccessoryButtonPanelControlScript accessory = global::Build.Go<CSAccessoryButtonPanelControlScript>("AccessoryButton", root.transform, "AccessoryButton");
 		GameObject back = global::Build.Button("BackButton", accessory.transform);
@@ -53,6 +55,14 @@ public static class MainMenu
 		accessory.m_Buttons = new GameObject[] { back, mission, coins, childhoodCoins };
 
 		return root;
+	}
+
+	/// <summary>A store button under the angels: its store's sub-panel, while the menu slides away.</summary>
+	static void StoreButton(string name, CSMainMenuControlScript menu, CSGlobalDefineScript.PANEL_TYPE type, float x)
+	{
+		CSCallSubPanelScript store = global::Build.Button(name, menu.transform, new Vector3(x, -250f, 0f)).AddComponent<CSCallSubPanelScript>();
+		store.m_PanelType = type;
+		store.m_MenuRoot = menu.gameObject;
 	}
 
 	static GameObject MenuButton(string name, Transform parent, float y)

@@ -14,7 +14,7 @@ using static Build;
 ///   (CSLevelControlScript, CSThemeLockScript, CSSceneBuyButtonScript; nothing in the files calls
 ///   their Enable, so they wait inactive).
 /// - CharacterSelectMenu (prefab, tagged CharacterSelectMenu): CSCharacterSelectMenuControlScript
-///   with its tabs, the three angel cards with their buy buttons, and plain swimsuit, swimring, item
+///   with its tabs, the Home button, the three angel cards with their buy buttons, and plain swimsuit, swimring, item
 ///   and item count panels (their stores are built into them by the store area).
 /// - In the scene: the preview camera (tagged AngelViewCamera, with Dummy and Dummy2) and the main
 ///   light (tagged MainLight) under the main camera.
@@ -160,12 +160,13 @@ public static class Menus
 	}
 
 	/// <summary>
-	/// The referee panel: head, ring, ring frame, dialog frame, name and text.
+	/// The referee panel (clicked at the tutorial's referee hint): head, ring, ring frame, dialog frame, name and text.
 	/// </summary>
 	static CSRefereeButtonScript Referee(string name, Transform parent, Vector3 position)
 	{
 		CSRefereeButtonScript referee = global::Build.Go<CSRefereeButtonScript>(name, parent);
 		referee.transform.localPosition = position;
+		referee.gameObject.AddComponent<BoxCollider>();
 		referee.m_RefereeRingFrame = Sprite("UIRingFrame", referee.transform, Vector3.zero);
 		referee.m_RefereeRing = Sprite("UIRing", referee.transform, Vector3.zero);
 		referee.m_RefereeHead = Sprite("Head", referee.transform, Vector3.zero);
@@ -197,6 +198,7 @@ public static class Menus
 		menu.m_SwimringButton = Tab("SwimringButton", menu, CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.SWIMRING, 20f);
 		menu.m_ItemButton = Tab("ItemButton", menu, CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.ITEM, -70f);
 		menu.m_PlayButton = Tab("PlayButton", menu, CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.PLAY, -230f);
+		Button("HomeButton", menu.transform, new Vector3(420f, 200f, 0f)).AddComponent<CSHomeButtonScript>().m_MenuRoot = menu.gameObject;
 
 		menu.m_AngelPanel = global::Build.Go<UIPanel>("AngelPanel", menu.transform);
 		for (int i = 0; i < CSGlobalDefineScript.ANGEL_COUNT; i++)

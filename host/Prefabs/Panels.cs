@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The panel controller (CSPanelControllerScript) and the panels it shows whose content no other
-/// area owns: the logo, the game-logo background, the fail panel and the notification; also the
+/// area owns: the logo, the game-logo background, the fail panel (with its Home button) and the notification; also the
 /// click mask the menus raise while they move, and the string manager (Strings). The other areas
 /// put their prefabs in Controller's fields (m_ConnectServerPanel, m_TutorialPanel,
 /// m_SubPanels[(int)PANEL_TYPE]); an empty one shows nothing.
@@ -19,6 +19,8 @@ public static class Panels
 		Controller.m_LogoPanel = Plain("LogoPanel", "GameLogo");
 		Controller.m_GameLogoBGPanel = Plain("GameLogoBG", "GameLogoBG");
 		Controller.m_FailPanel = Plain("FailPanel", "Fail");
+		Build.Button("HomeButton", Controller.m_FailPanel.transform, new Vector3(0f, -150f, 0f)).AddComponent<CSHomeButtonScript>();
+		Build.Prefab(Controller.m_FailPanel);
 		Controller.m_SubPanels = new GameObject[System.Enum.GetValues(typeof(CSGlobalDefineScript.PANEL_TYPE)).Length];
 		Notification = NotificationPanel();
 		Controller.m_NotificationPanel = Notification;

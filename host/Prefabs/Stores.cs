@@ -16,7 +16,7 @@ using static Build;
 /// The swimsuit and swimring stores are also the sub-panels BIKINISTORE_PANEL and
 /// SWIMRINGSTORE_PANEL of the panel controller: a panel with CSBikiniStoreControlScript /
 /// CSSwimringStoreControlScript (slides in from the left on FadeIn, out and gone on FadeOut) over a
-/// store of its own. Nothing in the files shows those two sub-panels.
+/// store of its own, shown by the main menu's store buttons.
 /// </summary>
 public static class Stores
 {

@@ -1,0 +1,46 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The way back from a run: Home on the fail screen, played through the host.
+/// </summary>
+public class WaysBackTests : System.IDisposable
+{
+	const string Select = TestGame.Anchor + "CharacterSelectMenu(Clone)/PlayButton";
+
+	public void Dispose()
+	{
+		Time.timeScale = 1f;
+	}
+
+	static string CurrentModule()
+	{
+		return CSModuleSystemInterface.Instance.CurrentModule().name;
+	}
+
+	[Fact]
+	public void HomeOnTheFailScreenRunsTimeAgainAndTheNextRunPlays()
+	{
+		GamePlayTests.PlayFromTheMenus();
+		Shell.Run("wait 2.5");
+		Shell.Run("key D");
+		Shell.Run("key D");
+		Shell.Run("wait 5");
+		Assert.Equal("FAIL_MODULE", CurrentModule());
+		Assert.Equal(0f, Time.timeScale);
+
+		Assert.Equal("", Shell.Run("click " + TestGame.Anchor + "FailPanel(Clone)/HomeButton"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal("MAINMENU_MODULE", CurrentModule());
+		// The main menu is not frozen: its intro runs and Play slides in.
+		Shell.Run("wait 3");
+		Assert.Null(Shell.Find("Stage(Clone)"));
+		Assert.Equal(250f, Shell.Find(TestGame.Anchor + "MainMenu(Clone)/Menu/PlayButton").transform.localPosition.x);
+
+		TestGame.ToCharacterSelect();
+		Shell.Run("click " + Select);
+		Shell.Run("wait 4");
+		Assert.Equal("GAMEPLAY_MODULE", CurrentModule());
+		Assert.True(Shell.Find("GamePlayer").transform.position.z > 5f);
+	}
+}
