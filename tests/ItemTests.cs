@@ -68,31 +68,6 @@ public class ItemTests : IDisposable
 	}
 
 	[Fact]
-	public void BuyingTheNewPlayerPackMovesTheTutorialToTheSecondRun()
-	{
-		// The tutorial's level 2 leads to the character select; the swimsuit steps before the item tab are skipped.
-		Boot(("Tutorial", 0), ("TutorialStep", (int)CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIALSCENELV2), ("Childhood Coin", 10));
-		Shell.Run("click " + TestGame.Anchor + "MainMenu(Clone)/Menu/PlayButton");
-		Shell.Run("wait 1");
-		Shell.Run("click " + TestGame.Anchor + "ThemeList(Clone)/Theme");
-		Shell.Run("wait 1");
-		Shell.Run("click " + TestGame.Anchor + "LevelMenu(Clone)/LevelTable/Level2");
-		Shell.Run("wait 1");
-		Shell.Run("click " + TestGame.Anchor + "LevelMenu(Clone)/GoButton");
-		Shell.Run("wait 1");
-		CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_ITEMSTORE;
-		OpenItems();
-		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.BUY_SPEEDWING, CSSaveDataScript.m_TutorialStep);
-		// The last entry, ten magnets for 7.
-		Assert.Equal("", Shell.Run("click " + Items + "Item(Clone)[7]"));
-		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.PLAY_LV2, CSSaveDataScript.m_TutorialStep);
-		string prefs = Shell.Run("prefs");
-		Assert.Contains("TutorialStep\tint\t23\n", prefs);
-		Assert.Contains("ITEM_MAGNETE\tint\t10\n", prefs);
-		Assert.Contains("PressPlayPanel", Shell.Run("show " + TestGame.Anchor + "TutorialHints(Clone)"));
-	}
-
-	[Fact]
 	public void TheHUDOffersHeldItemsAndAPressStartsTheBuff()
 	{
 		ToCharacterSelect(("ITEM_WING", 2));

@@ -165,11 +165,12 @@ public class MainMenuTests
 		Assert.Null(Shell.Find(Anchor + "TaskPanel(Clone)"));
 		Assert.Null(CSPanelControllerScript.CurrentPanel);
 
-		// Once the theme list opened by Play is gone, the menu slides back in.
+		// Back fades the theme list opened by Play out, and the menu slides back in.
 		Shell.Run("click " + Menu + "PlayButton");
 		Shell.Run("wait 1");
-		UnityEngine.Object.Destroy(Shell.Find(Anchor + "ThemeList(Clone)"));
-		Shell.Run("wait 1");
+		Assert.Equal("", Shell.Run("click " + Accessory + "BackButton"));
+		Shell.Run("wait 1.5");
+		Assert.Null(Shell.Find(Anchor + "ThemeList(Clone)"));
 		Assert.Equal(new Vector3(0f, 0f, 30f), Position(Menu.TrimEnd('/')));
 		Assert.Equal(CSPanelControllerScript.MENU_TYPE.MAIN_MENU, CSPanelControllerScript.MenuType);
 	}
@@ -287,59 +288,9 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void TutorialHintFollowsTheStepsThroughTheMenus()
-	{
-		Boot();
-		Shell.Run("wait 3");
-		// The first step: the play hint; collect and coupon wait until the tutorial has moved on.
-		AssertHint("PlayGamePanel");
-		Assert.Contains("button=off", Shell.Run("show " + Menu + "CollectButton"));
-
-		Click(Menu + "PlayButton");
-		AssertHint("SelectTutorialThemePanel");
-		Click(Anchor + "ThemeList(Clone)/Theme");
-		AssertHint("ViewRefereePanel");
-
-		// Nothing in the files moves the tutorial on from the referee; the test does, and opens the
-		// level menu again for the step.
-		CSSaveDataScript.m_TutorialStep = CSSaveDataScript.TUTORIALSTEP_TYPE.SELECT_TUTORIAL_SCENELV1;
-		Click(Accessory + "BackButton");
-		Click(Anchor + "ThemeList(Clone)/Theme");
-		Click(Anchor + "LevelMenu(Clone)/LevelTable/Level1");
-		Click(Anchor + "LevelMenu(Clone)/GoButton");
-		AssertHint("PressBikiniStorePanel");
-		Click(Anchor + "CharacterSelectMenu(Clone)/BikiniButton");
-		AssertHint("RentBikiniPanel");
-		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.RENT_BIKINI, CSSaveDataScript.m_TutorialStep);
-	}
-
-	[Fact]
-	public void PlayAndTheMissionButtonMoveTheSecondTutorialPartOn()
-	{
-		Boot(("TutorialStep", (int)CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND));
-		Shell.Run("wait 3");
-		AssertHint("PlayGamePanel");
-		Click(Menu + "PlayButton");
-		AssertHint("PressMissionPanel");
-
-		// The tutorial mission (renting a swimsuit for 200 coins) was reached in the first part.
-		CSMissionScript.Instance.CountSpendCoinsRecord(200);
-		CSMissionScript.Instance.UpdateMission();
-		Click(Accessory + "MissionButton");
-		AssertHint("GetMissionRewardPanel");
-		Click(Anchor + "TaskPanel(Clone)/List/Row(Clone)/RewardButton");
-		AssertHint("MissionClosePanel");
-		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.TASK_COLSE, CSSaveDataScript.m_TutorialStep);
-		// The claim gives the tutorial mission's swimsuit, and the mission is gone.
-		Assert.Equal(-1, CSSaveDataScript.m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_04].m_Count);
-		Assert.False(CSMissionScript.Instance.HasTutorialMission());
-		Assert.Contains("Icon sprite=UIBikini_04", Shell.Run("show " + Anchor + "Notification(Clone)"));
-	}
-
-	[Fact]
 	public void TutorialPagesBounceInFollowTheCentredPageAndCloseRestoringTime()
 	{
-		// Nothing in the files opens the tutorial pages; the test opens them as the panel controller does.
+		// Home opens the pages at this step (TutorialTests); here they open with time stopped.
 		Boot(("TutorialStep", (int)CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_OVER));
 		Shell.Run("wait 3");
 		Time.timeScale = 0f;
@@ -363,7 +314,5 @@ public class MainMenuTests
 		Shell.Run("wait 1");
 		Assert.Null(Shell.Find(Anchor + "TutorialPages(Clone)"));
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Contains(Saved("Tutorial", 1), Shell.Run("prefs"));
-		Assert.True(CSSaveDataScript.m_IsTutorialOver);
 	}
 }

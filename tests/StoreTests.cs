@@ -259,17 +259,28 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void StoreSubPanelsSlideInAndOut()
+	public void MainMenuStoreButtonsSlideTheStoresInAndBackClosesThem()
 	{
-		// Nothing in the files shows these sub-panels; the test asks the panel controller directly.
-		Open("AngelButton");
-		CSPanelControllerScript.ShowSubPanel(CSGlobalDefineScript.PANEL_TYPE.BIKINISTORE_PANEL);
+		TestGame.BootToMainMenu(() =>
+		{
+			TestGame.RewardTaken();
+			PlayerPrefs.SetInt("Tutorial", 1);
+			PlayerPrefs.SetInt("Game Coin", 1000);
+		});
+		Shell.Run("wait 3");
+		string menu = Anchor + "MainMenu(Clone)/Menu/";
+		Assert.Equal("", Shell.Run("click " + menu + "BikiniStoreButton"));
 		Shell.Run("wait 0.3");
 		float x = Shell.Find(Anchor + "BikiniStorePanel(Clone)").transform.localPosition.x;
 		Assert.InRange(x, -1499f, -1f);
 		Shell.Run("wait 0.6");
 		Assert.Equal(0f, Shell.Find(Anchor + "BikiniStorePanel(Clone)").transform.localPosition.x, 2);
 		Assert.Contains("Name label=\"泳裝一\"", Shell.Run("show " + Anchor + "BikiniStorePanel(Clone)/BikiniStore"));
+		Assert.Equal(-1500f, Shell.Find(menu.TrimEnd('/')).transform.localPosition.y, 2);
+		// Renting works as in the character select's tab.
+		string row = Row(Anchor + "BikiniStorePanel(Clone)/BikiniStore", 1);
+		Assert.Equal("", Shell.Run("click " + row + "/RentButton"));
+		Assert.Equal(800, CSSaveDataScript.m_TotalCoins);
 
 		CSPanelControllerScript.ShowSubPanel(CSGlobalDefineScript.PANEL_TYPE.SWIMRINGSTORE_PANEL);
 		Shell.Run("wait 0.3");
@@ -278,8 +289,9 @@ public class StoreTests
 		Assert.Null(Shell.Find(Anchor + "BikiniStorePanel(Clone)"));
 		Assert.Equal(0f, Shell.Find(Anchor + "SwimringStorePanel(Clone)").transform.localPosition.x, 2);
 
-		CSPanelControllerScript.HideSubPanel();
-		Shell.Run("wait 0.6");
+		Assert.Equal("", Shell.Run("click " + Anchor + "MainMenu(Clone)/AccessoryButton/BackButton"));
+		Shell.Run("wait 1");
 		Assert.Null(Shell.Find(Anchor + "SwimringStorePanel(Clone)"));
+		Assert.Equal(new Vector3(0f, 0f, 30f), Shell.Find(menu.TrimEnd('/')).transform.localPosition);
 	}
 }

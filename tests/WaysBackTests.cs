@@ -43,4 +43,18 @@ public class WaysBackTests : System.IDisposable
 		Assert.Equal("GAMEPLAY_MODULE", CurrentModule());
 		Assert.True(Shell.Find("GamePlayer").transform.position.z > 5f);
 	}
+
+	[Fact]
+	public void HomeOnTheCharacterSelectBringsTheMainMenuBack()
+	{
+		TestGame.BootToMainMenu(() => { TestGame.RewardTaken(); PlayerPrefs.SetInt("Tutorial", 1); });
+		Shell.Run("wait 3");
+		TestGame.ToCharacterSelect();
+		Assert.Equal("", Shell.Run("click " + TestGame.Anchor + "CharacterSelectMenu(Clone)/HomeButton"));
+		Shell.Run("wait 1.5");
+		Assert.Null(Shell.Find(TestGame.Anchor + "CharacterSelectMenu(Clone)"));
+		Assert.Null(Shell.Find(TestGame.Anchor + "LevelMenu(Clone)"));
+		Assert.Null(Shell.Find(TestGame.Anchor + "ThemeList(Clone)"));
+		Assert.Equal(new Vector3(0f, 0f, 30f), Shell.Find(TestGame.Anchor + "MainMenu(Clone)/Menu").transform.localPosition);
+	}
 }
