@@ -8,6 +8,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		Shell.RealTime = true;
 		Shell.Boot(args);
 		string line;
 		while (!Application.HasQuit && (line = Console.ReadLine()) != null)

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 
 /// <summary>
@@ -9,6 +10,9 @@ using UnityEngine;
 /// </summary>
 public static class Shell
 {
+	/// <summary>Set by the start: `wait` lets that much real time pass, frame by frame (tests run the frames at once).</summary>
+	public static bool RealTime;
+
 	public static void Boot(params string[] args)
 	{
 		string scene = "game";
@@ -38,7 +42,10 @@ public static class Shell
 		case "":
 			return "";
 		case "wait":
-			Player.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+			if (RealTime)
+				WaitInRealTime(float.Parse(arg, CultureInfo.InvariantCulture));
+			else
+				Player.Run(float.Parse(arg, CultureInfo.InvariantCulture));
 			return "";
 		case "click":
 			return Click(arg);
@@ -60,6 +67,19 @@ public static class Shell
 			return "";
 		default:
 			return "unknown command: " + cmd + " (wait SECONDS, click PATH, show [PATH], prefs, gui LABEL, key NAME, quit)\n";
+		}
+	}
+
+	/// <summary>Runs the frames of these seconds, each once its moment of real time has come.</summary>
+	static void WaitInRealTime(float seconds)
+	{
+		DateTime start = DateTime.Now;
+		for (int i = 1; i <= (int)Math.Round(seconds / Player.FrameTime); i++)
+		{
+			Player.Step();
+			TimeSpan early = start.AddSeconds(i * Player.FrameTime) - DateTime.Now;
+			if (early > TimeSpan.Zero)
+				Thread.Sleep(early);
 		}
 	}
 

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// connected, takes the user signed in to the plugin, if any: its id goes to the server (update
 /// fid, so later login replies carry it), its picture is fetched, and the friends' scores are asked
 /// for (getFS). The reply fills m_FriendScoreList and calls ChangeWork, which ends the sign-in:
-/// s_IsLoggedIn is then true.
+/// s_IsLoggedIn is then true, and the player's ranks are asked for (CSSaveDataScript.GetRank).
 /// </summary>
 public class CSFacebookEventHandler : MonoBehaviour {
 	
@@ -58,6 +58,7 @@ public class CSFacebookEventHandler : MonoBehaviour {
 	/// </summary>
 	public void ChangeWork() {
 		m_IsLoggedIn = true;
+		CSSaveDataScript.GetRank();
 	}
 	
 	/// <summary>

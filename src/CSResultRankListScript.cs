@@ -1,14 +1,26 @@
 using UnityEngine;
 
 /// <summary>
-/// The parent of the result rank rows (CSResultRankInfoScript): Initial gives each row its
-/// starting slot, its place in m_Rows; ReOrder moves the player's row to its rank.
+/// The parent of the result rank rows (CSResultRankInfoScript): Initial asks for the player's rank
+/// on the run's track, and when it comes (CSSaveDataScript.m_OnSingleRankBack) each row is given
+/// its starting slot, its place in m_Rows; ReOrder moves the player's row to its rank.
 /// </summary>
 public class CSResultRankListScript : MonoBehaviour
 {
 	public CSResultRankInfoScript[] m_Rows;
 
 	public void Initial()
+	{
+		CSSaveDataScript.m_OnSingleRankBack += RankBack;
+		CSSaveDataScript.GetSingleRank(CSResultRankInfoScript.SceneOrder());
+	}
+
+	void OnDestroy()
+	{
+		CSSaveDataScript.m_OnSingleRankBack -= RankBack;
+	}
+
+	void RankBack()
 	{
 		for (int i = 0; i < m_Rows.Length; i++)
 		{

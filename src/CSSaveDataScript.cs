@@ -263,7 +263,8 @@ public class CSSaveDataScript : MonoBehaviour {
 			case CSSocketClient.CSSocketErrorCode.SOCKET_BROKEN:
 				panelObj = CSPanelControllerScript.ShowNotification();
 				if (panelObj != null) {
-					panelObj.SendMessage("Show", CSStringTableManagerScript.GetString(400), SendMessageOptions.DontRequireReceiver);
+					panelObj.GetComponent<CSRewardNotificationScript>().m_RewardText = CSStringTableManagerScript.GetString(400);
+					panelObj.SendMessage("Show", string.Empty, SendMessageOptions.DontRequireReceiver);
 				}
 			break;
 			case CSSocketClient.CSSocketErrorCode.OTHER_ERROR:

@@ -11,7 +11,7 @@ using Xunit;
 public class StartupTests
 {
 	/// <summary>Boots with a fresh (or the given) prefs file, as this device, with the client pointed at this port.</summary>
-	static string Boot(int port, string device, string prefs = null)
+	internal static string Boot(int port, string device, string prefs = null)
 	{
 		prefs = prefs ?? Path.GetTempFileName();
 		CSSocketClient.s_Port = port;
@@ -21,7 +21,7 @@ public class StartupTests
 	}
 
 	/// <summary>Runs frames until done, giving the socket thread real time (at most 10 s).</summary>
-	static void WaitUntil(Func<bool> done)
+	internal static void WaitUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(10); !done(); Thread.Sleep(5))
 		{
@@ -36,7 +36,7 @@ public class StartupTests
 		return module != null && module.name == type.ToString();
 	}
 
-	static int FreePort()
+	internal static int FreePort()
 	{
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
@@ -53,7 +53,7 @@ public class StartupTests
 		return reader.ReadLine();
 	}
 
-	static string AsOtherDevice(int port, string uid, string update)
+	internal static string AsOtherDevice(int port, string uid, string update)
 	{
 		using (TcpClient client = new TcpClient("127.0.0.1", port))
 		{
@@ -105,7 +105,7 @@ public class StartupTests
 		WaitUntil(() => Shell.Find("UI Root/Anchor/Notification(Clone)") != null);
 		Assert.False(CSSocketClient.Instance.Connected());
 		Shell.Run("wait 1");
-		Assert.Contains("sprite=" + CSStringTableManagerScript.GetString(400), Shell.Run("show UI Root/Anchor/Notification(Clone)"));
+		Assert.Contains("Desc label=\"" + CSStringTableManagerScript.GetString(400) + "\"", Shell.Run("show UI Root/Anchor/Notification(Clone)"));
 	}
 
 	[Fact]

@@ -1,10 +1,11 @@
 // Stand-in for the game's server (the remote service behind CSSocketClient). It listens on
 // 127.0.0.1 and speaks the client's protocol: one message a line, the method name, a space, then
 // the JSON text; each reply carries the method it answers. It keeps each player's fields (by the
-// uid of the login on that connection) from `update`, answers `login` with them, `getAN` with the
-// announcement it was started with, and `getRank`, `getTKRank`, `getFS` from the scores (sc01,
-// sc02, ... keys, one per track) it holds. The players with a social id (fid field) are everyone's
-// "friends": there is no social graph here. Nothing is kept past the process.
+// uid of the login on that connection) from `update`, answers `login` with them (and cul, the coupon
+// address it was started with), `getAN` with the announcement it was started with, and `getRank`,
+// `getTKRank`, `getFS` from the scores (sc01, sc02, ... keys, one per track) it holds. The players
+// with a social id (fid field) are everyone's "friends": there is no social graph here. Nothing is
+// kept past the process.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,17 +20,19 @@ public class GameServer
 {
 	readonly int m_AnnounceCount;
 	readonly string m_AnnounceUrl;
+	readonly string m_CouponUrl;
 	readonly Dictionary<string, JsonObject> m_Players = new Dictionary<string, JsonObject>();
 	readonly List<TcpClient> m_Clients = new List<TcpClient>();
 	TcpListener m_Listener;
 
 	public int Port { get; private set; }
 
-	public GameServer(int port, int announceCount = 0, string announceUrl = null)
+	public GameServer(int port, int announceCount = 0, string announceUrl = null, string couponUrl = null)
 	{
 		Port = port;
 		m_AnnounceCount = announceCount;
 		m_AnnounceUrl = announceUrl;
+		m_CouponUrl = couponUrl;
 	}
 
 	/// <summary>Starts listening (port 0 picks a free one, see Port) and returns this.</summary>
@@ -123,6 +126,8 @@ public class GameServer
 						m_Players[uid] = new JsonObject();
 					JsonObject reply = (JsonObject)m_Players[uid].DeepClone();
 					reply["ret"] = isNew ? 0 : 1;
+					if (m_CouponUrl != null)
+						reply["cul"] = m_CouponUrl;
 					return reply;
 				}
 			case "update":

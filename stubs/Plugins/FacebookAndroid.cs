@@ -1,6 +1,8 @@
-// Stand-in for the social sign-in plugin for Android. Nobody is signed in
-// and there is no access token, unless a test's own call to SignIn signs a user in. Profile pictures
-// are blank textures (no network here).
+// Stand-in for the social sign-in plugin for Android. The device's account, the one the ACCOUNT_ID
+// environment variable names (its id), is signed in; unset, nobody is signed in and there is no access
+// token, unless a test's own call to SignIn signs a user in. Profile pictures are blank textures (no
+// network here).
+using System;
 using UnityEngine;
 
 public static class FacebookAndroid
@@ -11,18 +13,18 @@ public static class FacebookAndroid
 	/// <summary>The session's access token, or null when nobody is signed in.</summary>
 	public static string getAccessToken()
 	{
-		return s_AccessToken;
+		return s_AccessToken ?? (getUserId() == null ? null : "token-" + getUserId());
 	}
 
 	public static bool isSessionValid()
 	{
-		return s_AccessToken != null;
+		return getAccessToken() != null;
 	}
 
 	/// <summary>The signed-in user's social id (the plugin's "me" request), or null.</summary>
 	public static string getUserId()
 	{
-		return s_UserId;
+		return s_UserId ?? Environment.GetEnvironmentVariable("ACCOUNT_ID");
 	}
 
 	/// <summary>The user's profile picture (the social network's picture address): a blank texture named after the id.</summary>
@@ -40,7 +42,7 @@ public static class FacebookAndroid
 		s_AccessToken = accessToken;
 	}
 
-	/// <summary>Tests only: signs the user out again.</summary>
+	/// <summary>Tests only: signs the test's user out again.</summary>
 	public static void SignOut()
 	{
 		s_UserId = null;
