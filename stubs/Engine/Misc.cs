@@ -50,8 +50,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		/// <summary>By default a fixed id made from the machine and user names.</summary>
-		public static string deviceUniqueIdentifier { get; set; } = Convert.ToHexString(
+		/// <summary>The device's id (DEVICE_ID), by default a fixed id made from the machine and user names.</summary>
+		public static string deviceUniqueIdentifier { get; set; } = Environment.GetEnvironmentVariable("DEVICE_ID") ?? Convert.ToHexString(
 			SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName))).ToLowerInvariant();
 	}
 
