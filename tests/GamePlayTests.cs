@@ -2,20 +2,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class GamePlayTests : System.IDisposable
+public class GamePlayTests
 {
-	/// <summary>The game's statics outlive a scene; a run's leftovers are cleared for the next test.</summary>
-	public void Dispose()
-	{
-		CSSaveDataScript.m_ReUploadData = false;
-		CSSelectScript.m_SelectScene = new CSSelectScript.CSSelectScene();
-		CSSelectScript.m_SelectAngel = new CSSelectScript.CSSelectAngel();
-		CSSelectScript.m_SelectBikini = new CSSelectScript.CSSelectBikini();
-		CSSelectScript.m_SelectSwimring = new CSSelectScript.CSSelectSwimring();
-		CSSelectScript.SelectReferee = CSGlobalDefineScript.REFEREE_TYPE.REFEREE_BAKA;
-		Time.timeScale = 1f;
-	}
-
 	const string Anchor = "UI Root/Anchor/";
 	const string HUD = Anchor + "HUD(Clone)";
 

@@ -5,18 +5,11 @@ using Xunit;
 /// <summary>
 /// Items: bought in the item store, used in a run from the HUD; and the swimring tab's preview.
 /// </summary>
-public class ItemTests : IDisposable
+public class ItemTests
 {
 	const string Select = TestGame.Anchor + "CharacterSelectMenu(Clone)/";
 	const string Items = Select + "ItemPanel/ItemStore/";
 	const string HUD = TestGame.Anchor + "HUD(Clone)";
-
-	public void Dispose()
-	{
-		CSSelectScript.m_SelectAngel = new CSSelectScript.CSSelectAngel();
-		CSSelectScript.m_SelectBikini = new CSSelectScript.CSSelectBikini();
-		CSSelectScript.m_SelectSwimring = new CSSelectScript.CSSelectSwimring();
-	}
 
 	/// <summary>A saved game with these saved values (past the tutorial unless they say otherwise) in the main menu.</summary>
 	static void Boot(params (string key, int value)[] saved)
@@ -88,10 +81,11 @@ public class ItemTests : IDisposable
 	[Fact]
 	public void TheSwimringTabShowsOnlyTheSelectedAngelInItsSwimsuitAndRing()
 	{
+		Boot(("ANGEL_02", -1), ("BIKINI_02", -1), ("SWIMRING_03", -1));
 		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02;
 		CSSelectScript.m_SelectBikini.m_BikiniType = CSGlobalDefineScript.BIKINI_TYPE.BIKINI_02;
 		CSSelectScript.m_SelectSwimring.m_SwimringType = CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_03;
-		ToCharacterSelect(("ANGEL_02", -1), ("BIKINI_02", -1), ("SWIMRING_03", -1));
+		TestGame.ToCharacterSelect();
 		Assert.Equal("", Shell.Run("click " + Select + "SwimringButton"));
 		Shell.Run("wait 1.2");
 		Assert.StartsWith("Angel\n  ANGEL_02\n  SWIMRING_03\nplayed", Shell.Run("show GamePlayer/Angel"));

@@ -73,10 +73,14 @@ public class MainMenuTests
 				Assert.True(DateTime.Now < end, "no main menu");
 				Shell.Run("wait 0.1");
 			}
+			// A frame is run only once the socket has something for it, so the intro's clock starts here.
+			System.Collections.ICollection received = (System.Collections.ICollection)typeof(CSSocketClient)
+				.GetField("m_Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CSSocketClient.Instance);
 			for (DateTime end = DateTime.Now.AddSeconds(2); CSSaveDataScript.m_AnnounceUrl.Length == 0; Thread.Sleep(5))
 			{
 				Assert.True(DateTime.Now < end, "no announcement");
-				Shell.Run("wait 0.03");
+				if (received.Count > 0)
+					Shell.Run("wait 0.03");
 			}
 
 			// The angels fly in one after another (Angel3, Angel2, then Angel1), then the buttons slide in.

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>
 /// The theme list, the level menu and the character select menu, played through the host.
 /// </summary>
-public class MenuTests : IDisposable
+public class MenuTests
 {
 	const string Anchor = "UI Root/Anchor/";
 	const string Play = Anchor + "MainMenu(Clone)/Menu/PlayButton";
@@ -19,32 +19,12 @@ public class MenuTests : IDisposable
 	const CSGlobalDefineScript.SCENE_TYPE TITANIC = CSGlobalDefineScript.SCENE_TYPE.SCENE_TITANIC;
 
 	/// <summary>
-	/// The choices kept in statics outlive a boot here, though not a real start: each test starts
-	/// and leaves them as a new start has them.
-	/// </summary>
-	static void ResetStatics()
-	{
-		CSSelectScript.m_SelectAngel = new CSSelectScript.CSSelectAngel();
-		CSSelectScript.m_SelectBikini = new CSSelectScript.CSSelectBikini();
-		CSSelectScript.m_SelectSwimring = new CSSelectScript.CSSelectSwimring();
-		CSSelectScript.m_SelectScene = new CSSelectScript.CSSelectScene();
-		CSCharacterSelectMenuControlScript.m_CurrentButtonType = CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.ANGEL;
-		CSCallSubPanelScript.m_IsGoToGamePlay = false;
-	}
-
-	public void Dispose()
-	{
-		ResetStatics();
-	}
-
-	/// <summary>
 	/// Boots a saved game (past the tutorial unless told, today's login reward taken) with these
 	/// coins and saved values, and enters the main menu. The connect step needs the server, so the
 	/// main menu module is entered directly.
 	/// </summary>
 	static string Boot(int coins, bool tutorialOver, params (string key, int value)[] saved)
 	{
-		ResetStatics();
 		string prefs = TestGame.BootToMainMenu(() =>
 		{
 			TestGame.RewardTaken();

@@ -12,7 +12,6 @@ public class RankTests : IDisposable
 	{
 		FacebookAndroid.SignOut();
 		Environment.SetEnvironmentVariable("ACCOUNT_ID", null);
-		CSSelectScript.m_SelectScene = new CSSelectScript.CSSelectScene();
 		Shell.RealTime = false;
 	}
 

@@ -18,15 +18,10 @@ public class StoreTests
 	/// Boots a saved game (past the tutorial unless a TutorialStep is given) with these saved values,
 	/// goes from the main menu through the first theme and its level 1 into the character select,
 	/// and opens the tab. The connect step needs the server, so the main menu module is entered
-	/// directly. The choices are static, so they start from the defaults.
+	/// directly.
 	/// </summary>
 	static string Open(string tab, params (string key, int value)[] saved)
 	{
-		CSSelectScript.m_SelectAngel.m_AngelType = CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01;
-		CSSelectScript.m_SelectBikini.m_BikiniType = CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01;
-		CSSelectScript.m_SelectSwimring.m_SwimringType = CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_01;
-		CSCharacterSelectMenuControlScript.m_CurrentButtonType = CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.ANGEL;
-
 		string prefs = TestGame.BootToMainMenu(() =>
 		{
 			TestGame.RewardTaken();

@@ -9,10 +9,23 @@ public static class TestGame
 {
 	public const string Anchor = "UI Root/Anchor/";
 
-	/// <summary>Boots the host as its start does; the game's CSIAP registers its products once a process, so they are cleared first.</summary>
+	/// <summary>
+	/// Boots the host as its start does. The game's statics outlive a boot here, though not a real
+	/// start: the products CSIAP registers, the choices, a run kept for the next login and time are
+	/// set as a new start has them.
+	/// </summary>
 	public static void Boot(params string[] args)
 	{
 		CSIAP.s_identifierToType.Clear();
+		CSSelectScript.m_SelectAngel = new CSSelectScript.CSSelectAngel();
+		CSSelectScript.m_SelectBikini = new CSSelectScript.CSSelectBikini();
+		CSSelectScript.m_SelectSwimring = new CSSelectScript.CSSelectSwimring();
+		CSSelectScript.m_SelectScene = new CSSelectScript.CSSelectScene();
+		CSSelectScript.SelectReferee = CSGlobalDefineScript.REFEREE_TYPE.REFEREE_BAKA;
+		CSCharacterSelectMenuControlScript.m_CurrentButtonType = CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.ANGEL;
+		CSCallSubPanelScript.m_IsGoToGamePlay = false;
+		CSSaveDataScript.m_ReUploadData = false;
+		Time.timeScale = 1f;
 		Shell.Boot(args);
 	}
 

@@ -4,14 +4,9 @@ using Xunit;
 /// <summary>
 /// The way back from a run: Home on the fail screen, played through the host.
 /// </summary>
-public class WaysBackTests : System.IDisposable
+public class WaysBackTests
 {
 	const string Select = TestGame.Anchor + "CharacterSelectMenu(Clone)/PlayButton";
-
-	public void Dispose()
-	{
-		Time.timeScale = 1f;
-	}
 
 	static string CurrentModule()
 	{
