@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using UnityEngine;
@@ -60,10 +61,15 @@ public class RankTests : IDisposable
 			Array.Clear(CSSaveDataScript.m_ScoreRank, 0, CSSaveDataScript.m_ScoreRank.Length);
 			Boot(server, "dev-me");
 			StartupTests.WaitUntil(() => CSSaveDataScript.m_ScoreRank[0] == 2);
+			Assert.Equal("F-me", CSFacebookEventHandler.Instance.m_FbID);
 
 			PlayToResults(1);
 			Assert.Contains("RankOrder label=\"\"", Row("Player"));
 			Ranked(2, 230, 1, 800);
+			ArrayList track = (ArrayList)CSFacebookEventHandler.Instance.m_FriendScoreList[0];
+			Assert.Equal(2, track.Count);
+			Assert.Equal("F-friend", ((Hashtable)track[0])["fid"]);
+			Assert.Equal("F-me", ((Hashtable)track[1])["fid"]);
 		}
 		finally
 		{

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -248,43 +247,6 @@ public class StartupTests
 		}
 		finally
 		{
-			server.Stop();
-		}
-	}
-
-	[Fact]
-	public void RanksWithASignedInUser()
-	{
-		GameServer server = new GameServer(0).Start();
-		int backs = 0;
-		Action back = () => backs++;
-		CSSaveDataScript.m_OnSingleRankBack += back;
-		try
-		{
-			AsOtherDevice(server.Port, "dev-friend", "{\"fid\":\"F-friend\",\"sc01\":800}");
-			FacebookAndroid.SignIn("F-me", "token");
-			Array.Clear(CSSaveDataScript.m_ScoreRank, 0, CSSaveDataScript.m_ScoreRank.Length);
-			Boot(server.Port, "dev-me");
-			WaitUntil(() => CSFacebookEventHandler.s_IsLoggedIn);
-			Assert.Equal("F-me", CSFacebookEventHandler.Instance.m_FbID);
-
-			CSSaveDataScript.m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_BestScore[0] = 500;
-			CSSaveDataScript.SaveScene();
-			CSSaveDataScript.GetRank();
-			WaitUntil(() => CSSaveDataScript.m_ScoreRank[0] == 2);
-
-			CSSaveDataScript.GetSingleRank(0);
-			Assert.Equal(0, backs);
-			WaitUntil(() => backs == 1);
-			ArrayList track = (ArrayList)CSFacebookEventHandler.Instance.m_FriendScoreList[0];
-			Assert.Equal(2, track.Count);
-			Assert.Equal("F-friend", ((Hashtable)track[0])["fid"]);
-			Assert.Equal("F-me", ((Hashtable)track[1])["fid"]);
-		}
-		finally
-		{
-			FacebookAndroid.SignOut();
-			CSSaveDataScript.m_OnSingleRankBack -= back;
 			server.Stop();
 		}
 	}
