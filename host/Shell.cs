@@ -42,10 +42,11 @@ public static class Shell
 		case "":
 			return "";
 		case "wait":
+			float seconds = float.Parse(arg, CultureInfo.InvariantCulture);
 			if (RealTime)
-				WaitInRealTime(float.Parse(arg, CultureInfo.InvariantCulture));
+				WaitInRealTime(seconds);
 			else
-				Player.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				Player.Run(seconds);
 			return "";
 		case "click":
 			return Click(arg);
