@@ -55,7 +55,6 @@ public class CSBikiniStoreItemScript : MonoBehaviour {
 	private void InitialItem(int index){
 		CSDataBaseScript.CSBikiniData _data = CSDataBaseScript.GetInstance().m_BikiniDataArray[index];
 		m_DataIndex = index;
-		m_BikiniType = _data.m_BikiniType;
 		// Hidden up front; only the count -1 branches turn it back on.
 		m_GetCircle.SetActiveRecursively(false);
 		
@@ -72,6 +71,7 @@ public class CSBikiniStoreItemScript : MonoBehaviour {
 			if(m_SelectIcon != null){ m_SelectIcon.gameObject.SetActiveRecursively(false); }
 		}
 		else{
+			m_BikiniType = _data.m_BikiniType;
 			SetAttribute(m_MoeIcon, m_MoePlus, _data.m_BikiniMoeValue);
 			SetAttribute(m_ArtIcon, m_ArtPlus, _data.m_BikiniArtValue);
 			SetAttribute(m_CreativeIcon, m_CreativePlus, _data.m_BikiniCreativeValue);

@@ -22,14 +22,15 @@ public class CSBikiniStoreScript : MonoBehaviour {
 	
 	void Start () { Initial(); }
 	void OnEnable(){
-		// Skipped until DoInitial has added rows. Rows are refreshed by child order, so child i
-		// gets database entry i.
+		// Skipped until DoInitial has added rows. Each row is refreshed from its own entry, and a
+		// build cut short by disabling goes on from the rows already there.
 		if(transform.GetChildCount() <= 1)	return;
 		
 		int _count = CSDataBaseScript.GetInstance().m_BikiniDataArray.Length;
-		for(int i=0;i<_count;++i){
-			transform.GetChild(i).gameObject.SendMessage("InitialItem", i);
+		for(int i=0;i<transform.GetChildCount();++i){
+			transform.GetChild(i).gameObject.SendMessage("InitialItem", transform.GetChild(i).GetComponent<CSBikiniStoreItemScript>().m_DataIndex);
 		}
+		if(transform.GetChildCount() < _count)	Initial();
 	}
 	
 	/// <summary>
@@ -55,7 +56,7 @@ public class CSBikiniStoreScript : MonoBehaviour {
 				){
 					// This bypasses both _offset++ and the frame wait.
 					continue;
-				}else{
+				}else if(_offset >= this.transform.GetChildCount()){
 					GameObject _bikiniitem = Instantiate(m_BikiniItem, Vector3.zero, Quaternion.identity) as GameObject;
 					_bikiniitem.SendMessage("InitialItem", i);
 					_bikiniitem.transform.parent = this.transform;

@@ -289,7 +289,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour {
             else if ( CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.BUY_SPEEDWING )
             {
 				m_Next.transform.localPosition = new Vector3 (m_Next.transform.localPosition.x, 2325.0f, m_Next.transform.localPosition.z);
-				m_Next.clipRange = new Vector4(0.0f, -2265.0f, m_Next.clipRange.z, m_Next.clipRange.w);
+				m_Next.clipRange = new Vector4(0.0f, -2325.0f, m_Next.clipRange.z, m_Next.clipRange.w);
             }
 					
             CSCommonFunctionScript.BlendingToOne(m_Next, "alpha", 0.5f, Holoville.HOTween.EaseType.EaseOutSine, PanelFadeInFinish);

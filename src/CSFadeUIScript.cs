@@ -144,10 +144,10 @@ public class CSFadeUIScript : MonoBehaviour {
 		if(ta != null){
 			Destroy(ta);
 		}
+		// Cleared first, so a fade that a callback starts keeps its type.
+		m_FadeType = FADE_TYPE.FADE_NONE;
 		if(m_FadeInDelegate != null){
 			m_FadeInDelegate();
 		}
-		
-		m_FadeType = FADE_TYPE.FADE_NONE;
 	}
 }

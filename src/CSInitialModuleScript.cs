@@ -35,9 +35,9 @@ public class CSInitialModuleScript :  CSModuleBaseScript {
 					//change to next module
 					CSFadeUIScript.Instance.SetActiveRecursively(true);
 					CSFadeUIScript.CallFadeIn(FadeInFinish);
+					// Cleared once the fade has started; while another fade runs, it is tried again.
+					m_ChangeToNext = false;
 				}
-				// Cleared even if a fade was running, so the switch is tried only once.
-				m_ChangeToNext = false;
 			}
 		}
 	}

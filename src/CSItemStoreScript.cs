@@ -25,10 +25,14 @@ public class CSItemStoreScript : MonoBehaviour {
 		}
 		
 		int _count = CSDataBaseScript.GetInstance().m_ItemStoreDataArray.Length;
-		for (int i = 0; i < _count; i++) {
+		for (int i = 0; i < transform.GetChildCount(); i++) {
 			// Refreshes each row from the entry of the same index, so child order must match data
 			// order.
 			transform.GetChild(i).gameObject.SendMessage("InitialItem", i);
+		}
+		// A build cut short by disabling goes on from the rows already there.
+		if (transform.GetChildCount() < _count) {
+			Initial();
 		}
 	}
 
@@ -44,7 +48,7 @@ public class CSItemStoreScript : MonoBehaviour {
 				Transform _first = transform.GetChild(0);
 				_first.gameObject.SendMessage("InitialItem", i);
 				_firstpos = _first.localPosition;
-			} else {
+			} else if (i >= transform.GetChildCount()) {
 			GameObject _item = Instantiate(m_Item, Vector3.zero, Quaternion.identity) as GameObject;
 			_item.SendMessage("InitialItem", i);
 			_item.transform.parent = transform;

@@ -96,6 +96,7 @@ public class CSLevelMenuControlScript : MonoBehaviour {
 				m_BuyButton.SetActiveRecursively(false);
 				m_RefereeGroup.SetActiveRecursively(true);
 				m_RefereeGroup.SendMessage("Initial",_scenedata.m_LevelDataArray[level].m_RefereeType, SendMessageOptions.DontRequireReceiver);
+				m_LockGroup.SetActiveRecursively(false);
 			} else if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_LV2) {
 				m_BuyButton.SetActiveRecursively(true);
 				m_BuyButton.SendMessage("Initial", _scenedata.m_LevelDataArray[m_CurrentLevel], SendMessageOptions.DontRequireReceiver);
@@ -106,6 +107,7 @@ public class CSLevelMenuControlScript : MonoBehaviour {
 				m_BuyButton.SetActiveRecursively(false);
 				m_RefereeGroup.SetActiveRecursively(true);
 				m_RefereeGroup.SendMessage("Initial",_scenedata.m_LevelDataArray[level].m_RefereeType, SendMessageOptions.DontRequireReceiver);
+				m_LockGroup.SetActiveRecursively(false);
 			}
 			m_RankGroup.SetActiveRecursively(false);
 		} else {
@@ -123,6 +125,7 @@ public class CSLevelMenuControlScript : MonoBehaviour {
 				m_BuyButton.SetActiveRecursively(false);
 				m_RefereeGroup.SetActiveRecursively(true);
 				m_RefereeGroup.SendMessage("Initial",_scenedata.m_LevelDataArray[level].m_RefereeType, SendMessageOptions.DontRequireReceiver);
+				m_LockGroup.SetActiveRecursively(false);
 				m_RankGroup.SetActiveRecursively(true);
 				m_RankGroup.SendMessage("Initial", _themesceneSaveData.m_BestRank[level], SendMessageOptions.DontRequireReceiver);
 			} else {

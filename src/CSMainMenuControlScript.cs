@@ -67,8 +67,8 @@ public class CSMainMenuControlScript : MonoBehaviour
 		
 		a1 = m_Angel2.transform.localPosition;
 		a2 = m_Angel2.transform.localScale;
-		m_Angel2.transform.localPosition = new Vector3(0.0f, m_Angel3.transform.localPosition.y, 0.0f);
-		m_Angel2.transform.localScale = m_Angel3.transform.localScale * 1.5f;
+		m_Angel2.transform.localPosition = new Vector3(0.0f, m_Angel2.transform.localPosition.y, 0.0f);
+		m_Angel2.transform.localScale = m_Angel2.transform.localScale * 1.5f;
 		m_Angel2.color = new Color(1f, 1f, 1f, 0f);
 		
 		CSCommonFunctionScript.LocalMoveTo(m_Angel2.transform, a1, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.75f);
@@ -76,7 +76,7 @@ public class CSMainMenuControlScript : MonoBehaviour
 		CSCommonFunctionScript.ColorTo(m_Angel2, Color.white, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.75f, false);
 		
 		a2 = m_Angel1.transform.localScale;
-		m_Angel1.transform.localScale = m_Angel3.transform.localScale * 2;
+		m_Angel1.transform.localScale = m_Angel1.transform.localScale * 2;
 		m_Angel1.color = new Color(1f, 1f, 1f, 0f);
 		
 		CSCommonFunctionScript.LocalScaleTo(m_Angel1.transform, a2, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 1f, false);
@@ -168,7 +168,10 @@ public class CSMainMenuControlScript : MonoBehaviour
 		CSCommonFunctionScript.LocalMoveTo(m_Angel2.transform, new Vector3(300f, -200f, 0f), m_BlendingTime, EaseType.EaseInOutQuart, null, 0f);
 		CSCommonFunctionScript.LocalMoveTo(m_Angel3.transform, new Vector3(440f, -200f, 0f), m_BlendingTime, EaseType.EaseInOutQuart, null, 0f);
 		
-		m_AccessoryButtonPanelControlScript.FadeInOption();
+		if (m_AccessoryButtonPanelControlScript != null)
+		{
+			m_AccessoryButtonPanelControlScript.FadeInOption();
+		}
 
         // Same tutorial condition as in Start, so the step advances only when those buttons were
         // disabled.

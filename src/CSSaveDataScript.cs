@@ -804,11 +804,11 @@ public class CSSaveDataScript : MonoBehaviour {
 		m_TotalChildhoodCoins = PlayerPrefs.GetInt("Childhood Coin", 666666666);
 		m_TotalCoins = PlayerPrefs.GetInt("Game Coin", 666666666);
 		if ((int)m_TutorialStep == (int)TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) { // 未玩過教學
-			m_TotalChildhoodCoins = 666666666;
-			m_TotalCoins = 666666666;
+			m_TotalChildhoodCoins = 10;
+			m_TotalCoins = 500;
 		} else if (m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND) { // 教學中 
-			m_TotalChildhoodCoins = 666666666;
-			m_TotalCoins = 666666666;
+			m_TotalChildhoodCoins = 10;
+			m_TotalCoins = 300;
 		}
 		
 	}

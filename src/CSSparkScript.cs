@@ -84,6 +84,8 @@ public class CSSparkScript : MonoBehaviour
 
 	public void MoveToPlus(GameObject obj)
 	{
+		// The flight to the target ends the spark, so its fade no longer does.
+		HOTween.Kill(obj.GetComponent<UISprite>());
 		TweenParms parms = new TweenParms();
 		parms.AutoKill(true);
 		parms.Prop("localPosition", m_TargetPosition);

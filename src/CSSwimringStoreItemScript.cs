@@ -46,7 +46,6 @@ public class CSSwimringStoreItemScript : MonoBehaviour {
 		m_DataIndex = index;
 		
 		CSDataBaseScript.CSSwimringData swimring = CSDataBaseScript.GetInstance().m_SwimringDataArray[index];
-		m_SwimringType = swimring.m_SwimringType;
 		
 		// Hidden by default; each buy-type branch turns it on only for owned rings.
 		m_GetCircle.SetActiveRecursively(false);
@@ -64,6 +63,7 @@ public class CSSwimringStoreItemScript : MonoBehaviour {
 				m_SelectIcon.gameObject.SetActiveRecursively(false);
 			}
 		} else {
+			m_SwimringType = swimring.m_SwimringType;
 			m_SwimringPhoto.spriteName = swimring.m_SwimringIconName;
 			// For other languages the labels keep their previous text.
 			if (CSSaveDataScript.m_Language == CSGlobalDefineScript.LANGUAGE_TYPE.ENGLISH) {

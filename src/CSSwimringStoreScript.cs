@@ -30,7 +30,7 @@ public class CSSwimringStoreScript : MonoBehaviour {
 	
 	/// <summary>
 	/// Refreshes items on re-enable. One child or fewer means DoInitial has not yet built the list.
-	/// Child i must hold data index i, and there must be at least as many children as data entries.
+	/// Child i holds data index i; a build cut short by disabling goes on from the items already there.
 	/// </summary>
 	private void OnEnable() {
 		if (transform.GetChildCount() <=1) {
@@ -39,8 +39,11 @@ public class CSSwimringStoreScript : MonoBehaviour {
 		
 		int EqDataCount = CSDataBaseScript.GetInstance().m_SwimringDataArray.Length;
 		
-		for (int i = 0; i < EqDataCount ; i++) {
+		for (int i = 0; i < transform.GetChildCount() ; i++) {
 			transform.GetChild(i).gameObject.SendMessage("InitialItem", i); 
+		}
+		if (transform.GetChildCount() < EqDataCount) {
+			Initial();
 		}
 	}
 	
@@ -59,7 +62,7 @@ public class CSSwimringStoreScript : MonoBehaviour {
 				Transform first = transform.GetChild(0);
 				first.gameObject.SendMessage("InitialItem", i);
 				firstpos = first.localPosition;
-			} else {
+			} else if (i >= transform.GetChildCount()) {
 				//create new item
 				GameObject item = Instantiate(m_SwimringItem, Vector3.zero, Quaternion.identity) as GameObject;
 				item.SendMessage("InitialItem", i);

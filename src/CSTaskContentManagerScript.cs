@@ -55,7 +55,7 @@ public class CSTaskContentManagerScript : MonoBehaviour
             // row.
             taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
             taskButton.transform.localScale = Vector3.one;
-            tmpScript.InitialMission(tmpInfo, m_TutorialMissionName);
+            tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_TutorialMissionName));
             byteCount++;
         }
 
@@ -71,7 +71,7 @@ public class CSTaskContentManagerScript : MonoBehaviour
                 taskButton.transform.parent = transform;
                 taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
                 taskButton.transform.localScale = Vector3.one;
-                tmpScript.InitialMission(tmpInfo, m_DialyMissionName);
+                tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_DialyMissionName));
                 byteCount++;
             }
             yield return null;
@@ -84,7 +84,7 @@ public class CSTaskContentManagerScript : MonoBehaviour
                 tmpScript = taskButton.GetComponent<CSTaskContentScript>();
 
                 tmpInfo = CSMissionScript.Instance.GetChallengeMissionInfo(i);
-                tmpScript.InitialMission(tmpInfo, m_ChallengeMissionName);
+                tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_ChallengeMissionName));
 
                 taskButton.transform.parent = transform;
                 taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
@@ -102,12 +102,6 @@ public class CSTaskContentManagerScript : MonoBehaviour
 
 	public void Refresh()
 	{
-        // The fields hold string table keys only until the first call. After that they hold the
-        // looked-up text, which later calls pass to GetString again.
-        m_DialyMissionName = CSStringTableManagerScript.GetString(m_DialyMissionName);
-        m_ChallengeMissionName = CSStringTableManagerScript.GetString(m_ChallengeMissionName);
-        m_TutorialMissionName = CSStringTableManagerScript.GetString(m_TutorialMissionName);
-
         // Destroy takes effect at the end of the frame. Row positions come from byteCount, not
         // child count, so the old rows do not shift the new ones.
         foreach (Transform child in this.transform)
@@ -127,7 +121,7 @@ public class CSTaskContentManagerScript : MonoBehaviour
             taskButton.transform.parent = transform;
             taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
             taskButton.transform.localScale = Vector3.one;
-            tmpScript.InitialMission(tmpInfo, m_TutorialMissionName);
+            tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_TutorialMissionName));
             byteCount++;
         }
 
@@ -141,7 +135,7 @@ public class CSTaskContentManagerScript : MonoBehaviour
                 taskButton.transform.parent = transform;
                 taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
                 taskButton.transform.localScale = Vector3.one;
-                tmpScript.InitialMission(tmpInfo, m_DialyMissionName);
+                tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_DialyMissionName));
                 byteCount++;
             }
         }
@@ -153,7 +147,7 @@ public class CSTaskContentManagerScript : MonoBehaviour
                 tmpScript = taskButton.GetComponent<CSTaskContentScript>();
 
                 tmpInfo = CSMissionScript.Instance.GetChallengeMissionInfo(i);
-                tmpScript.InitialMission(tmpInfo, m_ChallengeMissionName);
+                tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_ChallengeMissionName));
 
                 taskButton.transform.parent = transform;
                 taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;

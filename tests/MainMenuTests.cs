@@ -121,6 +121,17 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void WithoutAccessoryButtonsTheMenuStillShowsTheTutorialHint()
+	{
+		Boot();
+		// The menu's Start allows a scene without the tagged accessory buttons.
+		Shell.Find(Anchor + "MainMenu(Clone)/AccessoryButton").tag = "Untagged";
+		Shell.Run("wait 3");
+		Assert.Equal(new Vector3(250f, 150f, 0f), Position(Menu + "PlayButton"));
+		Assert.Contains("PlayGamePanel alpha", Shell.Run("show " + Hints));
+	}
+
+	[Fact]
 	public void AnnouncementOpensOncePerRun()
 	{
 		typeof(CSMainMenuControlScript).GetField("m_didShowBullentin", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);

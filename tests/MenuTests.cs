@@ -161,7 +161,7 @@ public class MenuTests
 		Assert.Equal(0f, Shell.Find(Levels + "LevelTable/Level1").transform.localPosition.y, 2);
 		string buy = Shell.Run("show " + Levels + "BuyButton");
 		Assert.Contains("Price label=\"300\"", buy);
-		Assert.Contains("UILock", buy);
+		Assert.True(Shell.Find(Levels + "UILock").activeSelf);
 		Assert.False(Shell.Find(Levels + "Referee").activeSelf);
 		Assert.False(Shell.Find(Levels + "RankGroup").activeSelf);
 
@@ -170,6 +170,7 @@ public class MenuTests
 		Assert.Contains(Saved("Game Coin", 700), Shell.Run("prefs"));
 		Assert.Contains(Saved(Key(SEA, "LevelUnlock", 1), 1), Shell.Run("prefs"));
 		Assert.False(Shell.Find(Levels + "BuyButton").activeSelf);
+		Assert.False(Shell.Find(Levels + "UILock").activeSelf);
 		Assert.Contains("Name label=\"金桃緹:\"", Shell.Run("show " + Levels + "Referee"));
 		Assert.DoesNotContain("UINew", Shell.Run("show " + Levels + "LevelTable/Level2"));
 

@@ -106,6 +106,8 @@ public class MissionTests
 		Shell.Run("click " + MissionButton);
 		Shell.Run("wait 1");
 
+		// The refreshed list is titled in the language then in use.
+		CSStringTableManagerScript.ChangeLanguage(STRING_LANGUAGE.JAPANESE);
 		Assert.Equal("", Shell.Run("click " + FirstRow + "/RewardButton"));
 		Assert.Equal(1100, CSSaveDataScript.m_TotalCoins);
 		Shell.Run("wait 1");
@@ -117,6 +119,7 @@ public class MissionTests
 		string list = Shell.Run("show " + List);
 		Assert.Equal(6, Count(list, "Row(Clone)"));
 		Assert.Equal(0, Count(list, "RewardButton"));
+		Assert.Contains("Name label=\"デイリーミッション\"", list);
 		Assert.DoesNotContain("MissionBadge", Shell.Run("show " + MissionButton));
 		Assert.Contains("Game Coin\tint\t1100\n", Shell.Run("prefs"));
 

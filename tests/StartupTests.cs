@@ -178,6 +178,9 @@ public class StartupTests
 	{
 		string prefs = Boot(FreePort(), "dev-rules");
 		Shell.Run("wait 0.1");
+		// The tutorial's plays start with fixed coins, as the login sets them.
+		Assert.Equal(500, CSSaveDataScript.m_TotalCoins);
+		Assert.Equal(10, CSSaveDataScript.m_TotalChildhoodCoins);
 		PlayerPrefs.SetInt("TutorialStep", (int)CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND);
 		PlayerPrefs.SetInt(CSGlobalDefineScript.ITEM_TYPE.I_ROCKET.ToString(), 5);
 		PlayerPrefs.SetInt(CSGlobalDefineScript.BIKINI_TYPE.BIKINI_02.ToString(), 1);
@@ -189,6 +192,7 @@ public class StartupTests
 		Boot(FreePort(), "dev-rules", prefs);
 		Shell.Run("wait 0.1");
 		Assert.Equal(CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND, CSSaveDataScript.m_TutorialStep);
+		Assert.Equal(300, CSSaveDataScript.m_TotalCoins);
 		Assert.Equal(0, CSSaveDataScript.m_ItemSaveArray[0].m_Count);
 		Assert.Equal(0, CSSaveDataScript.m_BikiniSaveArray[1].m_Count);
 		Assert.Equal(-1, CSSaveDataScript.m_BikiniSaveArray[0].m_Count);

@@ -170,6 +170,64 @@ public class StoreTests
 		Assert.Contains(Saved("Childhood Coin", 0), prefs);
 	}
 
+	/// <summary>Switches an object of the scene off and on again, as a panel would be.</summary>
+	static void Reenable(string path)
+	{
+		GameObject go = Shell.Find(path);
+		go.SetActiveRecursively(false);
+		go.SetActiveRecursively(true);
+	}
+
+	[Fact]
+	public void StoresEnabledAgainRefreshEachRowFromItsOwnEntry()
+	{
+		Open("BikiniButton", ("Game Coin", 5000), ("Childhood Coin", 25));
+		TextWriter console = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try
+		{
+			// The swimsuit list leaves the presents not received out, the item list its last entry.
+			Reenable(Bikinis);
+			Reenable(Items);
+			Shell.Run("wait 0.5");
+		}
+		finally { Console.SetError(console); }
+		Assert.DoesNotContain("Error: ", log.ToString());
+		Assert.Equal(5, Shell.Find(Bikinis).transform.GetChildCount());
+		Assert.Contains("Photo sprite=UIBikini_05", Shell.Run("show " + Row(Bikinis, 1)));
+		Assert.Contains("Photo sprite=UIBikini_08", Shell.Run("show " + Row(Bikinis, 4)));
+		Assert.Equal(8, Shell.Find(Items).transform.GetChildCount());
+
+		// An entry missing from the database greys its row out.
+		CSDataBaseScript.GetInstance().m_BikiniDataArray[0] = null;
+		CSDataBaseScript.GetInstance().m_SwimringDataArray[0] = null;
+		Reenable(Bikinis);
+		Reenable(Swimrings);
+		foreach (string row in new[] { Row(Bikinis, 0), Row(Swimrings, 0) })
+		{
+			string shown = Shell.Run("show " + row);
+			Assert.Contains("SelectButton sprite=SelectButton button=off", shown);
+			Assert.DoesNotContain("Name label", shown);
+		}
+	}
+
+	[Fact]
+	public void AStoreSwitchedOffWhileItsRowsAreBuiltCompletesThemWhenOnAgain()
+	{
+		TestGame.BootToMainMenu(() => { TestGame.RewardTaken(); PlayerPrefs.SetInt("Tutorial", 1); });
+		Shell.Run("wait 3");
+		TestGame.ToCharacterSelect("0.1");
+		GameObject store = Shell.Find(Swimrings);
+		Assert.InRange(store.transform.GetChildCount(), 2, 5);
+		store.SetActiveRecursively(false);
+		Shell.Run("wait 1");
+		store.SetActiveRecursively(true);
+		Shell.Run("wait 1");
+		Assert.Equal(6, store.transform.GetChildCount());
+		Assert.Contains("Photo sprite=UISwimring_06", Shell.Run("show " + Row(Swimrings, 5)));
+	}
+
 	[Fact]
 	public void ItemStoreListsItsEntriesButTheLast()
 	{

@@ -44,8 +44,8 @@ public static class TestGame
 		return prefs;
 	}
 
-	/// <summary>From the main menu once its intro is over: Play, the first theme, its level 1, then Go.</summary>
-	public static void ToCharacterSelect()
+	/// <summary>From the main menu once its intro is over: Play, the first theme, its level 1, then Go (and a wait).</summary>
+	public static void ToCharacterSelect(string wait = "1")
 	{
 		Shell.Run("click " + Anchor + "MainMenu(Clone)/Menu/PlayButton");
 		Shell.Run("wait 1");
@@ -54,7 +54,7 @@ public static class TestGame
 		Shell.Run("click " + Anchor + "LevelMenu(Clone)/LevelTable/Level1");
 		Shell.Run("wait 1");
 		Shell.Run("click " + Anchor + "LevelMenu(Clone)/GoButton");
-		Shell.Run("wait 1");
+		Shell.Run("wait " + wait);
 	}
 
 	/// <summary>Saved today: the day's login reward is taken.</summary>

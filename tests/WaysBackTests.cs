@@ -44,12 +44,22 @@ public class WaysBackTests
 	{
 		TestGame.BootToMainMenu(() => { TestGame.RewardTaken(); PlayerPrefs.SetInt("Tutorial", 1); });
 		Shell.Run("wait 3");
+		string menu = TestGame.Anchor + "CharacterSelectMenu(Clone)/";
 		TestGame.ToCharacterSelect();
-		Assert.Equal("", Shell.Run("click " + TestGame.Anchor + "CharacterSelectMenu(Clone)/HomeButton"));
+		// Left on the swimsuit tab.
+		Shell.Run("click " + menu + "BikiniButton");
+		Shell.Run("wait 1.2");
+		Assert.Equal("", Shell.Run("click " + menu + "HomeButton"));
 		Shell.Run("wait 1.5");
 		Assert.Null(Shell.Find(TestGame.Anchor + "CharacterSelectMenu(Clone)"));
 		Assert.Null(Shell.Find(TestGame.Anchor + "LevelMenu(Clone)"));
 		Assert.Null(Shell.Find(TestGame.Anchor + "ThemeList(Clone)"));
 		Assert.Equal(new Vector3(0f, 0f, 30f), Shell.Find(TestGame.Anchor + "MainMenu(Clone)/Menu").transform.localPosition);
+
+		// Opened again, it shows the angel tab, and the swimsuit tab opens.
+		TestGame.ToCharacterSelect();
+		Shell.Run("click " + menu + "BikiniButton");
+		Shell.Run("wait 1.2");
+		Assert.Contains("BikiniPanel alpha=1.00", Shell.Run("show " + menu + "BikiniPanel"));
 	}
 }

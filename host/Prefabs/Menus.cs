@@ -97,7 +97,7 @@ public static class Menus
 		CSLevelBuyButtonScript buy = menu.m_BuyButton.AddComponent<CSLevelBuyButtonScript>();
 		buy.m_Price = Label("Price", menu.m_BuyButton.transform, Vector3.zero);
 		buy.m_LevelMenu = menu;
-		menu.m_LockGroup = Sprite("UILock", menu.m_BuyButton.transform, new Vector3(0f, 60f, 0f)).gameObject;
+		menu.m_LockGroup = Sprite("UILock", menu.transform, new Vector3(200f, -130f, 0f)).gameObject;
 
 		GameObject go = Button("GoButton", menu.transform, new Vector3(380f, -240f, 0f));
 		go.AddComponent<CSLevelButtonScript>().m_CharacterSelectMenu = characterSelect;
