@@ -27,8 +27,8 @@ public class CSBikiniStoreScript : MonoBehaviour {
 		if(transform.GetChildCount() <= 1)	return;
 		
 		int _count = CSDataBaseScript.GetInstance().m_BikiniDataArray.Length;
-		for(int i=0;i<transform.GetChildCount();++i){
-			transform.GetChild(i).gameObject.SendMessage("InitialItem", transform.GetChild(i).GetComponent<CSBikiniStoreItemScript>().m_DataIndex);
+		foreach(Transform t in this.transform){
+			t.gameObject.SendMessage("InitialItem", t.GetComponent<CSBikiniStoreItemScript>().m_DataIndex);
 		}
 		if(transform.GetChildCount() < _count)	Initial();
 	}
