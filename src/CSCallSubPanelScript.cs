@@ -72,7 +72,7 @@ public class CSCallSubPanelScript : MonoBehaviour {
 		
 		MoveTutorialOn();
 		
-		CSAudioManager.PlaySound(0);
+		CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);
 	}
 	
 	/// <summary>

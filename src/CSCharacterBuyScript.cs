@@ -53,11 +53,11 @@ public class CSCharacterBuyScript : MonoBehaviour
 		// ANGEL_02 and ANGEL_03 also unlock bikini slots 1 and 2.
 		if (m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_02)
 		{
-			CSSaveDataScript.m_BikiniSaveArray[1].m_Count = -1;
+			CSSaveDataScript.m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_02].m_Count = -1;
 		}
 		else if (m_AngelType == CSGlobalDefineScript.ANGEL_TYPE.ANGEL_03)
 		{
-			CSSaveDataScript.m_BikiniSaveArray[2].m_Count = -1;
+			CSSaveDataScript.m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_03].m_Count = -1;
 		}
 		
 		CSFlurryEventHandler.Instance.Chara_Buy((int)m_AngelType);

@@ -54,7 +54,7 @@ public class CSCheckOutOfBoundsScript : MonoBehaviour
             {
                 CSFadeUIScript.Instance.SetActiveRecursively(true);
                 CSFadeUIScript.CallFadeIn(FinishForRetry, 1.0f);
-                CSAudioManager.PlaySound(2);
+                CSAudioManager.PlaySound((int)CSGUISoundDefineScript.GUISOUND.FAILL);
             }
         }
     }
@@ -70,7 +70,7 @@ public class CSCheckOutOfBoundsScript : MonoBehaviour
 
     private void FinishForRetry()
     {
-        CSModuleSystemInterface.Instance.ChangeModule(2);
+        CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
         CSFadeUIScript.DestoryFadeInAction(FinishForRetry);
         CSFadeUIScript.CallFadeOut(null, 1.0f);
     }

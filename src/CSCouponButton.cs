@@ -21,6 +21,6 @@ public class CSCouponButton : MonoBehaviour
         // Opens the saved coupon URL in an Android web view.
         EtceteraAndroid.showWebView(CSSaveDataScript.m_CouponUrl);
 
-        CSAudioManager.PlaySound(0);
+        CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);
     }
 }

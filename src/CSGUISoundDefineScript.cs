@@ -4,8 +4,7 @@ using UnityEngine;
 /// The game's one sound table: each GUISOUND value is a sound index, and its name is the name of
 /// the clip loaded from Resources/Sound/. The other sound vocabularies (SOUND_INFO,
 /// CSGlobalDefineScript.SOUNDEFFECT_TYPE and SOUND, CSAudioManager.eSoundName and EffectSoundArray)
-/// are values of this table. The raw numbers the files pass are 0 (a button), 2 (falling off) and
-/// 4 (a refused click).
+/// are values of this table.
 /// </summary>
 public class CSGUISoundDefineScript {
 

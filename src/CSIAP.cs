@@ -63,7 +63,7 @@ public class CSIAP : MonoBehaviour
 
     void Awake()
     {
-        for (int i = 0; i < 10; ++i)
+        for (int i = 0; i < (int)IAP_PRODUCT.MAX_PRODUCTS; ++i)
         {
             s_identifierToType.Add(s_productIdentifiers[i], (IAP_PRODUCT)(i));
         }
@@ -132,13 +132,13 @@ public class CSIAP : MonoBehaviour
         GetProduct(s_identifierToType[productIdentifier]);
 
         int mainPlayLevel = 0;
-        for (int t = 3; t < 6; ++t)
+        for (int scene = (int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA; scene < 6; ++scene)
         {
-            for (int l = 0; l < 4; ++l)
+            for (int level = 0; level < CSGlobalDefineScript.LEVEL_COUNT; ++level)
             {
-                if (CSSaveDataScript.m_ThemeSceneSaveData[t].m_LevelUnLock[l])
+                if (CSSaveDataScript.m_ThemeSceneSaveData[scene].m_LevelUnLock[level])
                 {
-                    mainPlayLevel = (t - 3) * 4 + l;
+                    mainPlayLevel = (scene - (int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA) * CSGlobalDefineScript.LEVEL_COUNT + level;
                 }
             }
         }

@@ -54,7 +54,7 @@ public class CSLevelButtonScript : MonoBehaviour
 		
 		CSPanelControllerScript.HideSubPanel();
 		
-		CSAudioManager.PlaySound(0);		
+		CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);		
 	}		
 		
 	
@@ -84,12 +84,12 @@ public class CSLevelButtonScript : MonoBehaviour
 		}	
 		else
 		{
-			// A click is refused with sound 4 when there is no prefab, a fade is running, a menu
+			// A click is refused with the DENIED sound when there is no prefab, a fade is running, a menu
 			// is fading, the theme is not bought, or the level is locked.
 			if(m_CharacterSelectMenu == null || CSFadeUIScript.FadeType != CSFadeUIScript.FADE_TYPE.FADE_NONE || CSPanelControllerScript.IsMenuFading
 				|| !CSSaveDataScript.m_ThemeSceneSaveData[(int)m_SceneType].m_IsBuy || !CSSaveDataScript.m_ThemeSceneSaveData[(int)m_SceneType].m_LevelUnLock[m_Level - 1])
 			{
-				CSAudioManager.PlaySound(4);				
+				CSAudioManager.PlaySound((int)CSGUISoundDefineScript.GUISOUND.DENIED);				
 				return;			
 			}
 			
@@ -114,7 +114,7 @@ public class CSLevelButtonScript : MonoBehaviour
 			
 			CSPanelControllerScript.HideSubPanel();
 			
-			CSAudioManager.PlaySound(0);			
+			CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);			
 		}
 	}
 }

@@ -177,7 +177,7 @@ public class CSLevelMenuControlScript : MonoBehaviour {
 			_mainMenu.SendMessage("UpdateMissionNotification", SendMessageOptions.DontRequireReceiver);
 		}
 		
-		CSAudioManager.PlaySound(0);
+		CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);
 		// Re-runs ChangeLevel so the unlocked level now shows referee and rank instead of the buy
 		// button.
 		ChangeLevel(m_CurrentSceneType, m_CurrentLevel);

@@ -81,7 +81,7 @@ public class CSLevelTableScript : MonoBehaviour {
 	
 	void OnClick () {
 		m_LevelMenuControlScript.ChangeLevel(m_SceneType, m_Level);
-		CSAudioManager.PlaySound(0);
+		CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);
 		// ChangeLevel runs first, so it still sees TUTORIAL_LV2 and shows the buy button before
 		// the step moves on.
 		if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.TUTORIAL_LV2 && m_Level == 1) {

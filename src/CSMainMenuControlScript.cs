@@ -37,7 +37,7 @@ public class CSMainMenuControlScript : MonoBehaviour
 	{
 		// While the tutorial is at its start or at PRESS_PLAY_SECOND, collect and coupon stay
 		// disabled.
-		if (CSSaveDataScript.m_TutorialStep == 0 || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
+		if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
 		{
 			UIButton a = m_CollectButton.GetComponent<UIButton>();
 			a.isEnabled = false;
@@ -175,7 +175,7 @@ public class CSMainMenuControlScript : MonoBehaviour
 
         // Same tutorial condition as in Start, so the step advances only when those buttons were
         // disabled.
-        if (CSSaveDataScript.m_TutorialStep == 0 || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
+        if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
         {
             CSTutorialStepScript.ChangeStep(true);
 

@@ -201,10 +201,10 @@ public class CSSaveDataScript : MonoBehaviour {
 				m_ThemeSceneSaveData[i].m_BestCoin[j] = 0;
 			}
 		}
-		m_ThemeSceneSaveData[3].m_IsBuy = true;
-		m_ThemeSceneSaveData[3].m_LevelUnLock[0] = true;
-		m_ThemeSceneSaveData[8].m_IsBuy = true;
-		m_ThemeSceneSaveData[8].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_LevelUnLock[0] = true;
 
 		m_CollectBikiniRewardArray = new CSSaveDataScript.CSCollectRewardSaveData[CSGlobalDefineScript.ANGEL_COUNT, CSGlobalDefineScript.BIKINI_COUNT];
 		for (int i = 0; i < CSGlobalDefineScript.ANGEL_COUNT; i++) {
@@ -355,21 +355,21 @@ public class CSSaveDataScript : MonoBehaviour {
 			// they are forced to zero.
 			if (m_TutorialStep == TUTORIALSTEP_TYPE.END) {
 				if (jsonObj.ContainsKey("rk")) {
-					m_ItemSaveArray[0].m_Count = int.Parse(jsonObj["rk"].ToString());
+					m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.I_ROCKET].m_Count = int.Parse(jsonObj["rk"].ToString());
 				}
 
 				if (jsonObj.ContainsKey("bu")) {
-					m_ItemSaveArray[1].m_Count = int.Parse(jsonObj["bu"].ToString());
+					m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.I_BUBBLE].m_Count = int.Parse(jsonObj["bu"].ToString());
 				}
 
 				if (jsonObj.ContainsKey("ma")) {
-					m_ItemSaveArray[2].m_Count = int.Parse(jsonObj["ma"].ToString());
+					m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.I_MAGNET].m_Count = int.Parse(jsonObj["ma"].ToString());
 				}
 			}
 			else {
-				m_ItemSaveArray[0].m_Count = 0;
-				m_ItemSaveArray[1].m_Count = 0;
-				m_ItemSaveArray[2].m_Count = 0;
+				m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.I_ROCKET].m_Count = 0;
+				m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.I_BUBBLE].m_Count = 0;
+				m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.I_MAGNET].m_Count = 0;
 			}
 			// Slots are persisted by the I_ROCKET, I_BUBBLE and I_MAGNET enum values, while the
 			// rk, bu and ma wire keys use slots 0, 1 and 2. Both must point at the same slots.
@@ -392,7 +392,7 @@ public class CSSaveDataScript : MonoBehaviour {
 				}
 				// Slot 0 is pinned to -1 here, and again after every load and clear, so it never
 				// keeps a stored or server count.
-				m_BikiniSaveArray[0].m_Count = -1;
+				m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01].m_Count = -1;
 				PlayerPrefs.SetInt(type.ToString(), m_BikiniSaveArray[i].m_Count);
 			}
 
@@ -443,10 +443,10 @@ public class CSSaveDataScript : MonoBehaviour {
 
 				// Scenes 3 and 8 are forced to bought with level 0 open. The same happens in
 				// Awake, LoadScene and ClearAllData, so saved or server data never turns them off.
-				m_ThemeSceneSaveData[3].m_IsBuy = true;
-				m_ThemeSceneSaveData[3].m_LevelUnLock[0] = true;
-				m_ThemeSceneSaveData[8].m_IsBuy = true;
-				m_ThemeSceneSaveData[8].m_LevelUnLock[0] = true;
+				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_IsBuy = true;
+				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_LevelUnLock[0] = true;
+				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_IsBuy = true;
+				m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_LevelUnLock[0] = true;
 			}
 
 			for (int i = 0; i < CSGlobalDefineScript.ANGEL_COUNT; i++) {
@@ -759,9 +759,9 @@ public class CSSaveDataScript : MonoBehaviour {
 		if (CSSocketClient.Instance.Connected()) {
 			Hashtable data = new Hashtable();
 
-			data.Add("rk", m_ItemSaveArray[0].m_Count);
-			data.Add("bu", m_ItemSaveArray[1].m_Count);
-			data.Add("ma", m_ItemSaveArray[2].m_Count);
+			data.Add("rk", m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.I_ROCKET].m_Count);
+			data.Add("bu", m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.I_BUBBLE].m_Count);
+			data.Add("ma", m_ItemSaveArray[(int)CSGlobalDefineScript.ITEM_TYPE.I_MAGNET].m_Count);
 			string jsonData = MiniJSON.jsonEncode(data);
 
 			CSSocketClient.Instance.SendData("update", jsonData);
@@ -845,7 +845,7 @@ public class CSSaveDataScript : MonoBehaviour {
 				m_BikiniSaveArray[i].m_Count = PlayerPrefs.GetInt(type.ToString(), 0);
 			}
 		}
-		m_BikiniSaveArray[0].m_Count = -1;
+		m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01].m_Count = -1;
 	}
 
 	public static void SaveSwimring() {
@@ -871,7 +871,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			CSGlobalDefineScript.SWIMRING_TYPE type = (CSGlobalDefineScript.SWIMRING_TYPE)i;
 			m_SwimringSaveArray[i].m_Count = PlayerPrefs.GetInt(type.ToString(), 0);
 		}
-		m_SwimringSaveArray[0].m_Count = -1;
+		m_SwimringSaveArray[(int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_01].m_Count = -1;
 	}
 
 	public static void SaveAngel() {
@@ -897,7 +897,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			CSGlobalDefineScript.ANGEL_TYPE type = (CSGlobalDefineScript.ANGEL_TYPE)i;
 			m_AngelSaveArray[i].m_Count = PlayerPrefs.GetInt(type.ToString(), 0);
 		}
-		m_AngelSaveArray[0].m_Count = -1;
+		m_AngelSaveArray[(int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01].m_Count = -1;
 	}
 
 	/// <summary>
@@ -1010,10 +1010,10 @@ public class CSSaveDataScript : MonoBehaviour {
 			}
 		}
 
-		m_ThemeSceneSaveData[3].m_IsBuy = true;
-		m_ThemeSceneSaveData[3].m_LevelUnLock[0] = true;
-		m_ThemeSceneSaveData[8].m_IsBuy = true;
-		m_ThemeSceneSaveData[8].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_LevelUnLock[0] = true;
 	}
 
 	public static void SaveMissionRecord() {
@@ -1038,17 +1038,17 @@ public class CSSaveDataScript : MonoBehaviour {
 		for (int i = 0; i < CSGlobalDefineScript.BIKINI_COUNT; i++) {
 			m_BikiniSaveArray[i].m_Count = 0;
 		}
-		m_BikiniSaveArray[0].m_Count = -1;
+		m_BikiniSaveArray[(int)CSGlobalDefineScript.BIKINI_TYPE.BIKINI_01].m_Count = -1;
 
 		for (int i = 0; i < CSGlobalDefineScript.SWIMRING_COUNT; i++) {
 			m_SwimringSaveArray[i].m_Count = 0;
 		}
-		m_SwimringSaveArray[0].m_Count = -1;
+		m_SwimringSaveArray[(int)CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_01].m_Count = -1;
 
 		for (int i = 0; i < CSGlobalDefineScript.ANGEL_COUNT; i++) {
 			m_AngelSaveArray[i].m_Count = 0;
 		}
-		m_AngelSaveArray[0].m_Count = -1;
+		m_AngelSaveArray[(int)CSGlobalDefineScript.ANGEL_TYPE.ANGEL_01].m_Count = -1;
 
 		for (int i = 0; i < CSGlobalDefineScript.ITEM_COUNT; i++) {
 			m_ItemSaveArray[i].m_Count = 0;
@@ -1066,10 +1066,10 @@ public class CSSaveDataScript : MonoBehaviour {
 				m_ThemeSceneSaveData[i].m_BestCoin[j] = 0;
 			}
 		}
-		m_ThemeSceneSaveData[3].m_IsBuy = true;
-		m_ThemeSceneSaveData[3].m_LevelUnLock[0] = true;
-		m_ThemeSceneSaveData[8].m_IsBuy = true;
-		m_ThemeSceneSaveData[8].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_SEA].m_LevelUnLock[0] = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_IsBuy = true;
+		m_ThemeSceneSaveData[(int)CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL].m_LevelUnLock[0] = true;
 
 		m_OptionSaveData.m_MusicOn = true;
 		m_OptionSaveData.m_SoundOn = true;
@@ -1087,7 +1087,7 @@ public class CSSaveDataScript : MonoBehaviour {
 		}
 
 		m_TutorialStep = TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST;
-		m_tutorialCompleted = 0;
+		m_tutorialCompleted = (int)TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST;
 
 		SaveScene();
 		SaveBikini();

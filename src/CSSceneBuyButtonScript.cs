@@ -52,7 +52,7 @@ public class CSSceneBuyButtonScript : MonoBehaviour
 			
 			m_StageMenu.SendMessage("ChangeLevel", m_Scene.m_SceneType, SendMessageOptions.DontRequireReceiver);
 			
-			CSAudioManager.PlaySound(0);					
+			CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);					
 		}
 		else
 		{
@@ -81,7 +81,7 @@ public class CSSceneBuyButtonScript : MonoBehaviour
 			
 			m_StageMenu.SendMessage("ChangeLevel", m_Theme.m_SceneType, SendMessageOptions.DontRequireReceiver);
 			
-			CSAudioManager.PlaySound(0);				
+			CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);				
 		}
 	}
 }

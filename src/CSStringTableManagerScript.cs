@@ -5,7 +5,7 @@ public class CSStringTableManagerScript : MonoBehaviour
 {
     static CSStringTableManagerScript s_instance;
 
-    CSStringTableScript[] m_tables = new CSStringTableScript[4];
+    CSStringTableScript[] m_tables = new CSStringTableScript[(int)STRING_LANGUAGE.MAX_LANGUAGE];
     public CSStringTableScript m_chineseCht;
     public CSStringTableScript m_chineseChs;
     public CSStringTableScript m_english;
@@ -44,7 +44,7 @@ public class CSStringTableManagerScript : MonoBehaviour
     {
         // Scans in STRING_LANGUAGE index order, so the first assigned table by index becomes the
         // fallback.
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < (int)STRING_LANGUAGE.MAX_LANGUAGE; ++i)
         {
             if (null != m_tables[i])
             {

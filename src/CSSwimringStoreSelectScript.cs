@@ -74,7 +74,7 @@ using UnityEngine;
             // used the old value.
             CSSelectScript.m_SelectSwimring.m_SwimringType = ItemScript.m_SwimringType;
 
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);
 
             GameObject CharacterSelectMenu = GameObject.FindGameObjectWithTag("CharacterSelectMenu");
             CSCharacterSelectMenuControlScript CharacterSelectMenuControlScript = CharacterSelectMenu.GetComponent<CSCharacterSelectMenuControlScript>();
@@ -127,7 +127,7 @@ using UnityEngine;
             // save state.
             ItemScript.gameObject.SendMessage("InitialItem", ItemScript.m_DataIndex, SendMessageOptions.DontRequireReceiver);
 
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);
         }
         else if (m_ButtonType == SWIMRINGBUTTON_TYPE.RENT_TYPE)
         {
@@ -161,7 +161,7 @@ using UnityEngine;
 
             ItemScript.gameObject.SendMessage("InitialItem", ItemScript.m_DataIndex, SendMessageOptions.DontRequireReceiver);
 
-            CSAudioManager.PlaySound(0);
+            CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);
         }
 
     }
