@@ -34,14 +34,14 @@ public class CSBikiniStoreScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Adds one row per frame. _offset counts only placed rows, so a skipped gift leaves no gap: if
+	/// Adds one row per frame. _placed counts only placed rows, so a skipped gift leaves no gap: if
 	/// entry 2 is skipped, entry 3 sits at _firstpos + 2 * m_Offset.
 	/// </summary>
 	private IEnumerator DoInitial(){
 		// 先暫時挪到 fixpos 後面 這樣才不會差一步
 		Vector3 _firstpos = Vector3.zero;
 		int _count = CSDataBaseScript.GetInstance().m_BikiniDataArray.Length;
-		int _offset = 0;
+		int _placed = 0;
 		for(int i=0;i<_count;++i){
 			if(i == 0){
 				Transform _first = this.transform.GetChild(0);
@@ -54,17 +54,17 @@ public class CSBikiniStoreScript : MonoBehaviour {
 					&& CSDataBaseScript.GetInstance().m_BikiniDataArray[i].m_BuyType == CSGlobalDefineScript.ITEMBUY_TYPE.PRESENT_TYPE
 					&& CSSaveDataScript.m_BikiniSaveArray[(int)CSDataBaseScript.GetInstance().m_BikiniDataArray[i].m_BikiniType].m_Count == 0
 				){
-					// This bypasses both _offset++ and the frame wait.
+					// This bypasses both _placed++ and the frame wait.
 					continue;
-				}else if(_offset >= this.transform.GetChildCount()){
+				}else if(_placed >= this.transform.GetChildCount()){
 					GameObject _bikiniitem = Instantiate(m_BikiniItem, Vector3.zero, Quaternion.identity) as GameObject;
 					_bikiniitem.SendMessage("InitialItem", i);
 					_bikiniitem.transform.parent = this.transform;
-					_bikiniitem.transform.localPosition = _firstpos + m_Offset * _offset;
+					_bikiniitem.transform.localPosition = _firstpos + m_Offset * _placed;
 					_bikiniitem.transform.localScale = Vector3.one;
 				}
 			}
-			_offset++;
+			_placed++;
 			yield return null;	
 		}
 		

@@ -76,8 +76,8 @@ public class CSBikiniStoreSelectScript : MonoBehaviour
             //播放按钮声
             CSAudioManager.PlaySound(CSGlobalDefineScript.SOUNDEFFECT_TYPE.BUTTON01);
 
-            GameObject obj = GameObject.FindGameObjectWithTag("CharacterSelectMenu");
-            CSCharacterSelectMenuControlScript selectMenuScript = obj.GetComponent<CSCharacterSelectMenuControlScript>();
+            GameObject selectMenu = GameObject.FindGameObjectWithTag("CharacterSelectMenu");
+            CSCharacterSelectMenuControlScript selectMenuScript = selectMenu.GetComponent<CSCharacterSelectMenuControlScript>();
             selectMenuScript.ChangeBikiniPreView(itemScript.m_BikiniType);
 
             angelScript.PlaySelectPose(false);

@@ -110,29 +110,29 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 				Debug.Log("refer type:" + refereedata.m_Prefer);
 				Debug.Log("bikini art value:" + bikinidata.m_BikiniArtValue + " , createive value:" + bikinidata.m_BikiniCreativeValue + " , moe value:" + bikinidata.m_BikiniMoeValue + " , sexy value:" + bikinidata.m_BikiniSexyValue);
 				
-				CSGlobalDefineScript.ATTRIBUTE_TYPE bikinitype = CSGlobalDefineScript.ATTRIBUTE_TYPE.ART;
+				CSGlobalDefineScript.ATTRIBUTE_TYPE bikiniAttribute = CSGlobalDefineScript.ATTRIBUTE_TYPE.ART;
 				// Only a strict maximum wins. On a tie the type stays ART. For example, art 3,
 				// sexy 3, moe 1 and creative 1 give ART.
 				if (bikinidata.m_BikiniArtValue > bikinidata.m_BikiniCreativeValue && bikinidata.m_BikiniArtValue > bikinidata.m_BikiniMoeValue && bikinidata.m_BikiniArtValue > bikinidata.m_BikiniSexyValue)
 				{
-					bikinitype = CSGlobalDefineScript.ATTRIBUTE_TYPE.ART;
+					bikiniAttribute = CSGlobalDefineScript.ATTRIBUTE_TYPE.ART;
 				}
 				else if (bikinidata.m_BikiniCreativeValue > bikinidata.m_BikiniArtValue && bikinidata.m_BikiniCreativeValue > bikinidata.m_BikiniMoeValue && bikinidata.m_BikiniCreativeValue > bikinidata.m_BikiniSexyValue)
 				{
-					bikinitype = CSGlobalDefineScript.ATTRIBUTE_TYPE.CREATIVE;
+					bikiniAttribute = CSGlobalDefineScript.ATTRIBUTE_TYPE.CREATIVE;
 				}
 				else if (bikinidata.m_BikiniMoeValue > bikinidata.m_BikiniArtValue && bikinidata.m_BikiniMoeValue > bikinidata.m_BikiniCreativeValue && bikinidata.m_BikiniMoeValue > bikinidata.m_BikiniSexyValue)
 				{
-					bikinitype = CSGlobalDefineScript.ATTRIBUTE_TYPE.MOE;
+					bikiniAttribute = CSGlobalDefineScript.ATTRIBUTE_TYPE.MOE;
 				}
 				else if (bikinidata.m_BikiniSexyValue > bikinidata.m_BikiniArtValue && bikinidata.m_BikiniSexyValue > bikinidata.m_BikiniCreativeValue && bikinidata.m_BikiniSexyValue > bikinidata.m_BikiniMoeValue)
 				{
-					bikinitype = CSGlobalDefineScript.ATTRIBUTE_TYPE.SEXY;
+					bikiniAttribute = CSGlobalDefineScript.ATTRIBUTE_TYPE.SEXY;
 				}
 					
 				// This logs whether the suit's dominant attribute matches the referee's
 				// preference.
-				CSFlurryEventHandler.Instance.SwimSuit_Used((int)CSSelectScript.m_SelectBikini.m_BikiniType, refereedata.m_Prefer == bikinitype);
+				CSFlurryEventHandler.Instance.SwimSuit_Used((int)CSSelectScript.m_SelectBikini.m_BikiniType, refereedata.m_Prefer == bikiniAttribute);
 				CSFlurryEventHandler.Instance.SwimRing_Used((int)CSSelectScript.m_SelectSwimring.m_SwimringType);
 			}
 			else if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PLAY_LV2)
@@ -196,7 +196,7 @@ public class CSCharacterSelectButtonScript : MonoBehaviour
 		// not run it again. After that the screen fades out and both menus are destroyed.
 		CSModuleSystemInterface.Instance.ChangeModule(CSModuleSystemInterface.STAGE_TYPE.STAGE_LV1);
 
-		CSFadeUIScript.DestoryFadeInAction(FadeInFinish);
+		CSFadeUIScript.DestroyFadeInAction(FadeInFinish);
 		CSFadeUIScript.CallFadeOut(null, 2.0f);
 		
 		GameObject root = GameObject.FindGameObjectWithTag("CharacterSelectMenu");

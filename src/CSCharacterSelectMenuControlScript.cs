@@ -94,7 +94,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour {
         }
 
         ChangeBikiniPreView(bikiniType);
-        ChangeSwimringiPreView(swimringType);
+        ChangeSwimringPreView(swimringType);
 
         m_AngelView = GameObject.FindGameObjectWithTag("AngelViewCamera");
 
@@ -183,14 +183,14 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour {
     /// <summary>
     /// Tweens a button to pos plus the offset from its CSResetPositionScript, if it has one.
     /// </summary>
-    void MoveButton(Vector3 pos, GameObject obj)
+    void MoveButton(Vector3 pos, GameObject button)
     {
-        if ( obj == null )
+        if ( button == null )
         {
             return;
         }
 
-        CSResetPositionScript   resetPositionScript = obj.GetComponent<CSResetPositionScript>();
+        CSResetPositionScript   resetPositionScript = button.GetComponent<CSResetPositionScript>();
         Vector3                 offset              = Vector3.zero;
 
         if ( resetPositionScript )
@@ -200,10 +200,10 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour {
 
         Vector3 position    = pos + offset;
 
-        CSCommonFunctionScript.LocalMoveTo(obj.transform, position, 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
+        CSCommonFunctionScript.LocalMoveTo(button.transform, position, 0.75f, Holoville.HOTween.EaseType.EaseOutQuart);
     }
 
-    void ShowAngel3DModel(bool bikini)
+    void ShowAngel3DModel(bool posed)
     {
         // Stops any tween on the model's parent, such as the run off screen, so it won't move the
         // model after it is placed here.
@@ -221,7 +221,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour {
         Transform dummyTransform = null;
         // "Dummy" places the model for the posed views. "Dummy2" places it for the swimring panel,
         // where it slides.
-        if ( bikini == true )
+        if ( posed == true )
         {
             dummyTransform = CSCommonFunctionScript.GetChildByEquals(m_AngelView.transform, "Dummy");
         }
@@ -234,7 +234,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour {
 
         m_AngelScript.transform.parent.localPosition    = dummyTransform.position;
         m_AngelScript.transform.parent.localRotation    = dummyTransform.rotation;
-        if ( bikini )
+        if ( posed )
         {
             m_AngelScript.ReadyToFly();
             m_AngelScript.PlaySelectPose(false);
@@ -381,7 +381,7 @@ public class CSCharacterSelectMenuControlScript : MonoBehaviour {
         m_BikiniPreView.transform.localScale = new Vector3(m_BikiniPreView.GetAtlasSprite().inner.width, m_BikiniPreView.GetAtlasSprite().inner.height, 0.0f);
     }
 
-    public void ChangeSwimringiPreView(CSGlobalDefineScript.SWIMRING_TYPE type)
+    public void ChangeSwimringPreView(CSGlobalDefineScript.SWIMRING_TYPE type)
     {
         if ( m_SwimringPreView == null )
         {

@@ -71,7 +71,7 @@ public class CSCheckOutOfBoundsScript : MonoBehaviour
     private void FinishForRetry()
     {
         CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE);
-        CSFadeUIScript.DestoryFadeInAction(FinishForRetry);
+        CSFadeUIScript.DestroyFadeInAction(FinishForRetry);
         CSFadeUIScript.CallFadeOut(null, 1.0f);
     }
 

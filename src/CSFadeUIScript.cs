@@ -31,7 +31,7 @@ public class CSFadeUIScript : MonoBehaviour {
 			return m_FadeType;
 		}
 	}
-	public void DestoryFadeIn(System.Action act){
+	public void DestroyFadeIn(System.Action act){
 		if(act == null){
 			return;
 		}
@@ -39,7 +39,7 @@ public class CSFadeUIScript : MonoBehaviour {
 		m_FadeInDelegate -= act;
 	}
 	
-	public void DestoryFadeOut(System.Action act){
+	public void DestroyFadeOut(System.Action act){
 		if(act == null){
 			return;
 		}
@@ -78,7 +78,7 @@ public class CSFadeUIScript : MonoBehaviour {
 		
 		if(act != null){
 			// Callbacks stay subscribed after they fire. Remove them with DestroyFadeOutAction or
-			// DestoryFadeInAction, or they run on every later fade.
+			// DestroyFadeInAction, or they run on every later fade.
 			m_FadeOutDelegate += act;
 		}
 		
@@ -118,10 +118,10 @@ public class CSFadeUIScript : MonoBehaviour {
 	}
 	
 	static public void DestroyFadeOutAction(System.Action act){
-		m_This.DestoryFadeOut(act);
+		m_This.DestroyFadeOut(act);
 	}
-	static public void DestoryFadeInAction(System.Action act){
-		m_This.DestoryFadeIn(act);
+	static public void DestroyFadeInAction(System.Action act){
+		m_This.DestroyFadeIn(act);
 	}
 	
 	protected void FadeOutFinish(TweenAlpha ta){

@@ -4,13 +4,13 @@ public class CSFailModuleScript : CSModuleBaseScript {
 	
 	protected GameObject m_UIInstance;
 	protected CSAngelScript m_AngelScript;
-	protected GameObject m_SceneMaanger;
+	protected GameObject m_SceneManager;
 	protected CSSceneManagerScript m_SceneManagerScript;
 	
 	override public void Initial(){
 		// The scene needs objects tagged SceneManager and Angel, or these lookups throw.
-		m_SceneMaanger = GameObject.FindGameObjectWithTag("SceneManager"); 
-		m_SceneManagerScript = m_SceneMaanger.GetComponent<CSSceneManagerScript>();
+		m_SceneManager = GameObject.FindGameObjectWithTag("SceneManager"); 
+		m_SceneManagerScript = m_SceneManager.GetComponent<CSSceneManagerScript>();
 		
 		m_AngelScript = GameObject.FindGameObjectWithTag("Angel").GetComponent<CSAngelScript>();
 	}

@@ -111,8 +111,7 @@ public class CSIAP : MonoBehaviour
 
     public static string GetProductPrice(IAP_PRODUCT product)
     {
-        string price = null;
-        price = CSIAP_GoogleIAB.GetProductPrice(s_productIdentifiers[(int)product]);
+        string price = CSIAP_GoogleIAB.GetProductPrice(s_productIdentifiers[(int)product]);
 
         if (string.IsNullOrEmpty(price) || price == string.Empty)
         {

@@ -47,7 +47,7 @@ public class CSInitialModuleScript :  CSModuleBaseScript {
 		CSModuleSystemInterface.Instance.ChangeModule((int)CSGlobalDefineScript.GAMEMODULE_TYPE.CONNECTSERVER_MODULE);
 		// The module changes while the screen is covered. Unregistering stops later fade-ins from
 		// repeating it.
-		CSFadeUIScript.DestoryFadeInAction(FadeInFinish);
+		CSFadeUIScript.DestroyFadeInAction(FadeInFinish);
 		CSFadeUIScript.CallFadeOut(null);
 	}
 }

@@ -20,7 +20,7 @@ public class CSMainMenuControlScript : MonoBehaviour
     /// <summary>
     /// Static so the news page opens only once per app run, even if this menu is created again.
     /// </summary>
-    private static bool m_didShowBullentin = false;
+    private static bool m_didShowBulletin = false;
 	/// <summary>
 	/// Starting as FADEOUT makes the first toggle slide the buttons in.
 	/// </summary>
@@ -39,57 +39,57 @@ public class CSMainMenuControlScript : MonoBehaviour
 		// disabled.
 		if (CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND)
 		{
-			UIButton a = m_CollectButton.GetComponent<UIButton>();
-			a.isEnabled = false;
-			a = m_CouponButton.GetComponent<UIButton>();
-			a.isEnabled = false;
+			UIButton button = m_CollectButton.GetComponent<UIButton>();
+			button.isEnabled = false;
+			button = m_CouponButton.GetComponent<UIButton>();
+			button.isEnabled = false;
 		}
 		else
 		{
-			UIButton a = m_CollectButton.GetComponent<UIButton>();
-			a.isEnabled = true;
-			a = m_CouponButton.GetComponent<UIButton>();
-			a.isEnabled = true;
+			UIButton button = m_CollectButton.GetComponent<UIButton>();
+			button.isEnabled = true;
+			button = m_CouponButton.GetComponent<UIButton>();
+			button.isEnabled = true;
 		}
 		
 		// Each figure keeps its placed position and scale, starts larger and transparent, then
 		// tweens back; with the 0.5 s blend, Angel3 runs 0.5–1.0 s, Angel2 0.75–1.25 s, Angel1
 		// 1.0–1.5 s.
-		Vector3 a1 = m_Angel3.transform.localPosition;
-		Vector3 a2 = m_Angel3.transform.localScale;
+		Vector3 position = m_Angel3.transform.localPosition;
+		Vector3 scale = m_Angel3.transform.localScale;
 		m_Angel3.transform.localPosition = new Vector3(0.0f, m_Angel3.transform.localPosition.y, 0.0f);
 		m_Angel3.transform.localScale = m_Angel3.transform.localScale * 1.5f;
 		m_Angel3.color = new Color(1f, 1f, 1f, 0f);
 		
-		CSCommonFunctionScript.LocalMoveTo(m_Angel3.transform, a1, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.5f);
-		CSCommonFunctionScript.LocalScaleTo(m_Angel3.transform, a2, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.5f, false);
+		CSCommonFunctionScript.LocalMoveTo(m_Angel3.transform, position, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.5f);
+		CSCommonFunctionScript.LocalScaleTo(m_Angel3.transform, scale, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.5f, false);
 		CSCommonFunctionScript.ColorTo(m_Angel3, Color.white, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.5f, false);
 		
-		a1 = m_Angel2.transform.localPosition;
-		a2 = m_Angel2.transform.localScale;
+		position = m_Angel2.transform.localPosition;
+		scale = m_Angel2.transform.localScale;
 		m_Angel2.transform.localPosition = new Vector3(0.0f, m_Angel2.transform.localPosition.y, 0.0f);
 		m_Angel2.transform.localScale = m_Angel2.transform.localScale * 1.5f;
 		m_Angel2.color = new Color(1f, 1f, 1f, 0f);
 		
-		CSCommonFunctionScript.LocalMoveTo(m_Angel2.transform, a1, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.75f);
-		CSCommonFunctionScript.LocalScaleTo(m_Angel2.transform, a2, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.75f, false);
+		CSCommonFunctionScript.LocalMoveTo(m_Angel2.transform, position, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.75f);
+		CSCommonFunctionScript.LocalScaleTo(m_Angel2.transform, scale, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.75f, false);
 		CSCommonFunctionScript.ColorTo(m_Angel2, Color.white, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 0.75f, false);
 		
-		a2 = m_Angel1.transform.localScale;
+		scale = m_Angel1.transform.localScale;
 		m_Angel1.transform.localScale = m_Angel1.transform.localScale * 2;
 		m_Angel1.color = new Color(1f, 1f, 1f, 0f);
 		
-		CSCommonFunctionScript.LocalScaleTo(m_Angel1.transform, a2, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 1f, false);
+		CSCommonFunctionScript.LocalScaleTo(m_Angel1.transform, scale, m_AngelBlendingTime, EaseType.EaseInOutQuart, null, 1f, false);
 		// Only Angel1 carries the callback; its 1 s delay makes it finish last, so the buttons
 		// slide in after all three figures land.
 		CSCommonFunctionScript.ColorTo(m_Angel1, Color.white, m_AngelBlendingTime, EaseType.EaseInOutQuart, this.GameLogoFadeInFinish, 1f, false);
 		
 		CSPanelControllerScript.IsMenuFading = true;
 		
-		GameObject a3 = GameObject.FindGameObjectWithTag("AccessoryButton");
-		if (a3 != null)
+		GameObject accessoryButton = GameObject.FindGameObjectWithTag("AccessoryButton");
+		if (accessoryButton != null)
 		{
-			m_AccessoryButtonPanelControlScript = a3.GetComponent<CSAccessoryButtonPanelControlScript>();
+			m_AccessoryButtonPanelControlScript = accessoryButton.GetComponent<CSAccessoryButtonPanelControlScript>();
 		}
 
         m_CouponNotification.SetActiveRecursively(false);
@@ -148,21 +148,17 @@ public class CSMainMenuControlScript : MonoBehaviour
 	public void MainButtonFadeIn ()
 	{
 
-        CSResetPositionScript a;
-		Vector3 b;
-		a = m_PlayButton.GetComponent<CSResetPositionScript>();
+		Vector3 target;
 		// Buttons slide to x = m_ButtonX, keeping their y, at 0, 0.25 and 0.5 s; the last carries
 		// FadeFinish, ending at 1.25 s with the 0.75 s blend.
-		b = new Vector3(m_ButtonX, m_PlayButton.transform.localPosition.y, 0f);
-		CSCommonFunctionScript.LocalMoveTo(m_PlayButton.transform, b, m_BlendingTime, EaseType.EaseInOutCirc, null, 0f);
+		target = new Vector3(m_ButtonX, m_PlayButton.transform.localPosition.y, 0f);
+		CSCommonFunctionScript.LocalMoveTo(m_PlayButton.transform, target, m_BlendingTime, EaseType.EaseInOutCirc, null, 0f);
 		
-		a = m_CouponButton.GetComponent<CSResetPositionScript>();
-		b = new Vector3(m_ButtonX, m_CouponButton.transform.localPosition.y, 0f);
-		CSCommonFunctionScript.LocalMoveTo(m_CouponButton.transform, b, m_BlendingTime, EaseType.EaseInOutCirc, null, 0.25f);
+		target = new Vector3(m_ButtonX, m_CouponButton.transform.localPosition.y, 0f);
+		CSCommonFunctionScript.LocalMoveTo(m_CouponButton.transform, target, m_BlendingTime, EaseType.EaseInOutCirc, null, 0.25f);
 		
-		a = m_CollectButton.GetComponent<CSResetPositionScript>();
-		b = new Vector3(m_ButtonX, m_CollectButton.transform.localPosition.y, 0f);
-		CSCommonFunctionScript.LocalMoveTo(m_CollectButton.transform, b, m_BlendingTime, EaseType.EaseInOutCirc, this.FadeFinish, 0.5f);
+		target = new Vector3(m_ButtonX, m_CollectButton.transform.localPosition.y, 0f);
+		CSCommonFunctionScript.LocalMoveTo(m_CollectButton.transform, target, m_BlendingTime, EaseType.EaseInOutCirc, this.FadeFinish, 0.5f);
 		
 		CSCommonFunctionScript.LocalMoveTo(m_Angel1.transform, new Vector3(130f, -200f, 0f), m_BlendingTime, EaseType.EaseInOutQuart, null, 0f);
 		CSCommonFunctionScript.LocalMoveTo(m_Angel2.transform, new Vector3(300f, -200f, 0f), m_BlendingTime, EaseType.EaseInOutQuart, null, 0f);
@@ -217,12 +213,12 @@ public class CSMainMenuControlScript : MonoBehaviour
 
             // With no announce URL the flag stays false, so a later fade-in can still show the
             // page.
-            if(!m_didShowBullentin
+            if(!m_didShowBulletin
                 && CSSaveDataScript.m_AnnounceUrl != null
                 && CSSaveDataScript.m_AnnounceUrl.Length > 0
               )
             {
-                m_didShowBullentin = true;
+                m_didShowBulletin = true;
                 EtceteraAndroid.showWebView(CSSaveDataScript.m_AnnounceUrl);
             }
 		}
@@ -249,9 +245,9 @@ public class CSMainMenuControlScript : MonoBehaviour
 				// m_RewardDate holds DateTime ticks as text; Days counts whole 24-hour spans, so a
 				// reward taken at 23:00 is offered again only from 23:00 the next day, not at
 				// midnight.
-				long a = long.Parse(CSSaveDataScript.m_RewardDate);
-				System.DateTime b = new System.DateTime(a);
-				if ((System.DateTime.Now - b).Days >= 1)
+				long ticks = long.Parse(CSSaveDataScript.m_RewardDate);
+				System.DateTime rewardDate = new System.DateTime(ticks);
+				if ((System.DateTime.Now - rewardDate).Days >= 1)
 				{
 					CSPanelControllerScript.ShowSubPanel(CSGlobalDefineScript.PANEL_TYPE.LOGINREWARD_PANEL);
 				}

@@ -98,19 +98,19 @@ public class CSObstacleScript : MonoBehaviour
 
             MeshFilter mf = goSkin.GetComponentInChildren<MeshFilter>();
             
-            CSObstacleSubColliderScript cs;
+            CSObstacleSubColliderScript subCollider;
             if (mf != null)
             {
                 mf.gameObject.layer = (int)CSGlobalDefineScript.LAYER.OBSTACLECOLLIDER;
-                cs = mf.gameObject.AddComponent<CSObstacleSubColliderScript>();
+                subCollider = mf.gameObject.AddComponent<CSObstacleSubColliderScript>();
             }
             else
             {
                 goSkin.layer = (int)CSGlobalDefineScript.LAYER.OBSTACLECOLLIDER;
-                cs = goSkin.AddComponent<CSObstacleSubColliderScript>();
+                subCollider = goSkin.AddComponent<CSObstacleSubColliderScript>();
             }
 
-            cs.m_parent = this;
+            subCollider.m_parent = this;
             
             switch (m_type)
             {
@@ -136,8 +136,7 @@ public class CSObstacleScript : MonoBehaviour
                 goSkin = CSEffectManagerScript.PlayEffect(CSEffectManagerScript.EFFECT.GOOD_ITEM_IN_OBSTACLE, goSkin.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
                 goSkin.transform.localPosition = new Vector3(0, 0.3f, 0);
                 goSkin.transform.localRotation = Quaternion.identity;
-                float t = UnityEngine.Random.Range(0.0f, 1.0f);
-                HOTween.To(this.transform, 1.0f, new TweenParms().Delay(t).Prop("position", transform.up * 0.5f, true).Loops(-1, LoopType.Yoyo).Ease(EaseType.Linear));
+                HOTween.To(this.transform, 1.0f, new TweenParms().Delay(UnityEngine.Random.Range(0.0f, 1.0f)).Prop("position", transform.up * 0.5f, true).Loops(-1, LoopType.Yoyo).Ease(EaseType.Linear));
                 break;
             }
         }
@@ -273,8 +272,8 @@ public class CSObstacleScript : MonoBehaviour
         CSHUDScript.AddCoin();
         CSAudioManager.PlaySound((int)CSGUISoundDefineScript.GUISOUND.COIN, transform.position);
 
-        GameObject goEft = CSEffectManagerScript.PlayEffect(CSEffectManagerScript.EFFECT.GET_GOLD, other.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
-        Destroy(goEft, 1.0f);
+        GameObject goEffect = CSEffectManagerScript.PlayEffect(CSEffectManagerScript.EFFECT.GET_GOLD, other.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
+        Destroy(goEffect, 1.0f);
 
         HOTween.To(transform, 0.5f, new TweenParms().AutoKill(true).Prop("position", transform.up * 5.0f, true).Prop("rotation", new Vector3(0, 900, 0), true).Ease(EaseType.Linear).OnComplete(delegate(){Destroy(gameObject);}));
     }
@@ -299,8 +298,8 @@ public class CSObstacleScript : MonoBehaviour
         CSHUDScript.AddCoin();
         CSAudioManager.PlaySound((int)CSGUISoundDefineScript.GUISOUND.COIN, transform.position);
         
-        GameObject goEft = CSEffectManagerScript.PlayEffect(CSEffectManagerScript.EFFECT.GET_GOLD, other.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
-        Destroy(goEft, 1.0f);
+        GameObject goEffect = CSEffectManagerScript.PlayEffect(CSEffectManagerScript.EFFECT.GET_GOLD, other.transform, CSEffectManagerScript.CAMERA_TYPE.CAMERA_3D);
+        Destroy(goEffect, 1.0f);
 
         Destroy(transform.gameObject);
     }
@@ -397,14 +396,14 @@ public class CSObstacleScript : MonoBehaviour
 
     void FlyAndDestroy(Collider other)
     {
-        Rigidbody rgb = this.rigidbody;
-        if(rgb == null)
+        Rigidbody body = this.rigidbody;
+        if(body == null)
         {
-            rgb = gameObject.AddComponent<Rigidbody>();
+            body = gameObject.AddComponent<Rigidbody>();
         }
         Vector3 path = transform.position - other.transform.position;
-        rgb.AddForce(path.normalized * 1000.0f);
-        rgb.AddTorque(0, 5000, 0);
+        body.AddForce(path.normalized * 1000.0f);
+        body.AddTorque(0, 5000, 0);
         Destroy(gameObject, 0.5f);
     }
 

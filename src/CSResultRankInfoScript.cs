@@ -206,8 +206,8 @@ public class CSResultRankInfoScript : MonoBehaviour
 							// "sc" is not an integer.
 							string	score  = user["sc"].ToString();
 							string	fid	   = user["fid"].ToString();
-							Debug.Log("Score: " + score.ToString());				
-							Debug.Log("FID: " + fid.ToString());		
+							Debug.Log("Score: " + score);				
+							Debug.Log("FID: " + fid);		
 							
 							CSHUDScoreScript scoreScript = m_Score.GetComponent<CSHUDScoreScript>();
 							if(scoreScript != null)

@@ -39,9 +39,9 @@ public class CSRewardNotificationScript : MonoBehaviour
     /// Unlike the ArrayList overload, this one shows m_RewardText as it is, without a string table
     /// lookup, and its animations run 0.5 s instead of 0.75 s.
     /// </summary>
-    void Show(string name)
+    void Show(string spriteName)
     {
-        m_RewardIcon.spriteName = name;
+        m_RewardIcon.spriteName = spriteName;
         m_RewardIcon.transform.localScale = new Vector3(m_RewardIcon.GetAtlasSprite().inner.width, m_RewardIcon.GetAtlasSprite().inner.height, 0.0f);
         m_RewardDesc.text = m_RewardText;
 

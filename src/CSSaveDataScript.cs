@@ -305,7 +305,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			if (jsonObj.ContainsKey("tu")) {
 				// Server tutorial progress is only adopted when this device is still at the first
 				// step. A server value of 0 leaves local progress untouched.
-				if ((int)m_TutorialStep == (int)TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) {// 未玩過教學
+				if (m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) {// 未玩過教學
 					int completed = int.Parse(jsonObj["tu"].ToString());
 					if (completed != 0) {
 						m_tutorialCompleted = completed;
@@ -318,9 +318,9 @@ public class CSSaveDataScript : MonoBehaviour {
 			}
 
 			if (jsonObj.ContainsKey("fid")) {
-				string uid = jsonObj["fid"].ToString();
-				if (uid != null && uid.Length > 0) {
-					CSFacebookEventHandler.Instance.m_FbID = uid;
+				string fbId = jsonObj["fid"].ToString();
+				if (fbId != null && fbId.Length > 0) {
+					CSFacebookEventHandler.Instance.m_FbID = fbId;
 				}
 			}
 			if (jsonObj.ContainsKey("cc")) {
@@ -333,7 +333,7 @@ public class CSSaveDataScript : MonoBehaviour {
 			// This has to run after the cc and gc reads above, so the fixed starting amounts for
 			// these two tutorial steps replace whatever the server sent. The result is then
 			// written to PlayerPrefs.
-			if ((int)m_TutorialStep == (int)TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) { // 未玩過教學
+			if (m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) { // 未玩過教學
 				m_TotalChildhoodCoins = 10;
 				m_TotalCoins = 500;
 				CSMissionScript.Instance.ResetTutorialMission();
@@ -381,9 +381,9 @@ public class CSSaveDataScript : MonoBehaviour {
 				CSGlobalDefineScript.BIKINI_TYPE type = (CSGlobalDefineScript.BIKINI_TYPE)i;
 				// Wire keys are 1-based and padded to two digits: index 0 gives cl01 and index 9
 				// gives cl10. The same pattern is used for sr, ro, sc and rnk keys.
-				string tmp = string.Format("cl{0:00}", (i + 1));
-				if (jsonObj.ContainsKey(tmp)) {
-					m_BikiniSaveArray[i].m_Count = int.Parse(jsonObj[tmp].ToString());
+				string key = string.Format("cl{0:00}", (i + 1));
+				if (jsonObj.ContainsKey(key)) {
+					m_BikiniSaveArray[i].m_Count = int.Parse(jsonObj[key].ToString());
 				}
 				// During the tutorial, outfit counts from the server are discarded and saved as
 				// zero.
@@ -398,9 +398,9 @@ public class CSSaveDataScript : MonoBehaviour {
 
 			for (int i = 0; i < CSGlobalDefineScript.SWIMRING_COUNT; i++) {
 				CSGlobalDefineScript.SWIMRING_TYPE type = (CSGlobalDefineScript.SWIMRING_TYPE)i;
-				string tmp = string.Format("sr{0:00}", (i + 1));
-				if (jsonObj.ContainsKey(tmp)) {
-					m_SwimringSaveArray[i].m_Count = int.Parse(jsonObj[tmp].ToString());
+				string key = string.Format("sr{0:00}", (i + 1));
+				if (jsonObj.ContainsKey(key)) {
+					m_SwimringSaveArray[i].m_Count = int.Parse(jsonObj[key].ToString());
 				}
 				PlayerPrefs.SetInt(type.ToString(), m_SwimringSaveArray[i].m_Count);
 			}
@@ -418,13 +418,10 @@ public class CSSaveDataScript : MonoBehaviour {
 				for (int i = 0; i < CSGlobalDefineScript.SCENE_COUNT - 5; i++) {
 					for (int j = 0; j < CSGlobalDefineScript.LEVEL_COUNT; j++) {
 						string key = string.Format("sc{0:00}", (i * CSGlobalDefineScript.LEVEL_COUNT + j + 1));
-						bool udata = enAry[i * CSGlobalDefineScript.LEVEL_COUNT + j].Equals('1');
-						bool fdata = fiAry[i * CSGlobalDefineScript.LEVEL_COUNT + j].Equals('1');
 						m_ThemeSceneSaveData[sceneType[i]].m_LevelUnLock[j] = enAry[i * CSGlobalDefineScript.LEVEL_COUNT + j].Equals('1');
 						m_ThemeSceneSaveData[sceneType[i]].m_IsFinishFirst[j] = fiAry[i * CSGlobalDefineScript.LEVEL_COUNT + j].Equals('1');
 						if (jsonObj.ContainsKey(key)) {
-							int score = int.Parse(jsonObj[key].ToString());
-							m_ThemeSceneSaveData[sceneType[i]].m_BestScore[j] = score;
+							m_ThemeSceneSaveData[sceneType[i]].m_BestScore[j] = int.Parse(jsonObj[key].ToString());
 						}
 					}
 				}
@@ -451,9 +448,9 @@ public class CSSaveDataScript : MonoBehaviour {
 
 			for (int i = 0; i < CSGlobalDefineScript.ANGEL_COUNT; i++) {
 				CSGlobalDefineScript.ANGEL_TYPE type = (CSGlobalDefineScript.ANGEL_TYPE)i;
-				string tmp = string.Format("ro{0:00}", (i + 1));
-				if (jsonObj.ContainsKey(tmp)) {
-					m_AngelSaveArray[i].m_Count = int.Parse(jsonObj[tmp].ToString());
+				string key = string.Format("ro{0:00}", (i + 1));
+				if (jsonObj.ContainsKey(key)) {
+					m_AngelSaveArray[i].m_Count = int.Parse(jsonObj[key].ToString());
 				}
 				PlayerPrefs.SetInt(type.ToString(), m_AngelSaveArray[i].m_Count);
 			}
@@ -525,13 +522,11 @@ public class CSSaveDataScript : MonoBehaviour {
 		}
 		else if (methodName.Equals("getAN")) {
 			if (jsonObj.ContainsKey("cnt")) {
-				int data = int.Parse(jsonObj["cnt"].ToString());
-				m_AnnounceCount = data;
+				m_AnnounceCount = int.Parse(jsonObj["cnt"].ToString());
 			}
 
 			if (jsonObj.ContainsKey("url")) {
-				string data = jsonObj["url"].ToString();
-				m_AnnounceUrl = data + "1";
+				m_AnnounceUrl = jsonObj["url"].ToString() + "1";
 			}
 		}
 		else if (methodName.Equals("getFS")) {
@@ -553,9 +548,9 @@ public class CSSaveDataScript : MonoBehaviour {
 		}
 		else if (methodName.Equals("getRank")) {
 			for (int i = 0; i < CSGlobalDefineScript.TRACK_COUNT; ++i) {
-				string tmp = string.Format("rnk{0:00}", (i + 1));
-				if (jsonObj.ContainsKey(tmp)) {
-					m_ScoreRank[i] = int.Parse(jsonObj[tmp].ToString());
+				string key = string.Format("rnk{0:00}", (i + 1));
+				if (jsonObj.ContainsKey(key)) {
+					m_ScoreRank[i] = int.Parse(jsonObj[key].ToString());
 				}
 			}
 		}
@@ -803,7 +798,7 @@ public class CSSaveDataScript : MonoBehaviour {
 	public static void LoadCoins() {
 		m_TotalChildhoodCoins = PlayerPrefs.GetInt("Childhood Coin", 666666666);
 		m_TotalCoins = PlayerPrefs.GetInt("Game Coin", 666666666);
-		if ((int)m_TutorialStep == (int)TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) { // 未玩過教學
+		if (m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST) { // 未玩過教學
 			m_TotalChildhoodCoins = 10;
 			m_TotalCoins = 500;
 		} else if (m_TutorialStep == TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND) { // 教學中 
@@ -822,9 +817,8 @@ public class CSSaveDataScript : MonoBehaviour {
 		if (CSSocketClient.Instance.Connected()) {
 			Hashtable data = new Hashtable();
 			for (int i = 0; i < CSGlobalDefineScript.BIKINI_COUNT; i++) {
-				CSGlobalDefineScript.BIKINI_TYPE type = (CSGlobalDefineScript.BIKINI_TYPE)i;
-				string tmp = string.Format("cl{0:00}", (i + 1));
-				data.Add(tmp, m_BikiniSaveArray[i].m_Count);
+				string key = string.Format("cl{0:00}", (i + 1));
+				data.Add(key, m_BikiniSaveArray[i].m_Count);
 			}
 			string jsonData = MiniJSON.jsonEncode(data);
 
@@ -856,9 +850,8 @@ public class CSSaveDataScript : MonoBehaviour {
 		if (CSSocketClient.Instance.Connected()) {
 			Hashtable data = new Hashtable();
 			for (int i = 0; i < CSGlobalDefineScript.SWIMRING_COUNT; i++) {
-				CSGlobalDefineScript.SWIMRING_TYPE type = (CSGlobalDefineScript.SWIMRING_TYPE)i;
-				string tmp = string.Format("sr{0:00}", (i + 1));
-				data.Add(tmp, m_SwimringSaveArray[i].m_Count);
+				string key = string.Format("sr{0:00}", (i + 1));
+				data.Add(key, m_SwimringSaveArray[i].m_Count);
 			}
 			string jsonData = MiniJSON.jsonEncode(data);
 
@@ -882,9 +875,8 @@ public class CSSaveDataScript : MonoBehaviour {
 		if (CSSocketClient.Instance.Connected()) {
 			Hashtable data = new Hashtable();
 			for (int i = 0; i < CSGlobalDefineScript.ANGEL_COUNT; i++) {
-				CSGlobalDefineScript.ANGEL_TYPE type = (CSGlobalDefineScript.ANGEL_TYPE)i;
-				string tmp = string.Format("ro{0:00}", (i + 1));
-				data.Add(tmp, m_AngelSaveArray[i].m_Count);
+				string key = string.Format("ro{0:00}", (i + 1));
+				data.Add(key, m_AngelSaveArray[i].m_Count);
 			}
 			string jsonData = MiniJSON.jsonEncode(data);
 

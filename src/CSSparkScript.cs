@@ -4,37 +4,37 @@ using System.Collections.Generic;
 using Holoville.HOTween;
 
 /// <summary>
-/// Spark pool. m_InstanceList holds idle sparks and m_PoolList holds sparks in flight.
+/// Spark pool. m_IdleList holds idle sparks and m_FlyingList holds sparks in flight.
 /// </summary>
 public class CSSparkScript : MonoBehaviour
 {
 	public GameObject[] m_Sparks;
 	public int m_BackupCount = 10;
 
-	protected List<GameObject> m_InstanceList = new List<GameObject>();
-	protected List<GameObject> m_PoolList = new List<GameObject>();
+	protected List<GameObject> m_IdleList = new List<GameObject>();
+	protected List<GameObject> m_FlyingList = new List<GameObject>();
 
 	protected Vector3 m_TargetPosition;
 
 	void Start()
 	{
-		m_InstanceList.Clear();
-		m_PoolList.Clear();
+		m_IdleList.Clear();
+		m_FlyingList.Clear();
 
 		foreach (GameObject go in m_Sparks)
 		{
-			m_InstanceList.Add(go);
+			m_IdleList.Add(go);
 			// The prefab counts as one of m_BackupCount. Three prefabs with a count of 10 give 30
 			// idle sparks. A count of 1 or less keeps only the prefab.
 			for (int i = 0; i < m_BackupCount - 1; i++)
 			{
-				GameObject o = Instantiate(go, Vector3.zero, Quaternion.identity) as GameObject;
-				o.transform.parent = transform;
-				o.transform.localPosition = go.transform.localPosition;
-				o.transform.localScale = go.transform.localScale;
+				GameObject copy = Instantiate(go, Vector3.zero, Quaternion.identity) as GameObject;
+				copy.transform.parent = transform;
+				copy.transform.localPosition = go.transform.localPosition;
+				copy.transform.localScale = go.transform.localScale;
 				
-				m_InstanceList.Add(o);
-				o.SetActiveRecursively(false);
+				m_IdleList.Add(copy);
+				copy.SetActiveRecursively(false);
 			}
 
 			go.SetActiveRecursively(false);
@@ -46,13 +46,13 @@ public class CSSparkScript : MonoBehaviour
 		for (int i = 0; i < count; i++)
 		{
 			// When every spark is in flight, the loop stops and the rest of count is dropped.
-			if (m_InstanceList.Count <= 0)
+			if (m_IdleList.Count <= 0)
 				break;
 			
 			// A random idle spark is used, so the order of reuse is not fixed.
-			int pos = Random.Range(0, m_InstanceList.Count);
+			int index = Random.Range(0, m_IdleList.Count);
 
-			GameObject spark = m_InstanceList[pos];
+			GameObject spark = m_IdleList[index];
 			spark.SetActiveRecursively(true);
 			spark.transform.localPosition = startpoint;
 			
@@ -74,34 +74,34 @@ public class CSSparkScript : MonoBehaviour
 			// Every spark needs a Rigidbody.
 			spark.rigidbody.AddForce(new Vector3(Random.Range(-1.0f, 1.0f), Random.Range(1.0f, 2.0f), 0.0f));
 
-			m_PoolList.Add(spark);
-			m_InstanceList.Remove(spark);
+			m_FlyingList.Add(spark);
+			m_IdleList.Remove(spark);
 		}
 
 		// Only MoveToPlus reads the target.
 		m_TargetPosition = target;
 	}
 
-	public void MoveToPlus(GameObject obj)
+	public void MoveToPlus(GameObject spark)
 	{
 		// The flight to the target ends the spark, so its fade no longer does.
-		HOTween.Kill(obj.GetComponent<UISprite>());
+		HOTween.Kill(spark.GetComponent<UISprite>());
 		TweenParms parms = new TweenParms();
 		parms.AutoKill(true);
 		parms.Prop("localPosition", m_TargetPosition);
 		parms.Ease(EaseType.EaseOutQuart);
-		parms.OnComplete(gameObject, "SparkFinish", obj, SendMessageOptions.DontRequireReceiver);
+		parms.OnComplete(gameObject, "SparkFinish", spark, SendMessageOptions.DontRequireReceiver);
 		
-		HOTween.To(obj.transform, 1.0f, parms);
+		HOTween.To(spark.transform, 1.0f, parms);
 	}
 
-	public void SparkFinish(GameObject obj)
+	public void SparkFinish(GameObject spark)
 	{
-		obj.SetActiveRecursively(false);
+		spark.SetActiveRecursively(false);
 		// Velocity is cleared so a reused spark does not carry over the motion from its last
 		// flight.
-		obj.rigidbody.velocity = Vector3.zero;
-		m_InstanceList.Add(obj);
-		m_PoolList.Remove(obj);
+		spark.rigidbody.velocity = Vector3.zero;
+		m_IdleList.Add(spark);
+		m_FlyingList.Remove(spark);
 	}
 }

@@ -37,12 +37,12 @@ public class CSSwimringStoreScript : MonoBehaviour {
 			return;
 		}
 		
-		int EqDataCount = CSDataBaseScript.GetInstance().m_SwimringDataArray.Length;
+		int dataCount = CSDataBaseScript.GetInstance().m_SwimringDataArray.Length;
 		
 		for (int i = 0; i < transform.GetChildCount() ; i++) {
 			transform.GetChild(i).gameObject.SendMessage("InitialItem", i); 
 		}
-		if (transform.GetChildCount() < EqDataCount) {
+		if (transform.GetChildCount() < dataCount) {
 			Initial();
 		}
 	}

@@ -53,8 +53,8 @@ using UnityEngine;
             {
                 return;
             }
-            CSAngelScript AngelControllerScript = AngelObj.GetComponent<CSAngelScript>();
-            if (AngelControllerScript == null)
+            CSAngelScript angelScript = AngelObj.GetComponent<CSAngelScript>();
+            if (angelScript == null)
             {
                 return;
             }
@@ -69,7 +69,7 @@ using UnityEngine;
             SwimringStoreScript.CloseSwimringSelect(CSSelectScript.m_SelectSwimring.m_SwimringType);
             SwimringStoreScript.ShowSwimringSelect(ItemScript.m_SwimringType);
 
-            AngelControllerScript.SwitchSwimring(ItemScript.m_SwimringType);
+            angelScript.SwitchSwimring(ItemScript.m_SwimringType);
             // The shared selection is updated only after the close, show and switch calls have
             // used the old value.
             CSSelectScript.m_SelectSwimring.m_SwimringType = ItemScript.m_SwimringType;
@@ -78,8 +78,8 @@ using UnityEngine;
 
             GameObject CharacterSelectMenu = GameObject.FindGameObjectWithTag("CharacterSelectMenu");
             CSCharacterSelectMenuControlScript CharacterSelectMenuControlScript = CharacterSelectMenu.GetComponent<CSCharacterSelectMenuControlScript>();
-            CharacterSelectMenuControlScript.ChangeSwimringiPreView(ItemScript.m_SwimringType);
-            AngelControllerScript.StartSliding(false);
+            CharacterSelectMenuControlScript.ChangeSwimringPreView(ItemScript.m_SwimringType);
+            angelScript.StartSliding(false);
         }
         else if (m_ButtonType == SWIMRINGBUTTON_TYPE.BUY_TYPE)
         {

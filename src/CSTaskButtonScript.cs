@@ -36,8 +36,7 @@ public class CSTaskButtonScript : MonoBehaviour
         // The reward is claimed before Refresh, so the rebuilt list reflects the claimed state.
         CSMissionScript.Instance.ObtainMissionReward(MissionInfo);
 
-        CSTaskContentManagerScript taskManager = CSTaskContentManagerScript.m_Instance;
-        taskManager.Refresh();
+        CSTaskContentManagerScript.m_Instance.Refresh();
         GameObject mainMenu = GameObject.FindGameObjectWithTag("MainMenu");
         if (mainMenu != null)
         {

@@ -29,9 +29,9 @@ public class CSTaskContentManagerScript : MonoBehaviour
     {
         // The first child is only a layout template. Its position becomes row 0 and it is then
         // removed, so at least one child must exist.
-        Transform tmpChild = transform.GetChild(0);
-        m_firstpos = tmpChild.localPosition;
-        Destroy(tmpChild.gameObject);
+        Transform template = transform.GetChild(0);
+        m_firstpos = template.localPosition;
+        Destroy(template.gameObject);
         Refresh();
 	}
 
@@ -41,38 +41,38 @@ public class CSTaskContentManagerScript : MonoBehaviour
     /// </summary>
     IEnumerator DoRefresh()
     {
-        CSMissionInfo tmpInfo = null;
-        CSTaskContentScript tmpScript = null;
-        int byteCount = 0;
+        CSMissionInfo missionInfo = null;
+        CSTaskContentScript taskContent = null;
+        int rowCount = 0;
 
         if (CSMissionScript.Instance.HasTutorialMission())
         {
-            tmpInfo = CSMissionScript.Instance.GetTutorialMissionInfo();
+            missionInfo = CSMissionScript.Instance.GetTutorialMissionInfo();
             GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
-            tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+            taskContent = taskButton.GetComponent<CSTaskContentScript>();
             taskButton.transform.parent = transform;
             // Row n sits at m_firstpos + n * m_Offset, e.g. row 2 is two offsets from the first
             // row.
-            taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+            taskButton.transform.localPosition = m_firstpos + m_Offset * rowCount;
             taskButton.transform.localScale = Vector3.one;
-            tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_TutorialMissionName));
-            byteCount++;
+            taskContent.InitialMission(missionInfo, CSStringTableManagerScript.GetString(m_TutorialMissionName));
+            rowCount++;
         }
 
-        // Invalid missions are skipped without leaving a gap, because byteCount only advances for
+        // Invalid missions are skipped without leaving a gap, because rowCount only advances for
         // rows that are shown.
         for (int i = 0; i < CSMissionScript.Instance.GetDailyMissionCount(); i++)
         {
             if (CSMissionScript.Instance.IsDailyMissionValid(i))
             {
-                tmpInfo = CSMissionScript.Instance.GetDailyMissionInfo(i);
+                missionInfo = CSMissionScript.Instance.GetDailyMissionInfo(i);
                 GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
-                tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+                taskContent = taskButton.GetComponent<CSTaskContentScript>();
                 taskButton.transform.parent = transform;
-                taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+                taskButton.transform.localPosition = m_firstpos + m_Offset * rowCount;
                 taskButton.transform.localScale = Vector3.one;
-                tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_DialyMissionName));
-                byteCount++;
+                taskContent.InitialMission(missionInfo, CSStringTableManagerScript.GetString(m_DialyMissionName));
+                rowCount++;
             }
             yield return null;
         }
@@ -81,62 +81,62 @@ public class CSTaskContentManagerScript : MonoBehaviour
             if (CSMissionScript.Instance.IsChallengeMissionValid(i))
             {
                 GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
-                tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+                taskContent = taskButton.GetComponent<CSTaskContentScript>();
 
-                tmpInfo = CSMissionScript.Instance.GetChallengeMissionInfo(i);
-                tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_ChallengeMissionName));
+                missionInfo = CSMissionScript.Instance.GetChallengeMissionInfo(i);
+                taskContent.InitialMission(missionInfo, CSStringTableManagerScript.GetString(m_ChallengeMissionName));
 
                 taskButton.transform.parent = transform;
-                taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+                taskButton.transform.localPosition = m_firstpos + m_Offset * rowCount;
                 taskButton.transform.localScale = Vector3.one;
-                byteCount++;
+                rowCount++;
             }
             yield return null;
         }
         // Collider grows with the row count, e.g. offset (0,-120) and 5 rows give 700 by 1800.
-        BoxCollider _temp = GetComponent<BoxCollider>();
-        if (_temp)
-            _temp.size = new Vector3(Mathf.Abs(m_Offset.x) * byteCount * 2 + 700, Mathf.Abs(m_Offset.y) * byteCount * 2 + 600, 0.0f);
+        BoxCollider box = GetComponent<BoxCollider>();
+        if (box)
+            box.size = new Vector3(Mathf.Abs(m_Offset.x) * rowCount * 2 + 700, Mathf.Abs(m_Offset.y) * rowCount * 2 + 600, 0.0f);
         yield return null;
     }
 
 	public void Refresh()
 	{
-        // Destroy takes effect at the end of the frame. Row positions come from byteCount, not
+        // Destroy takes effect at the end of the frame. Row positions come from rowCount, not
         // child count, so the old rows do not shift the new ones.
         foreach (Transform child in this.transform)
 		{
             Destroy(child.gameObject);
 		}
 
-        CSMissionInfo tmpInfo = null;
-        CSTaskContentScript tmpScript = null;
-        int byteCount = 0;
+        CSMissionInfo missionInfo = null;
+        CSTaskContentScript taskContent = null;
+        int rowCount = 0;
 
         if (CSMissionScript.Instance.HasTutorialMission())
         {
-            tmpInfo = CSMissionScript.Instance.GetTutorialMissionInfo();
+            missionInfo = CSMissionScript.Instance.GetTutorialMissionInfo();
             GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
-            tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+            taskContent = taskButton.GetComponent<CSTaskContentScript>();
             taskButton.transform.parent = transform;
-            taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+            taskButton.transform.localPosition = m_firstpos + m_Offset * rowCount;
             taskButton.transform.localScale = Vector3.one;
-            tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_TutorialMissionName));
-            byteCount++;
+            taskContent.InitialMission(missionInfo, CSStringTableManagerScript.GetString(m_TutorialMissionName));
+            rowCount++;
         }
 
         for (int i = 0; i < CSMissionScript.Instance.GetDailyMissionCount(); i++)
         {
             if (CSMissionScript.Instance.IsDailyMissionValid(i))
             {
-                tmpInfo = CSMissionScript.Instance.GetDailyMissionInfo(i);
+                missionInfo = CSMissionScript.Instance.GetDailyMissionInfo(i);
                 GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
-                tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+                taskContent = taskButton.GetComponent<CSTaskContentScript>();
                 taskButton.transform.parent = transform;
-                taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+                taskButton.transform.localPosition = m_firstpos + m_Offset * rowCount;
                 taskButton.transform.localScale = Vector3.one;
-                tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_DialyMissionName));
-                byteCount++;
+                taskContent.InitialMission(missionInfo, CSStringTableManagerScript.GetString(m_DialyMissionName));
+                rowCount++;
             }
         }
         for (int i = 0; i < CSMissionScript.Instance.GetChallengeMissionCount(); i++)
@@ -144,20 +144,20 @@ public class CSTaskContentManagerScript : MonoBehaviour
             if (CSMissionScript.Instance.IsChallengeMissionValid(i))
             {
                 GameObject taskButton = Instantiate(m_TaskContent, Vector3.zero, Quaternion.identity) as GameObject;
-                tmpScript = taskButton.GetComponent<CSTaskContentScript>();
+                taskContent = taskButton.GetComponent<CSTaskContentScript>();
 
-                tmpInfo = CSMissionScript.Instance.GetChallengeMissionInfo(i);
-                tmpScript.InitialMission(tmpInfo, CSStringTableManagerScript.GetString(m_ChallengeMissionName));
+                missionInfo = CSMissionScript.Instance.GetChallengeMissionInfo(i);
+                taskContent.InitialMission(missionInfo, CSStringTableManagerScript.GetString(m_ChallengeMissionName));
 
                 taskButton.transform.parent = transform;
-                taskButton.transform.localPosition = m_firstpos + m_Offset * byteCount;
+                taskButton.transform.localPosition = m_firstpos + m_Offset * rowCount;
                 taskButton.transform.localScale = Vector3.one;
-                byteCount++;
+                rowCount++;
             }
         }
         // Same sizing as DoRefresh: twice the offset per row, plus 700 by 600.
-        BoxCollider _temp = GetComponent<BoxCollider>();
-        if (_temp)
-            _temp.size = new Vector3(Mathf.Abs(m_Offset.x) * byteCount * 2 + 700, Mathf.Abs(m_Offset.y) * byteCount * 2 + 600, 0.0f);
+        BoxCollider box = GetComponent<BoxCollider>();
+        if (box)
+            box.size = new Vector3(Mathf.Abs(m_Offset.x) * rowCount * 2 + 700, Mathf.Abs(m_Offset.y) * rowCount * 2 + 600, 0.0f);
 	}
 }

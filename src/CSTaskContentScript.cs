@@ -46,9 +46,9 @@ public class CSTaskContentScript : MonoBehaviour
         m_RewardCount.text = "x " + taskID;
     }
 
-    public void InitialMission(CSMissionInfo mission, string name)
+    public void InitialMission(CSMissionInfo mission, string title)
     {
-        m_TaskName.text = name;
+        m_TaskName.text = title;
         m_TaskDesc.text = mission.m_descript;
 
         // A completed mission shows the reward button. Otherwise a disabled button takes its
@@ -66,9 +66,9 @@ public class CSTaskContentScript : MonoBehaviour
         }
 
         // The reward button's click script needs the mission to claim its reward.
-        CSTaskButtonScript _temp = m_RewardButton.GetComponent<CSTaskButtonScript>();
-        if (_temp != null)
-            _temp.MissionInfo = mission;
+        CSTaskButtonScript taskButton = m_RewardButton.GetComponent<CSTaskButtonScript>();
+        if (taskButton != null)
+            taskButton.MissionInfo = mission;
 
         // Each branch sizes the icon to its atlas sprite. An unlisted reward class leaves the icon
         // as it was.

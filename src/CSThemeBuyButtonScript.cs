@@ -27,13 +27,13 @@ public class CSThemeBuyButtonScript : MonoBehaviour {
 
 		// The theme's price is read from level 0 of its level data. If coins are short, nothing is
 		// spent or saved.
-		if (!CSPanelControllerScript.CheckCoinEnoughToBuySomething((int)sceneData.m_LevelDataArray[0].m_Price)) {
+		if (!CSPanelControllerScript.CheckCoinEnoughToBuySomething(sceneData.m_LevelDataArray[0].m_Price)) {
 			
 			return;
 		}
 		
 		//buy	
-		CSSaveDataScript.m_TotalCoins -= (int)sceneData.m_LevelDataArray[0].m_Price;
+		CSSaveDataScript.m_TotalCoins -= sceneData.m_LevelDataArray[0].m_Price;
 		
 		CSMissionScript.Instance.CountSpendCoinsRecord(sceneData.m_LevelDataArray[0].m_Price);
 		//record

@@ -20,8 +20,8 @@ public class CSThemeListScript : MonoBehaviour {
 		
 		if (CSSaveDataScript.m_TutorialStep != CSSaveDataScript.TUTORIALSTEP_TYPE.END) {
 			
-			CSDataBaseScript.CSSceneData level1Data = CSDataBaseScript.GetInstance().GetSceneData(CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL);
-			transform.GetChild(0).gameObject.SendMessage("Initial", level1Data);
+			CSDataBaseScript.CSSceneData tutorialData = CSDataBaseScript.GetInstance().GetSceneData(CSGlobalDefineScript.SCENE_TYPE.SCENE_TUTORIAL);
+			transform.GetChild(0).gameObject.SendMessage("Initial", tutorialData);
 		} else {
 			
 			Transform firstItem = transform.GetChild(0);

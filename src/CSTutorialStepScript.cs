@@ -66,13 +66,13 @@ public class CSTutorialStepScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// With dochage false this only hides everything. Several steps share one panel, e.g. PRESS_PLAY_FIRST and
+	/// With show false this only hides everything. Several steps share one panel, e.g. PRESS_PLAY_FIRST and
 	/// PRESS_PLAY_SECOND both show m_PlayGamePanel. A step with no branch below leaves all panels
 	/// hidden.
 	/// </summary>
-	public void DoChange(bool dochage){
+	public void DoChange(bool show){
 		Clear();
-		if(!dochage) return;
+		if(!show) return;
 		
 		UIPanel _panel = null;
 		if(CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_FIRST || CSSaveDataScript.m_TutorialStep == CSSaveDataScript.TUTORIALSTEP_TYPE.PRESS_PLAY_SECOND){			_panel = m_PlayGamePanel;}
@@ -112,5 +112,5 @@ public class CSTutorialStepScript : MonoBehaviour {
 	/// <summary>
 	/// The default true shows the current step's panel; false clears all hints.
 	/// </summary>
-	public static void ChangeStep(bool dochage=true){ m_This.DoChange(dochage); }
+	public static void ChangeStep(bool show=true){ m_This.DoChange(show); }
 }

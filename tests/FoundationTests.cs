@@ -30,7 +30,7 @@ public class FoundationTests
 		Shell.Run("wait 0.7");
 		Assert.Equal(1, opaque);
 		Assert.Equal(1f, fade.GetComponent<UIPanel>().alpha, 2);
-		CSFadeUIScript.DestoryFadeInAction(count);
+		CSFadeUIScript.DestroyFadeInAction(count);
 		CSFadeUIScript.CallFadeIn(null, 0.5f);
 		Shell.Run("wait 0.7");
 		Assert.Equal(1, opaque);

@@ -64,7 +64,7 @@ public class MainMenuTests
 		{
 			CSSocketClient.s_Port = server.Port;
 			// The announcement is shown once per run: forget an earlier test's showing.
-			typeof(CSMainMenuControlScript).GetField("m_didShowBullentin", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+			typeof(CSMainMenuControlScript).GetField("m_didShowBulletin", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 			CSSaveDataScript.m_AnnounceUrl = string.Empty;
 			TestGame.Boot("--prefs", Path.GetTempFileName());
 			// Logo, fade, the connect panel, then the main menu with the server's announcement.
@@ -134,7 +134,7 @@ public class MainMenuTests
 	[Fact]
 	public void AnnouncementOpensOncePerRun()
 	{
-		typeof(CSMainMenuControlScript).GetField("m_didShowBullentin", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		typeof(CSMainMenuControlScript).GetField("m_didShowBulletin", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		BootAfterTutorial(100);
 		CSSaveDataScript.m_AnnounceUrl = "http://news.example/1";
 		Assert.Contains("web view: http://news.example/1", TestGame.Printed(() => Shell.Run("wait 3")));
