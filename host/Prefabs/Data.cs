@@ -10,8 +10,8 @@ public static class Data
 {
 	public static void Make()
 	{
-		global::Build.Go<CSDataBaseScript>("DataBase");
-		global::Build.Go<CSMissionScript>("Mission");
+		Build.Go<CSDataBaseScript>("DataBase");
+		Build.Go<CSMissionScript>("Mission");
 		Missions.Make();
 	}
 }

@@ -20,13 +20,13 @@ public static class GamePlay
 		Startup.Modules[(int)CSGlobalDefineScript.GAMEMODULE_TYPE.GAMEPLAY_MODULE].AddComponent<CSGamePlayModule>();
 		GameObject.FindGameObjectWithTag("MainCamera").AddComponent<CSFollowCameraScript>();
 
-		CSSceneManagerScript manager = global::Build.Go<CSSceneManagerScript>("SceneManager", null, "SceneManager");
+		CSSceneManagerScript manager = Build.Go<CSSceneManagerScript>("SceneManager", null, "SceneManager");
 		manager.m_Stages = new GameObject[] { Stage() };
 
 		Player();
 
 		foreach (string effect in Enum.GetNames(typeof(CSEffectManagerScript.EFFECT)))
-			Resources.Register("Effect/" + effect, global::Build.Go(effect));
+			Resources.Register("Effect/" + effect, Build.Go(effect));
 
 		Resources.Register("UI/HUD", HUD());
 		Resources.Register("UI/SelectPhoto", SelectPhoto());
@@ -35,8 +35,8 @@ public static class GamePlay
 
 	static GameObject Stage()
 	{
-		GameObject stage = global::Build.Go("Stage");
-		global::Build.Go("StartPoint", stage.transform);
+		GameObject stage = Build.Go("Stage");
+		Build.Go("StartPoint", stage.transform);
 
 		Ground(stage.transform, "Ground1", new Vector3(0f, -0.5f, 7.5f), new Vector3(6f, 1f, 25f));
 		Ground(stage.transform, "Ground2", new Vector3(0f, -1.5f, 35f), new Vector3(6f, 1f, 30f));
@@ -57,19 +57,19 @@ public static class GamePlay
 		Obstacle(stage.transform, CSObstacleScript.OBSTACLE_TYPE.OCTOPUS, bad, new Vector3(0f, -0.5f, 40f));
 		Obstacle(stage.transform, CSObstacleScript.OBSTACLE_TYPE.JELLYFISH, bad, new Vector3(-2f, -0.5f, 44f));
 
-		GameObject finish = global::Build.Go("FinishLine", stage.transform);
+		GameObject finish = Build.Go("FinishLine", stage.transform);
 		finish.transform.localPosition = new Vector3(0f, -1f, 85f);
 		BoxCollider line = finish.AddComponent<BoxCollider>();
 		line.size = new Vector3(6f, 4f, 1f);
 		line.isTrigger = true;
 		finish.AddComponent<CSFinishLineScript>();
 
-		return global::Build.Prefab(stage);
+		return Build.Prefab(stage);
 	}
 
 	static void Ground(Transform stage, string name, Vector3 center, Vector3 size)
 	{
-		GameObject ground = global::Build.Go(name, stage);
+		GameObject ground = Build.Go(name, stage);
 		ground.layer = (int)CSGlobalDefineScript.LAYER.GROUND;
 		ground.transform.localPosition = center;
 		ground.AddComponent<BoxCollider>().size = size;
@@ -78,16 +78,16 @@ public static class GamePlay
 	/// <summary>An obstacle's look: a mesh with a trigger box, which the obstacle makes its sub collider.</summary>
 	static GameObject Skin(string name)
 	{
-		GameObject skin = global::Build.Go(name);
+		GameObject skin = Build.Go(name);
 		skin.AddComponent<MeshFilter>();
 		skin.AddComponent<Renderer>();
 		skin.AddComponent<BoxCollider>().isTrigger = true;
-		return global::Build.Prefab(skin);
+		return Build.Prefab(skin);
 	}
 
 	static void Obstacle(Transform stage, CSObstacleScript.OBSTACLE_TYPE type, GameObject skin, Vector3 position)
 	{
-		CSObstacleScript obstacle = global::Build.Go<CSObstacleScript>(type.ToString(), stage);
+		CSObstacleScript obstacle = Build.Go<CSObstacleScript>(type.ToString(), stage);
 		obstacle.transform.localPosition = position;
 		obstacle.m_type = type;
 		if (type == CSObstacleScript.OBSTACLE_TYPE.GOLD)
@@ -102,7 +102,7 @@ public static class GamePlay
 	/// </summary>
 	static void Player()
 	{
-		GameObject player = global::Build.Go("GamePlayer", null, "GamePlayer");
+		GameObject player = Build.Go("GamePlayer", null, "GamePlayer");
 		player.layer = (int)CSGlobalDefineScript.LAYER.PLAYER;
 		BoxCollider body = player.AddComponent<BoxCollider>();
 		body.center = new Vector3(0f, 0.5f, 0f);
@@ -110,8 +110,8 @@ public static class GamePlay
 		CSBuffScript buff = player.AddComponent<CSBuffScript>();
 		player.AddComponent<CSCheckOutOfBoundsScript>();
 
-		sliding.m_WaterSpark = global::Build.Go("WaterSpark", player.transform);
-		GameObject magnet = global::Build.Go("Magnet", player.transform);
+		sliding.m_WaterSpark = Build.Go("WaterSpark", player.transform);
+		GameObject magnet = Build.Go("Magnet", player.transform);
 		magnet.layer = (int)CSGlobalDefineScript.LAYER.MAGNET_COLLIDER;
 		BoxCollider pull = magnet.AddComponent<BoxCollider>();
 		pull.center = new Vector3(0f, 0.5f, 0f);
@@ -120,12 +120,12 @@ public static class GamePlay
 		magnet.SetActive(false);
 		buff.m_MagnetCollider = magnet;
 
-		CSAngelScript angel = global::Build.Go<CSAngelScript>("Angel", player.transform, "Angel");
+		CSAngelScript angel = Build.Go<CSAngelScript>("Angel", player.transform, "Angel");
 		string[] angels = Enum.GetNames(typeof(CSGlobalDefineScript.ANGEL_TYPE));
 		angel.m_AngelModels = new GameObject[angels.Length];
 		for (int i = 0; i < angels.Length; i++)
 		{
-			GameObject model = global::Build.Go(angels[i], angel.transform);
+			GameObject model = Build.Go(angels[i], angel.transform);
 			model.AddComponent<Renderer>();
 			Animation animation = model.AddComponent<Animation>();
 			foreach (string pose in new string[] { CSAngelScript.READY_POSE, CSAngelScript.SELECT_POSE, CSAngelScript.SLIDE_POSE, CSAngelScript.RUN_POSE, CSAngelScript.FAIL_POSE })
@@ -140,12 +140,12 @@ public static class GamePlay
 		string[] rings = Enum.GetNames(typeof(CSGlobalDefineScript.SWIMRING_TYPE));
 		angel.m_Swimrings = new GameObject[rings.Length];
 		for (int i = 0; i < rings.Length; i++)
-			angel.m_Swimrings[i] = global::Build.Go(rings[i], angel.transform);
+			angel.m_Swimrings[i] = Build.Go(rings[i], angel.transform);
 	}
 
 	static UILabel Label(string name, Transform parent, string text, Vector3 position)
 	{
-		UILabel label = global::Build.Go<UILabel>(name, parent);
+		UILabel label = Build.Go<UILabel>(name, parent);
 		label.text = text;
 		label.transform.localPosition = position;
 		return label;
@@ -153,7 +153,7 @@ public static class GamePlay
 
 	static UISprite Sprite(string name, Transform parent, string sprite, Vector3 position)
 	{
-		UISprite widget = global::Build.Go<UISprite>(name, parent);
+		UISprite widget = Build.Go<UISprite>(name, parent);
 		widget.spriteName = sprite;
 		widget.transform.localPosition = position;
 		return widget;
@@ -162,7 +162,7 @@ public static class GamePlay
 	/// <summary>Coins, score and combo at the top, the fail sign, the hint, the item buttons, the free camera switch and the coin sparks.</summary>
 	static GameObject HUD()
 	{
-		CSHUDScript hud = global::Build.Go<CSHUDScript>("HUD");
+		CSHUDScript hud = Build.Go<CSHUDScript>("HUD");
 		hud.gameObject.AddComponent<UIPanel>();
 		hud.m_CoinLabel = Label("Coins", hud.transform, "0", new Vector3(300f, 270f, 0f));
 		hud.m_ScoreLabel = Label("Score", hud.transform, "0", new Vector3(0f, 270f, 0f));
@@ -176,24 +176,24 @@ public static class GamePlay
 		hud.m_ItemButtons = new CSHUDItemButtonScript[icons.Length];
 		for (int i = 0; i < icons.Length; i++)
 		{
-			CSHUDItemButtonScript item = global::Build.Button(icons[i], hud.transform, new Vector3(-400f, -100f - 80f * i, 0f)).AddComponent<CSHUDItemButtonScript>();
+			CSHUDItemButtonScript item = Build.Button(icons[i], hud.transform, new Vector3(-400f, -100f - 80f * i, 0f)).AddComponent<CSHUDItemButtonScript>();
 			item.m_ItemType = (CSGlobalDefineScript.ITEM_TYPE)i;
 			item.m_Count = Label("Count", item.transform, "", new Vector3(40f, -30f, 0f));
 			item.m_HUD = hud;
 			hud.m_ItemButtons[i] = item;
 		}
 
-		GameObject free = global::Build.Button("FreeCameraSwitch", hud.transform);
+		GameObject free = Build.Button("FreeCameraSwitch", hud.transform);
 		free.transform.localPosition = new Vector3(-400f, 270f, 0f);
 		CSFreeCameraSwitchScript freeCamera = free.AddComponent<CSFreeCameraSwitchScript>();
 		// The camera starts locked: the slider at 0.
-		freeCamera.m_Slider = global::Build.Go<UISlider>("Slider", free.transform);
+		freeCamera.m_Slider = Build.Go<UISlider>("Slider", free.transform);
 		freeCamera.m_Slider.sliderValue = 0f;
 
-		CSSparkScript spark = global::Build.Go<CSSparkScript>("Spark", hud.transform);
-		UISprite one = Sprite("Spark", spark.transform, "SPARK", Vector3.zero);
-		one.gameObject.AddComponent<Rigidbody>();
-		spark.m_Sparks = new GameObject[] { one.gameObject };
+		CSSparkScript spark = Build.Go<CSSparkScript>("Spark", hud.transform);
+		UISprite sparkSprite = Sprite("Spark", spark.transform, "SPARK", Vector3.zero);
+		sparkSprite.gameObject.AddComponent<Rigidbody>();
+		spark.m_Sparks = new GameObject[] { sparkSprite.gameObject };
 		spark.m_BackupCount = 5;
 		hud.m_Spark = spark;
 
@@ -203,18 +203,18 @@ public static class GamePlay
 	/// <summary>The referee's face and comment over three photos, each a panel holding a clickable photo.</summary>
 	static GameObject SelectPhoto()
 	{
-		CSSelectPhotoControlScript control = global::Build.Go<CSSelectPhotoControlScript>("SelectPhoto");
+		CSSelectPhotoControlScript control = Build.Go<CSSelectPhotoControlScript>("SelectPhoto");
 		control.m_RefereeFace = Sprite("RefereeFace", control.transform, "", new Vector3(-300f, 200f, 0f));
 		control.m_RefereeDesc = Label("RefereeDesc", control.transform, "", new Vector3(100f, 200f, 0f));
 		control.m_PhotoRootArray = new UIPanel[3];
 		control.m_SelectPhotoScript = new CSSelectPhotoScript[3];
 		for (int i = 0; i < 3; i++)
 		{
-			UIPanel root = global::Build.Go<UIPanel>("Photo" + (i + 1), control.transform);
+			UIPanel root = Build.Go<UIPanel>("Photo" + (i + 1), control.transform);
 			root.transform.localPosition = new Vector3(-300f + 300f * i, -50f, 0f);
-			GameObject button = global::Build.Button("Photo", root.transform);
+			GameObject button = Build.Button("Photo", root.transform);
 			CSSelectPhotoScript photo = button.AddComponent<CSSelectPhotoScript>();
-			photo.m_Photo = global::Build.Go<UITexture>("Picture", button.transform);
+			photo.m_Photo = Build.Go<UITexture>("Picture", button.transform);
 			photo.m_AttributeIcon = Sprite("Attribute", button.transform, "", new Vector3(0f, -120f, 0f));
 			photo.m_RankIcon = Sprite("Rank", button.transform, "", new Vector3(0f, -160f, 0f));
 			control.m_PhotoRootArray[i] = root;
@@ -226,18 +226,18 @@ public static class GamePlay
 	/// <summary>Five friend rows and the player's row waiting off screen on the right, the appreciation text and the Home button.</summary>
 	static GameObject Result()
 	{
-		GameObject result = global::Build.Go("Result");
+		GameObject result = Build.Go("Result");
 		result.AddComponent<UIPanel>();
 
-		CSResultRankListScript list = global::Build.Go<CSResultRankListScript>("RankList", result.transform);
+		CSResultRankListScript list = Build.Go<CSResultRankListScript>("RankList", result.transform);
 		string[] rows = { "Friend1", "Friend2", "Friend3", "Friend4", "Friend5", "Player" };
 		list.m_Rows = new CSResultRankInfoScript[rows.Length];
 		for (int i = 0; i < rows.Length; i++)
 		{
-			CSResultRankInfoScript row = global::Build.Go<CSResultRankInfoScript>(rows[i], list.transform);
+			CSResultRankInfoScript row = Build.Go<CSResultRankInfoScript>(rows[i], list.transform);
 			row.transform.localPosition = new Vector3(800f, 0f, -1f);
 			row.m_RankType = (CSResultRankInfoScript.RANK_TYPE)i;
-			row.m_PlayerPhoto = global::Build.Go<UITexture>("PlayerPhoto", row.transform);
+			row.m_PlayerPhoto = Build.Go<UITexture>("PlayerPhoto", row.transform);
 			row.m_RankOrder = Label("RankOrder", row.transform, "", new Vector3(-300f, 0f, 0f));
 			row.m_Score = Label("Score", row.transform, "", new Vector3(100f, 0f, 0f));
 			row.m_Score.gameObject.AddComponent<CSHUDScoreScript>();
@@ -248,9 +248,9 @@ public static class GamePlay
 			list.m_Rows[i] = row;
 		}
 
-		CSCaptrueAppreciatScript appreciat = global::Build.Go<CSCaptrueAppreciatScript>("Appreciat", result.transform);
+		CSCaptrueAppreciatScript appreciat = Build.Go<CSCaptrueAppreciatScript>("Appreciat", result.transform);
 		appreciat.m_Appreciat = Label("Text", appreciat.transform, "The referee loves this photo!", new Vector3(0f, 250f, 0f));
-		global::Build.Button("HomeButton", result.transform, new Vector3(380f, -240f, 0f)).AddComponent<CSHomeButtonScript>();
+		Build.Button("HomeButton", result.transform, new Vector3(380f, -240f, 0f)).AddComponent<CSHomeButtonScript>();
 
 		return result;
 	}

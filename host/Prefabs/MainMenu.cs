@@ -22,9 +22,9 @@ public static class MainMenu
 
 	static GameObject Menu()
 	{
-		GameObject root = global::Build.Go("MainMenu");
+		GameObject root = Build.Go("MainMenu");
 
-		CSMainMenuControlScript menu = global::Build.Go<CSMainMenuControlScript>("Menu", root.transform, "MainMenu");
+		CSMainMenuControlScript menu = Build.Go<CSMainMenuControlScript>("Menu", root.transform, "MainMenu");
 		menu.transform.localPosition = new Vector3(0f, 0f, 30f);
 		menu.m_Angel1 = Sprite("Angel1", menu.transform, new Vector3(0f, -60f, 0f));
 		menu.m_Angel2 = Sprite("Angel2", menu.transform, new Vector3(-200f, -80f, 0f));
@@ -42,11 +42,11 @@ public static class MainMenu
 		StoreButton("BikiniStoreButton", menu, CSGlobalDefineScript.PANEL_TYPE.BIKINISTORE_PANEL, -100f);
 		StoreButton("SwimringStoreButton", menu, CSGlobalDefineScript.PANEL_TYPE.SWIMRINGSTORE_PANEL, 100f);
 
-		CSAccessoryButtonPanelControlScript accessory = global::Build.Go<CSAccessoryButtonPanelControlScript>("AccessoryButton", root.transform, "AccessoryButton");
-		GameObject back = global::Build.Button("BackButton", accessory.transform);
+		CSAccessoryButtonPanelControlScript accessory = Build.Go<CSAccessoryButtonPanelControlScript>("AccessoryButton", root.transform, "AccessoryButton");
+		GameObject back = Build.Button("BackButton", accessory.transform);
 		back.transform.localPosition = new Vector3(-420f, 270f, 0f);
 		back.AddComponent<CSExitButtonScript>().m_MenuRoot = menu.gameObject;
-		GameObject mission = global::Build.Button("MissionButton", accessory.transform);
+		GameObject mission = Build.Button("MissionButton", accessory.transform);
 		mission.transform.localPosition = new Vector3(-300f, 270f, 0f);
 		mission.AddComponent<CSCallSubPanelScript>().m_PanelType = CSGlobalDefineScript.PANEL_TYPE.TASK_PANEL;
 		menu.m_MissionNotification = Sprite("MissionBadge", mission.transform, new Vector3(40f, 30f, 0f)).gameObject;
@@ -60,14 +60,14 @@ public static class MainMenu
 	/// <summary>A store button under the angels: its store's sub-panel, while the menu slides away.</summary>
 	static void StoreButton(string name, CSMainMenuControlScript menu, CSGlobalDefineScript.PANEL_TYPE type, float x)
 	{
-		CSCallSubPanelScript store = global::Build.Button(name, menu.transform, new Vector3(x, -250f, 0f)).AddComponent<CSCallSubPanelScript>();
+		CSCallSubPanelScript store = Build.Button(name, menu.transform, new Vector3(x, -250f, 0f)).AddComponent<CSCallSubPanelScript>();
 		store.m_PanelType = type;
 		store.m_MenuRoot = menu.gameObject;
 	}
 
 	static GameObject MenuButton(string name, Transform parent, float y)
 	{
-		GameObject button = global::Build.Button(name, parent);
+		GameObject button = Build.Button(name, parent);
 		button.transform.localPosition = new Vector3(800f, y, 0f);
 		button.AddComponent<CSResetPositionScript>();
 		return button;
@@ -75,7 +75,7 @@ public static class MainMenu
 
 	static GameObject Coins(string name, Transform parent, Vector3 position, CSGoldInfoScript.COIN_TYPE type)
 	{
-		UILabel label = global::Build.Go<UILabel>(name, parent);
+		UILabel label = Build.Go<UILabel>(name, parent);
 		label.transform.localPosition = position;
 		label.gameObject.AddComponent<CSGoldInfoScript>().m_CoinType = type;
 		return label.gameObject;
@@ -87,26 +87,26 @@ public static class MainMenu
 	/// </summary>
 	static GameObject LoginReward()
 	{
-		CSLoginRewardControlScript panel = global::Build.Go<CSLoginRewardControlScript>("LoginRewardPanel");
+		CSLoginRewardControlScript panel = Build.Go<CSLoginRewardControlScript>("LoginRewardPanel");
 		panel.transform.localPosition = new Vector3(0f, 0f, -10f);
 		panel.m_MyPanel = panel.gameObject.AddComponent<UIPanel>();
 		Sprite("UILoginRewardTitle", panel.transform, new Vector3(0f, 220f, 0f));
 
-		panel.m_SceondPanel = global::Build.Go<UIPanel>("Frame", panel.transform);
-		GameObject close = global::Build.Button("CloseButton", panel.m_SceondPanel.transform);
+		panel.m_SceondPanel = Build.Go<UIPanel>("Frame", panel.transform);
+		GameObject close = Build.Button("CloseButton", panel.m_SceondPanel.transform);
 		close.transform.localPosition = new Vector3(380f, 220f, 0f);
 		close.AddComponent<CSExitButtonScript>();
 
-		panel.m_ItemPanel = global::Build.Go<UIPanel>("Items", panel.transform);
+		panel.m_ItemPanel = Build.Go<UIPanel>("Items", panel.transform);
 		panel.m_ItemPanel.transform.localPosition = new Vector3(0f, 0f, -1f);
 		panel.m_ItemPanel.clipRange = new Vector4(0f, 0f, 330f, 300f);
 		panel.m_RewardItemScript = new CSLoginRewardItemScript[7];
 		for (int i = 0; i < 7; i++)
 		{
-			CSLoginRewardItemScript tile = global::Build.Go<CSLoginRewardItemScript>("Day" + (i + 1), panel.m_ItemPanel.transform);
+			CSLoginRewardItemScript tile = Build.Go<CSLoginRewardItemScript>("Day" + (i + 1), panel.m_ItemPanel.transform);
 			tile.transform.localPosition = new Vector3(330f * i, 0f, 0f);
 			tile.m_ItemIcon = Sprite("Icon", tile.transform, new Vector3(0f, 30f, 0f));
-			tile.m_Count = global::Build.Go<UILabel>("Count", tile.transform);
+			tile.m_Count = Build.Go<UILabel>("Count", tile.transform);
 			tile.m_Count.transform.localPosition = new Vector3(0f, -80f, 0f);
 			tile.m_Marked = Sprite("UIMarked", tile.transform, new Vector3(0f, 0f, -1f));
 			tile.m_CloseButton = close.GetComponent<UIButton>();
@@ -125,7 +125,7 @@ public static class MainMenu
 			Group(Coin(300), Item(CSGlobalDefineScript.ITEM_TYPE.ITEM_MAGNETE, 2), Coin(400), Item(CSGlobalDefineScript.ITEM_TYPE.ITEM_WING, 3),
 				Coin(600), ChildhoodCoin(3), Swimring(CSGlobalDefineScript.SWIMRING_TYPE.SWIMRING_04, 1)),
 		};
-		return global::Build.Prefab(panel.gameObject);
+		return Build.Prefab(panel.gameObject);
 	}
 
 	static CSLoginRewardControlScript.RewardDataArray Group(params CSLoginRewardControlScript.RewardData[] days)
@@ -174,27 +174,28 @@ public static class MainMenu
 	/// </summary>
 	static GameObject TutorialHints()
 	{
-		CSTutorialStepScript hints = global::Build.Go<CSTutorialStepScript>("TutorialHints");
+		CSTutorialStepScript hints = Build.Go<CSTutorialStepScript>("TutorialHints");
 		hints.transform.localPosition = new Vector3(0f, 0f, -5f);
 		foreach (FieldInfo field in typeof(CSTutorialStepScript).GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			if (field.FieldType != typeof(UIPanel))
 				continue;
 			string name = field.Name.Substring(2);
-			UIPanel panel = global::Build.Go<UIPanel>(name, hints.transform);
+			UIPanel panel = Build.Go<UIPanel>(name, hints.transform);
 			Sprite("UIHint" + name, panel.transform, Vector3.zero);
 			field.SetValue(hints, panel);
 		}
-		return global::Build.Prefab(hints.gameObject);
+		return Build.Prefab(hints.gameObject);
 	}
 
 	/// <summary>
 	/// Four pages on a grid inside a dragged panel ("Scroll"), placed as the pages place themselves
-	/// (850 apart), their page dots, the screen-side anchors the pages copy, and the close button.
+	/// (page i > 0 at 2i times the right anchor, plus 50), their page dots, the screen-side anchors
+	/// the pages copy, and the close button.
 	/// </summary>
 	static GameObject TutorialPages()
 	{
-		CSTutorialControlScript control = global::Build.Go<CSTutorialControlScript>("TutorialPages");
+		CSTutorialControlScript control = Build.Go<CSTutorialControlScript>("TutorialPages");
 		control.transform.localPosition = new Vector3(0f, 0f, -10f);
 		control.gameObject.AddComponent<UIPanel>();
 		control.m_LeftAnchor = Place("LeftAnchor", control.transform, new Vector3(-400f, 0f, 0f));
@@ -204,38 +205,38 @@ public static class MainMenu
 		control.m_RightTopAnchor = Place("RightTopAnchor", control.transform, new Vector3(400f, 250f, 0f));
 		control.m_RightBottomAnchor = Place("RightBottomAnchor", control.transform, new Vector3(400f, -250f, 0f));
 
-		Transform scroll = global::Build.Go<UIPanel>("Scroll", control.transform).transform;
-		control.m_CenterOnChild = global::Build.Go<UICenterOnChild>("Grid", scroll);
-		Transform dots = global::Build.Go("Dots", control.transform).transform;
+		Transform scroll = Build.Go<UIPanel>("Scroll", control.transform).transform;
+		control.m_CenterOnChild = Build.Go<UICenterOnChild>("Grid", scroll);
+		Transform dots = Build.Go("Dots", control.transform).transform;
 		dots.localPosition = new Vector3(0f, -280f, 0f);
 		control.m_PageArray = new GameObject[4];
 		control.m_PageCheckArray = new UICheckbox[4];
 		for (int i = 0; i < 4; i++)
 		{
-			CSTutorialPageScript page = global::Build.Go<CSTutorialPageScript>("Page" + (i + 1), control.m_CenterOnChild.transform);
+			CSTutorialPageScript page = Build.Go<CSTutorialPageScript>("Page" + (i + 1), control.m_CenterOnChild.transform);
 			page.transform.localPosition = i == 0 ? Vector3.zero : control.m_RightAnchor.localPosition * 2 * i + new Vector3(50f, 0f, 0f);
 			page.m_Index = i;
 			page.m_TutorialControlScript = control;
 			Sprite("UITutorialPage" + (i + 1), page.transform, Vector3.zero);
-			page.m_LeftAnchor = global::Build.Go<UIAnchor>("Left", page.transform);
-			page.m_RightAnchor = global::Build.Go<UIAnchor>("Right", page.transform);
+			page.m_LeftAnchor = Build.Go<UIAnchor>("Left", page.transform);
+			page.m_RightAnchor = Build.Go<UIAnchor>("Right", page.transform);
 			control.m_PageArray[i] = page.gameObject;
 
-			UICheckbox dot = global::Build.Go<UICheckbox>("Dot" + (i + 1), dots);
+			UICheckbox dot = Build.Go<UICheckbox>("Dot" + (i + 1), dots);
 			dot.transform.localPosition = new Vector3(40f * i - 60f, 0f, 0f);
 			dot.isChecked = i == 0;
 			control.m_PageCheckArray[i] = dot;
 		}
 
-		GameObject close = global::Build.Button("CloseButton", control.transform);
+		GameObject close = Build.Button("CloseButton", control.transform);
 		close.transform.localPosition = new Vector3(420f, 270f, 0f);
 		close.AddComponent<CSTutorialButtonScript>().m_Root = control.gameObject;
-		return global::Build.Prefab(control.gameObject);
+		return Build.Prefab(control.gameObject);
 	}
 
 	static Transform Place(string name, Transform parent, Vector3 position)
 	{
-		Transform t = global::Build.Go(name, parent).transform;
+		Transform t = Build.Go(name, parent).transform;
 		t.localPosition = position;
 		return t;
 	}

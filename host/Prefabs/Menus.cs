@@ -8,8 +8,7 @@ using static Build;
 ///   one theme row (CSThemeGroupScript with its CSThemeBuyButtonScript); the list clones the row per
 ///   theme.
 /// - LevelMenu (prefab, Resources "UI/LevelMenu_Last", tagged LevelMenu): CSLevelMenuControlScript
-///   with its level table, referee panel, rank group, buy button (the lock group sits inside it, so
-///   hiding the buy button hides the lock, as ChangeLevel expects), the level button that opens the
+///   with its level table, referee panel, rank group, buy button, lock group, the level button that opens the
 ///   character select ("GoButton"), and the stage menu pieces as the files join them
 ///   (CSLevelControlScript, CSThemeLockScript, CSSceneBuyButtonScript; nothing in the files calls
 ///   their Enable, so they wait inactive).
@@ -28,7 +27,6 @@ public static class Menus
 	public static UIPanel BikiniPanel;
 	public static UIPanel SwimringPanel;
 	public static UIPanel ItemPanel;
-	public static UIPanel ItemCountPanel;
 
 	public static void Make()
 	{
@@ -37,14 +35,14 @@ public static class Menus
 		Resources.Register("UI/LevelMenu_Last", LevelMenu);
 		ThemeList = Themes();
 
-		GameObject view = global::Build.Go("AngelViewCamera", null, "AngelViewCamera");
+		GameObject view = Build.Go("AngelViewCamera", null, "AngelViewCamera");
 		view.transform.position = new Vector3(0f, 100f, -10f);
 		view.AddComponent<Camera>().enabled = false;
-		global::Build.Go("Dummy", view.transform).transform.localPosition = new Vector3(0f, -1f, 5f);
-		global::Build.Go("Dummy2", view.transform).transform.localPosition = new Vector3(0f, -1.5f, 6f);
+		Build.Go("Dummy", view.transform).transform.localPosition = new Vector3(0f, -1f, 5f);
+		Build.Go("Dummy2", view.transform).transform.localPosition = new Vector3(0f, -1.5f, 6f);
 
 		GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
-		global::Build.Go("MainLight", mainCamera.transform, "MainLight");
+		Build.Go("MainLight", mainCamera.transform, "MainLight");
 	}
 
 	/// <summary>
@@ -52,12 +50,12 @@ public static class Menus
 	/// </summary>
 	static GameObject Themes()
 	{
-		CSThemeListScript list = global::Build.Go<CSThemeListScript>("ThemeList", null, "StageMenu");
+		CSThemeListScript list = Build.Go<CSThemeListScript>("ThemeList", null, "StageMenu");
 		list.transform.localPosition = new Vector3(0f, 0f, 20f);
 		list.gameObject.AddComponent<UIPanel>();
 		list.m_Offset = new Vector3(0f, -130f, 0f);
 
-		GameObject row = global::Build.Button("Theme", list.transform);
+		GameObject row = Build.Button("Theme", list.transform);
 		row.transform.localPosition = new Vector3(0f, 200f, 0f);
 		CSThemeGroupScript theme = row.AddComponent<CSThemeGroupScript>();
 		theme.m_ThemeButton = row.GetComponent<UIButton>();
@@ -67,17 +65,17 @@ public static class Menus
 		theme.m_BuyButton = Button("BuyButton", row.transform, new Vector3(150f, 0f, 0f));
 		theme.m_BuyButton.AddComponent<CSThemeBuyButtonScript>().m_ThemeGroup = row;
 		theme.m_Price = Label("Price", theme.m_BuyButton.transform, Vector3.zero);
-		return global::Build.Prefab(list.gameObject);
+		return Build.Prefab(list.gameObject);
 	}
 
 	static GameObject Levels(GameObject characterSelect)
 	{
-		CSLevelMenuControlScript menu = global::Build.Go<CSLevelMenuControlScript>("LevelMenu", null, "LevelMenu");
+		CSLevelMenuControlScript menu = Build.Go<CSLevelMenuControlScript>("LevelMenu", null, "LevelMenu");
 		menu.transform.localPosition = new Vector3(0f, 0f, 10f);
 		menu.m_MyPanel = menu.gameObject.AddComponent<UIPanel>();
 		menu.m_ScenePic = Sprite("ScenePic", menu.transform, new Vector3(0f, 150f, 0f));
 
-		menu.m_LevelTableGroup = global::Build.Go<CSLevelTableGroupScript>("LevelTable", menu.transform);
+		menu.m_LevelTableGroup = Build.Go<CSLevelTableGroupScript>("LevelTable", menu.transform);
 		menu.m_LevelTableGroup.m_LevelTables = new CSLevelTableScript[CSGlobalDefineScript.LEVEL_COUNT];
 		for (int i = 0; i < CSGlobalDefineScript.LEVEL_COUNT; i++)
 		{
@@ -99,8 +97,7 @@ public static class Menus
 		buy.m_LevelMenu = menu;
 		menu.m_LockGroup = Sprite("UILock", menu.transform, new Vector3(200f, -130f, 0f)).gameObject;
 
-		GameObject go = Button("GoButton", menu.transform, new Vector3(380f, -240f, 0f));
-		go.AddComponent<CSLevelButtonScript>().m_CharacterSelectMenu = characterSelect;
+		Button("GoButton", menu.transform, new Vector3(380f, -240f, 0f)).AddComponent<CSLevelButtonScript>().m_CharacterSelectMenu = characterSelect;
 
 		StagePieces(menu.gameObject, characterSelect);
 		return menu.gameObject;
@@ -114,7 +111,7 @@ public static class Menus
 	static void StagePieces(GameObject stageMenu, GameObject characterSelect)
 	{
 		int n = CSGlobalDefineScript.LEVEL_COUNT;
-		CSLevelControlScript control = global::Build.Go<CSLevelControlScript>("LevelControl", stageMenu.transform);
+		CSLevelControlScript control = Build.Go<CSLevelControlScript>("LevelControl", stageMenu.transform);
 		control.m_RankText = new UILabel[n];
 		control.m_Rank = new UILabel[n];
 		control.m_BuyButton = new GameObject[n];
@@ -147,7 +144,7 @@ public static class Menus
 		}
 		control.gameObject.SetActiveRecursively(false);
 
-		CSThemeLockScript themeLock = global::Build.Go<CSThemeLockScript>("ThemeLock", stageMenu.transform);
+		CSThemeLockScript themeLock = Build.Go<CSThemeLockScript>("ThemeLock", stageMenu.transform);
 		themeLock.m_ScenePhoto = Sprite("ScenePhoto", themeLock.transform, Vector3.zero);
 		themeLock.m_ScenePhoto.gameObject.AddComponent<CSLevelSceneSwitchScript>();
 		themeLock.m_BuyButton = Button("BuyButton", themeLock.transform, new Vector3(0f, -150f, 0f));
@@ -164,7 +161,7 @@ public static class Menus
 	/// </summary>
 	static CSRefereeButtonScript Referee(string name, Transform parent, Vector3 position)
 	{
-		CSRefereeButtonScript referee = global::Build.Go<CSRefereeButtonScript>(name, parent);
+		CSRefereeButtonScript referee = Build.Go<CSRefereeButtonScript>(name, parent);
 		referee.transform.localPosition = position;
 		referee.gameObject.AddComponent<BoxCollider>();
 		referee.m_RefereeRingFrame = Sprite("UIRingFrame", referee.transform, Vector3.zero);
@@ -178,7 +175,7 @@ public static class Menus
 
 	static CSRankGroupScript Stars(string name, Transform parent, Vector3 position)
 	{
-		CSRankGroupScript rank = global::Build.Go<CSRankGroupScript>(name, parent);
+		CSRankGroupScript rank = Build.Go<CSRankGroupScript>(name, parent);
 		rank.transform.localPosition = position;
 		rank.m_Stars = new UISprite[3];
 		for (int i = 0; i < 3; i++)
@@ -188,7 +185,7 @@ public static class Menus
 
 	static GameObject CharacterSelect()
 	{
-		CSCharacterSelectMenuControlScript menu = global::Build.Go<CSCharacterSelectMenuControlScript>("CharacterSelectMenu", null, "CharacterSelectMenu");
+		CSCharacterSelectMenuControlScript menu = Build.Go<CSCharacterSelectMenuControlScript>("CharacterSelectMenu", null, "CharacterSelectMenu");
 		menu.transform.localPosition = new Vector3(0f, 1500f, 30f);
 		menu.m_BikiniPreView = Sprite("BikiniPreView", menu.transform, new Vector3(300f, 150f, 0f));
 		menu.m_SwimringPreView = Sprite("SwimringPreView", menu.transform, new Vector3(300f, 50f, 0f));
@@ -200,15 +197,15 @@ public static class Menus
 		menu.m_PlayButton = Tab("PlayButton", menu, CSCharacterSelectButtonScript.CHARACTERBUTTON_TYPE.PLAY, -230f);
 		Button("HomeButton", menu.transform, new Vector3(420f, 200f, 0f)).AddComponent<CSHomeButtonScript>().m_MenuRoot = menu.gameObject;
 
-		menu.m_AngelPanel = global::Build.Go<UIPanel>("AngelPanel", menu.transform);
+		menu.m_AngelPanel = Build.Go<UIPanel>("AngelPanel", menu.transform);
 		for (int i = 0; i < CSGlobalDefineScript.ANGEL_COUNT; i++)
 			AngelCard(menu.m_AngelPanel.transform, (CSGlobalDefineScript.ANGEL_TYPE)i, new Vector3(220f * i - 220f, 0f, 0f));
-		BikiniPanel = menu.m_BikiniPanel = global::Build.Go<UIPanel>("BikiniPanel", menu.transform);
-		SwimringPanel = menu.m_SwimringPanel = global::Build.Go<UIPanel>("SwimringPanel", menu.transform);
-		ItemPanel = menu.m_ItemPanel = global::Build.Go<UIPanel>("ItemPanel", menu.transform);
-		ItemCountPanel = menu.m_ItemCountPanel = global::Build.Go<UIPanel>("ItemCountPanel", menu.transform);
+		BikiniPanel = menu.m_BikiniPanel = Build.Go<UIPanel>("BikiniPanel", menu.transform);
+		SwimringPanel = menu.m_SwimringPanel = Build.Go<UIPanel>("SwimringPanel", menu.transform);
+		ItemPanel = menu.m_ItemPanel = Build.Go<UIPanel>("ItemPanel", menu.transform);
+		menu.m_ItemCountPanel = Build.Go<UIPanel>("ItemCountPanel", menu.transform);
 		Stores.Make(BikiniPanel, SwimringPanel, ItemPanel);
-		return global::Build.Prefab(menu.gameObject);
+		return Build.Prefab(menu.gameObject);
 	}
 
 	/// <summary>

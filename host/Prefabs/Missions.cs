@@ -10,21 +10,21 @@ public static class Missions
 {
 	public static void Make()
 	{
-		CSTaskControlScript panel = global::Build.Go<CSTaskControlScript>("TaskPanel");
+		CSTaskControlScript panel = Build.Go<CSTaskControlScript>("TaskPanel");
 		panel.gameObject.AddComponent<UIPanel>();
-		panel.m_Title = global::Build.Go<UILabel>("Title", panel.transform);
+		panel.m_Title = Build.Go<UILabel>("Title", panel.transform);
 		panel.m_Title.text = "任務";
 
-		CSTaskContentManagerScript list = global::Build.Go<CSTaskContentManagerScript>("List", panel.transform);
+		CSTaskContentManagerScript list = Build.Go<CSTaskContentManagerScript>("List", panel.transform);
 		list.gameObject.AddComponent<BoxCollider>();
 		list.m_TaskContent = Row();
 		list.m_Offset = new Vector3(0f, -120f, 0f);
 		list.m_DialyMissionName = "402";
 		list.m_ChallengeMissionName = "403";
 		list.m_TutorialMissionName = "404";
-		global::Build.Go("FirstRow", list.transform).transform.localPosition = new Vector3(0f, 200f, 0f);
+		Build.Go("FirstRow", list.transform).transform.localPosition = new Vector3(0f, 200f, 0f);
 
-		Panels.Controller.m_SubPanels[(int)CSGlobalDefineScript.PANEL_TYPE.TASK_PANEL] = global::Build.Prefab(panel.gameObject);
+		Panels.Controller.m_SubPanels[(int)CSGlobalDefineScript.PANEL_TYPE.TASK_PANEL] = Build.Prefab(panel.gameObject);
 	}
 
 	/// <summary>
@@ -33,25 +33,25 @@ public static class Missions
 	/// </summary>
 	static GameObject Row()
 	{
-		CSTaskContentScript row = global::Build.Go<CSTaskContentScript>("Row");
-		row.m_TaskFrame = global::Build.Go<UISprite>("Frame", row.transform);
+		CSTaskContentScript row = Build.Go<CSTaskContentScript>("Row");
+		row.m_TaskFrame = Build.Go<UISprite>("Frame", row.transform);
 		row.m_TaskFrame.spriteName = "UIFRAME";
-		row.m_TaskLabel = global::Build.Go<UISprite>("Label", row.transform);
-		row.m_TaskName = global::Build.Go<UILabel>("Name", row.transform);
-		row.m_TaskDesc = global::Build.Go<UILabel>("Desc", row.transform);
-		row.m_RewardIcon = global::Build.Go<UISprite>("RewardIcon", row.transform);
-		row.m_RewardCount = global::Build.Go<UILabel>("RewardCount", row.transform);
+		row.m_TaskLabel = Build.Go<UISprite>("Label", row.transform);
+		row.m_TaskName = Build.Go<UILabel>("Name", row.transform);
+		row.m_TaskDesc = Build.Go<UILabel>("Desc", row.transform);
+		row.m_RewardIcon = Build.Go<UISprite>("RewardIcon", row.transform);
+		row.m_RewardCount = Build.Go<UILabel>("RewardCount", row.transform);
 
-		GameObject claim = global::Build.Button("RewardButton", row.transform);
+		GameObject claim = Build.Button("RewardButton", row.transform);
 		row.m_RewardButton = claim.GetComponent<UIButton>();
 		row.m_RewardButtonSprite = claim.GetComponent<UISprite>();
-		row.m_RewardButtonLabel = global::Build.Go<UILabel>("ButtonLabel", claim.transform);
+		row.m_RewardButtonLabel = Build.Go<UILabel>("ButtonLabel", claim.transform);
 		row.m_RewardButtonLabel.text = "領取";
 		CSTaskButtonScript button = claim.AddComponent<CSTaskButtonScript>();
 		button.m_RewardIcon = row.m_RewardIcon;
 		button.m_RewardNotification = Panels.Notification;
 
-		row.m_NoButton = global::Build.Button("NoButton", row.transform).GetComponent<UIButton>();
-		return global::Build.Prefab(row.gameObject);
+		row.m_NoButton = Build.Button("NoButton", row.transform).GetComponent<UIButton>();
+		return Build.Prefab(row.gameObject);
 	}
 }

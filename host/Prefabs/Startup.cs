@@ -14,14 +14,14 @@ public static class Startup
 
 	public static void Make()
 	{
-		global::Build.Go<CSSaveDataScript>("SaveData");
-		global::Build.Go<CSFacebookEventHandler>("FacebookEventHandler");
+		Build.Go<CSSaveDataScript>("SaveData");
+		Build.Go<CSFacebookEventHandler>("FacebookEventHandler");
 
-		CSModuleSystemInterface system = global::Build.Go<CSModuleSystemInterface>("ModuleSystem");
+		CSModuleSystemInterface system = Build.Go<CSModuleSystemInterface>("ModuleSystem");
 		string[] names = Enum.GetNames(typeof(CSGlobalDefineScript.GAMEMODULE_TYPE));
 		Modules = new GameObject[names.Length];
 		for (int i = 0; i < names.Length; i++)
-			Modules[i] = global::Build.Go(names[i], system.transform);
+			Modules[i] = Build.Go(names[i], system.transform);
 		Modules[(int)CSGlobalDefineScript.GAMEMODULE_TYPE.INITIAL_MODULE].AddComponent<CSInitialModuleScript>();
 		Modules[(int)CSGlobalDefineScript.GAMEMODULE_TYPE.MAINMENU_MODULE].AddComponent<CSMainMenuModuleScript>();
 		Modules[(int)CSGlobalDefineScript.GAMEMODULE_TYPE.FAIL_MODULE].AddComponent<CSFailModuleScript>();
@@ -37,17 +37,17 @@ public static class Startup
 	/// </summary>
 	static GameObject ConnectServerPanel()
 	{
-		CSConnectServerControlScript script = global::Build.Go<CSConnectServerControlScript>("ConnectServerPanel", null, "ConnectServerPanel");
+		CSConnectServerControlScript script = Build.Go<CSConnectServerControlScript>("ConnectServerPanel", null, "ConnectServerPanel");
 		script.gameObject.AddComponent<UIPanel>();
 		script.gameObject.AddComponent<BoxCollider>();
 		script.gameObject.AddComponent<UIButton>();
-		UILabel connecting = global::Build.Go<UILabel>("Connecting", script.transform);
+		UILabel connecting = Build.Go<UILabel>("Connecting", script.transform);
 		connecting.text = "Connecting to the server...";
 		script.m_Connecting = connecting.gameObject;
-		UILabel fail = global::Build.Go<UILabel>("Fail", script.transform);
+		UILabel fail = Build.Go<UILabel>("Fail", script.transform);
 		fail.text = "No connection to the server. Tap to retry.";
 		script.m_Fail = fail.gameObject;
 		script.m_Fail.SetActive(false);
-		return global::Build.Prefab(script.gameObject);
+		return Build.Prefab(script.gameObject);
 	}
 }

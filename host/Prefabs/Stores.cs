@@ -23,32 +23,32 @@ public static class Stores
 {
 	public static void Make(UIPanel bikiniPanel, UIPanel swimringPanel, UIPanel itemPanel)
 	{
-		GameObject bikiniRow = global::Build.Prefab(BikiniRow("BikiniItem", null));
-		GameObject swimringRow = global::Build.Prefab(SwimringRow("SwimringItem", null));
-		GameObject itemRow = global::Build.Prefab(ItemRow("Item", null));
+		GameObject bikiniRow = Build.Prefab(BikiniRow("BikiniItem", null));
+		GameObject swimringRow = Build.Prefab(SwimringRow("SwimringItem", null));
+		GameObject itemRow = Build.Prefab(ItemRow("Item", null));
 
 		BikiniStore(bikiniPanel.transform, bikiniRow);
 		SwimringStore(swimringPanel.transform, swimringRow);
-		CSItemStoreScript items = global::Build.Go<CSItemStoreScript>("ItemStore", itemPanel.transform);
+		CSItemStoreScript items = Build.Go<CSItemStoreScript>("ItemStore", itemPanel.transform);
 		items.gameObject.AddComponent<BoxCollider>();
 		items.m_Item = itemRow;
 		items.m_Offset = new Vector3(0f, -140f, 0f);
 		ItemRow("Item", items.transform).transform.localPosition = new Vector3(0f, 250f, 0f);
 
-		CSBikiniStoreControlScript bikiniControl = global::Build.Go<CSBikiniStoreControlScript>("BikiniStorePanel");
+		CSBikiniStoreControlScript bikiniControl = Build.Go<CSBikiniStoreControlScript>("BikiniStorePanel");
 		bikiniControl.gameObject.AddComponent<UIPanel>();
 		BikiniStore(bikiniControl.transform, bikiniRow);
-		Panels.Controller.m_SubPanels[(int)CSGlobalDefineScript.PANEL_TYPE.BIKINISTORE_PANEL] = global::Build.Prefab(bikiniControl.gameObject);
+		Panels.Controller.m_SubPanels[(int)CSGlobalDefineScript.PANEL_TYPE.BIKINISTORE_PANEL] = Build.Prefab(bikiniControl.gameObject);
 
-		CSSwimringStoreControlScript swimringControl = global::Build.Go<CSSwimringStoreControlScript>("SwimringStorePanel");
+		CSSwimringStoreControlScript swimringControl = Build.Go<CSSwimringStoreControlScript>("SwimringStorePanel");
 		swimringControl.gameObject.AddComponent<UIPanel>();
 		SwimringStore(swimringControl.transform, swimringRow);
-		Panels.Controller.m_SubPanels[(int)CSGlobalDefineScript.PANEL_TYPE.SWIMRINGSTORE_PANEL] = global::Build.Prefab(swimringControl.gameObject);
+		Panels.Controller.m_SubPanels[(int)CSGlobalDefineScript.PANEL_TYPE.SWIMRINGSTORE_PANEL] = Build.Prefab(swimringControl.gameObject);
 	}
 
 	static void BikiniStore(Transform parent, GameObject row)
 	{
-		CSBikiniStoreScript store = global::Build.Go<CSBikiniStoreScript>("BikiniStore", parent);
+		CSBikiniStoreScript store = Build.Go<CSBikiniStoreScript>("BikiniStore", parent);
 		store.gameObject.AddComponent<BoxCollider>();
 		store.m_BikiniItem = row;
 		store.m_Offset = new Vector3(0f, -160f, 0f);
@@ -57,7 +57,7 @@ public static class Stores
 
 	static void SwimringStore(Transform parent, GameObject row)
 	{
-		CSSwimringStoreScript store = global::Build.Go<CSSwimringStoreScript>("SwimringStore", parent);
+		CSSwimringStoreScript store = Build.Go<CSSwimringStoreScript>("SwimringStore", parent);
 		store.gameObject.AddComponent<BoxCollider>();
 		store.m_SwimringItem = row;
 		store.m_Offset = new Vector3(0f, -160f, 0f);
@@ -66,7 +66,7 @@ public static class Stores
 
 	static GameObject BikiniRow(string name, Transform parent)
 	{
-		CSBikiniStoreItemScript row = global::Build.Go<CSBikiniStoreItemScript>(name, parent);
+		CSBikiniStoreItemScript row = Build.Go<CSBikiniStoreItemScript>(name, parent);
 		Sprite("UIFRAME", row.transform, Vector3.zero);
 		row.m_BikiniPhoto = Sprite("Photo", row.transform, new Vector3(-300f, 0f, 0f));
 		row.m_BikiniName = Label("Name", row.transform, new Vector3(-150f, 40f, 0f));
@@ -79,7 +79,7 @@ public static class Stores
 		row.m_SexyIcon = Sprite("UISexy", row.transform, new Vector3(30f, -20f, 0f));
 		row.m_SexyPlus = Label("SexyPlus", row.transform, new Vector3(60f, -20f, 0f));
 
-		row.m_RentGroup = global::Build.Go("RentGroup", row.transform);
+		row.m_RentGroup = Build.Go("RentGroup", row.transform);
 		row.m_RentGroup.transform.localPosition = new Vector3(100f, 40f, 0f);
 		row.m_RentCount = Label("RentCount", row.m_RentGroup.transform, Vector3.zero);
 
@@ -110,13 +110,13 @@ public static class Stores
 
 	static GameObject SwimringRow(string name, Transform parent)
 	{
-		CSSwimringStoreItemScript row = global::Build.Go<CSSwimringStoreItemScript>(name, parent);
+		CSSwimringStoreItemScript row = Build.Go<CSSwimringStoreItemScript>(name, parent);
 		Sprite("UIFRAME", row.transform, Vector3.zero);
 		row.m_SwimringPhoto = Sprite("Photo", row.transform, new Vector3(-300f, 0f, 0f));
 		row.m_SwimringName = Label("Name", row.transform, new Vector3(-150f, 40f, 0f));
 		row.m_SwimringDesc = Label("Desc", row.transform, new Vector3(-150f, -20f, 0f));
 
-		row.m_RentGroup = global::Build.Go("RentGroup", row.transform);
+		row.m_RentGroup = Build.Go("RentGroup", row.transform);
 		row.m_RentGroup.transform.localPosition = new Vector3(100f, 40f, 0f);
 		row.m_RentCount = Label("RentCount", row.m_RentGroup.transform, Vector3.zero);
 
@@ -148,7 +148,7 @@ public static class Stores
 
 	static GameObject ItemRow(string name, Transform parent)
 	{
-		CSItemStoreItemScript row = global::Build.Go<CSItemStoreItemScript>(name, parent);
+		CSItemStoreItemScript row = Build.Go<CSItemStoreItemScript>(name, parent);
 		row.gameObject.AddComponent<BoxCollider>();
 		row.gameObject.AddComponent<UIButton>();
 		Sprite("UIFRAME", row.transform, Vector3.zero);

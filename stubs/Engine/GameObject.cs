@@ -39,7 +39,6 @@ namespace UnityEngine
 		{
 			get { return m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return m_ActiveSelf; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -73,10 +72,6 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
-			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (need != null && GetComponent(need) == null)
-						AddComponent(need);
 			Component c = AddRaw(componentType);
 			Player.Refresh(c);
 			return c;
@@ -137,6 +132,5 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 	}
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return m_InstanceID; }
 		public override string ToString() { return m_Destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
-		/// <summary>Destroys obj at the end of the frame (after delay seconds of game time).</summary>
+		/// <summary>Destroys obj at the end of the frame (after t seconds of game time).</summary>
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Player.Doom(obj, t); }
 

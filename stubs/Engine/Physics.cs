@@ -114,9 +114,8 @@ namespace UnityEngine
 						if (c is Rigidbody)
 							((Rigidbody)c).Move(dt);
 
-			List<Collider> cs = Colliders();
 			var boxes = new List<(Collider c, Vector3 min, Vector3 max)>();
-			foreach (Collider c in cs)
+			foreach (Collider c in Colliders())
 				if (c.Bounds(out Vector3 min, out Vector3 max))
 					boxes.Add((c, min, max));
 			var now = new HashSet<(int, int)>();

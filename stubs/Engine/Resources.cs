@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
 		static string s_Folder;
 
-		/// <summary>The folder of data files (src/Resources). The host sets it; by default it is the program's
+		/// <summary>The folder of data files (src/Resources): the program's
 		/// Resources folder (copied beside it by the build), else found by walking up from there and the current folder.</summary>
 		public static string Folder
 		{
@@ -34,7 +34,6 @@ namespace UnityEngine
 								s_Folder = Path.Combine(d.FullName, "src", "Resources");
 				return s_Folder;
 			}
-			set { s_Folder = value; }
 		}
 
 		/// <summary>Registers an asset under a path; a GameObject becomes a prefab.</summary>

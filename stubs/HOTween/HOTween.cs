@@ -38,8 +38,8 @@ namespace Holoville.HOTween
 			foreach (Tweener t in s_Tweens.ToArray())
 			{
 				if (t.destroyed) continue;
-				UnityEngine.Object uo = t.target as UnityEngine.Object;
-				if (t.target == null || (ReferenceEquals(uo, null) == false && uo == null))
+				UnityEngine.Object unityObject = t.target as UnityEngine.Object;
+				if (t.target == null || (ReferenceEquals(unityObject, null) == false && unityObject == null))
 				{
 					t.destroyed = true;
 					continue;

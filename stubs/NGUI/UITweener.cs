@@ -55,19 +55,18 @@ public abstract class UITweener : MonoBehaviour
 	public void Sample(float factor, bool isFinished)
 	{
 		float val = Mathf.Clamp01(factor);
-		const float pi = 3.14159265f;
 		switch (method)
 		{
 		case Method.EaseIn:
-			val = 1f - Mathf.Sin(0.5f * pi * (1f - val));
+			val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
 			if (steeperCurves) val *= val;
 			break;
 		case Method.EaseOut:
-			val = Mathf.Sin(0.5f * pi * val);
+			val = Mathf.Sin(0.5f * Mathf.PI * val);
 			if (steeperCurves) val = 1f - (1f - val) * (1f - val);
 			break;
 		case Method.EaseInOut:
-			val = val - Mathf.Sin(val * 2f * pi) / (2f * pi);
+			val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
 			if (steeperCurves)
 			{
 				// Steepen each half around the middle.
