@@ -75,7 +75,8 @@ public static class Shell
 	static void WaitInRealTime(float seconds)
 	{
 		DateTime start = DateTime.Now;
-		for (int i = 1; i <= (int)Math.Round(seconds / Player.FrameTime); i++)
+		int frames = (int)Math.Round(seconds / Player.FrameTime);
+		for (int i = 1; i <= frames; i++)
 		{
 			Player.Step();
 			TimeSpan early = start.AddSeconds(i * Player.FrameTime) - DateTime.Now;
